@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace tk2dRuntime
+{
+	public interface ISpriteCollectionForceBuild
+	{
+		bool UsesSpriteCollection(tk2dSpriteCollectionData spriteCollection);
+
+		void ForceBuild();
+	}
+}
