@@ -5,7 +5,7 @@ using Random = UnityEngine.Random;
 
 // Run the methods in the editor as well
 [ExecuteInEditMode]
-public class USA : BaseTileMap
+public partial class USA : BaseTileMap
 {
 	// Set the tile map settings
 	protected override void SetData()

@@ -770,7 +770,7 @@ public abstract class BaseTileMap : MonoBehaviour
 				tmpSpawn.cachedTransform.localScale = new Vector3(-1, 1, 1);
 			}
 			
-			if (tmpSpawn.applianceType == BaseAppliance.ApplianceType.Sideways)
+			if (tmpSpawn.isSideways)
 			{
 				tmpSpawn.cachedTransform.position = new Vector3(m_Columns[tmpColIndex].cachedTransform.position.x + m_ColumnWidth,
 				                                                tmpSpawn.cachedTransform.position.y + 100,
@@ -854,7 +854,7 @@ public abstract class BaseTileMap : MonoBehaviour
 		m_Appliances.Add(tmpSpawn);
 		tmpSpawn.isFalling = true;
 		
-		if (tmpSpawn.applianceType == BaseAppliance.ApplianceType.Sideways)
+		if (tmpSpawn.isSideways)
 		{
 			tmpSpawn.cachedTransform.position = new Vector3(m_Columns[m_Columns.Count - 1].cachedTransform.position.x + m_ColumnWidth,
 			                                                tmpSpawn.cachedTransform.position.y + 300,

@@ -87,9 +87,13 @@ public abstract class BaseCharacter : MonoBehaviour
    }
 
    public abstract void PlayAnimation( int animation, BaseCharacterQueuedAnimation.BaseCharacterQueuedAnimationDelegate animDelegate, float startDelay, float interpolationTime, int numLoops, BaseCharacterQueuedAnimation nextAnim, bool cancelCurrent );
-   public void PlayAnimation( int animation, BaseCharacterQueuedAnimation.BaseCharacterQueuedAnimationDelegate animDelegate, float startDelay, float interpolationTime, int numLoops, BaseCharacterQueuedAnimation nextAnim )
+   public void PlayAnimation( int animation, BaseCharacterQueuedAnimation.BaseCharacterQueuedAnimationDelegate animDelegate = null, float startDelay = 0f, float interpolationTime = 0.1f, int numLoops = -1, BaseCharacterQueuedAnimation nextAnim = null )
    {
       PlayAnimation( animation, animDelegate, startDelay, interpolationTime, numLoops, nextAnim, true );
+   }
+   public void PlayAnimation( int animation, BaseCharacterQueuedAnimation.BaseCharacterQueuedAnimationDelegate animDelegate ) //Plays once, so a given delegate is told when it completes
+   {
+      PlayAnimation( animation, animDelegate, 0f, 0.1f, 0, null, true );
    }
 
    public abstract void AnimationComplete( BaseCharacterQueuedAnimation animation );

@@ -12,7 +12,7 @@ public class BaseCharacterQueuedAnimation
    public delegate void BaseCharacterQueuedAnimationDelegate( BaseCharacterQueuedAnimation sender );
    public event BaseCharacterQueuedAnimationDelegate AnimationComplete;
 
-   public BaseCharacterQueuedAnimation( int animation, BaseCharacterQueuedAnimationDelegate animDelegate, float startDelay, float interpolationTime, int numLoops, BaseCharacterQueuedAnimation nextAnim )
+   public BaseCharacterQueuedAnimation( int animation, BaseCharacterQueuedAnimationDelegate animDelegate, float startDelay, float interpolationTime, int numLoops, BaseCharacterQueuedAnimation nextAnim = null )
    {
       this.animation = animation;
       this.startDelay = startDelay;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [ExecuteInEditMode]
-public class UK : BaseTileMap {
+public partial class UK : BaseTileMap {
 
     public UK()
     {

@@ -38,7 +38,7 @@ public class TileMapTile
 	{
 	}
 
-	public TileMapTile(TileMapCell parentCell, string spriteName, int spriteID, string atlasName, int atlasID, Texture2D texture)
+	public TileMapTile(TileMapCell parentCell, string spriteName, int spriteID, string atlasName, int atlasID, Texture2D texture = null)
 	{
 		this.m_ParentCell = parentCell;
 		this.m_SpriteName = spriteName;

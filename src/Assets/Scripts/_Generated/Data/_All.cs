@@ -256,6 +256,7 @@ public enum PigeonPart
 public enum ResetPoint
 {
 	TileWidth,
+	HalfTile = TileWidth,
 	ScreenWidth
 }
 public enum RichieAnimation

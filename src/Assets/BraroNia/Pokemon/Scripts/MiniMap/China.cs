@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [ExecuteInEditMode]
-public class China : BaseTileMap {
+public partial class China : BaseTileMap {
 
 	#region Implementation
 
