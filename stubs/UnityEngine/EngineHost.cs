@@ -30,10 +30,14 @@ namespace UnityEngine
 		public static List<string> openedUrls { get { return s_OpenedUrls; } }
 		public static List<string> screenshots { get { return s_Screenshots; } }
 
-		// Destroys everything (no messages) and clears scenes, resources, prefs, input and the recorded lists; time 0, screen 960x640,
+		// Destroys everything (the scene with OnDisable/OnDestroy, assets without messages) and clears scenes, resources, prefs, input and the recorded lists; time 0, screen 960x640,
 		// Random seeded with 0. Keeps log.
 		public static void Reset()
 		{
+			// The scene is unloaded first, as Unity does: OnDisable and OnDestroy run, so the scripts clear their static caches.
+			foreach( GameObject go in GameObject.s_All.ToArray() )
+				if( !go.m_Destroyed && !go.m_IsAsset && go.transform.parent == null )
+					go.DestroyNow();
 			foreach( GameObject go in GameObject.s_All )
 			{
 				foreach( Component c in go.m_Components )
