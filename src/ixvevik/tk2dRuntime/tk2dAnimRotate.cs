@@ -86,7 +86,7 @@ public class tk2dAnimRotate : tk2dAnimation
 	
 		foreach (tk2dPause p in this.m_Pauses)
 		{
-			if (p.triggerEvent == TriggerEvent.FixedUpdate) this.m_PauseTime = p.pauseDuration;
+			if (p.triggerEvent == TriggerEvent.Update) this.m_PauseTime = p.pauseDuration;
 		}
 	}
 

@@ -115,9 +115,9 @@ public abstract class tk2dAnimation
 	protected int m_LoopCount = -1;
 	protected int m_LoopsRemaining = -1;
 	protected EasingDirection m_EasingDirection = EasingDirection.In;
-	protected tk2dAnimationCallback[] m_Callbacks;
+	protected tk2dAnimationCallback[] m_Callbacks = new tk2dAnimationCallback[0];
 	protected float m_PauseTime;
-	protected tk2dPause[] m_Pauses;
+	protected tk2dPause[] m_Pauses = new tk2dPause[0];
 	protected bool m_Enabled = true;
 	
 	protected tk2dAnimation() {}
@@ -175,7 +175,6 @@ public abstract class tk2dAnimation
 		}
 		this.m_Time = 0;
 		this.m_AnimateForward = true;
-		this.m_LoopsRemaining = m_LoopCount;
 	}
 
 	public virtual void Pause()
@@ -242,7 +241,7 @@ public abstract class tk2dAnimation
 		if (m_LoopCount > 0)
 		{
 			m_LoopsRemaining--;
-			if (m_LoopsRemaining < 0) OnComplete();
+			if (m_LoopsRemaining < 0) { m_Enabled = false; OnComplete(); }
 		}
 	}
 

@@ -66,7 +66,7 @@ public static class tk2dEasing
 				return (end - start) * (percentage * percentage * percentage + 1) + start;
 			case EasingDirection.InOut:
 				percentage /= 0.5f;
-				if (percentage / 2 < 1) return (end - start) / 2 * percentage * percentage * percentage + start;
+				if (percentage < 1) return (end - start) / 2 * percentage * percentage * percentage + start;
 				percentage -= 2;
 				return (end - start) / 2 * (percentage * percentage * percentage + 2) + start;
 			default: return ((end - start) * percentage * percentage * percentage) + start;
@@ -146,6 +146,7 @@ public static class tk2dEasing
 	{
 		float distance;
 		float adjustedStart = start;
+		if (direction == EasingDirection.InOut) return percentage < 0.5f ? EaseBounce(EasingDirection.In, start, (start + end) / 2f, percentage * 2f) : EaseBounce(EasingDirection.Out, (start + end) / 2f, end, percentage * 2f - 1f);
 		switch (direction)
 		{
 			case EasingDirection.Out:
@@ -164,6 +165,7 @@ public static class tk2dEasing
 				break;
 			default:
 				percentage = 1f - percentage;
+				end -= start;
 				start = 0f;
 				break;
 		}
@@ -208,7 +210,7 @@ public static class tk2dEasing
 		if (percentage == 0) return start;
 		if (direction == EasingDirection.InOut)
 		{
-			if (percentage == 0.5f) return end;
+			if (percentage == 0.5f) return (start + end) / 2f;
 			else if (percentage == 1f) return end;
 		}
 		
@@ -218,9 +220,9 @@ public static class tk2dEasing
 				return ((amplitude) * Mathf.Pow(2, -10f * percentage) * Mathf.Sin((percentage - s) * (2f * Mathf.PI) / period)) + (end - start) + start;
 			case EasingDirection.InOut:
 				if (percentage < 0.5f)
-					return -0.5f * ((amplitude) * Mathf.Pow(2, 10f * (percentage - 1)) * Mathf.Sin(((period - s) * (2f * Mathf.PI)) / period)) + start;
+					return -0.5f * ((amplitude) * Mathf.Pow(2, 10f * (percentage * 2f - 1f)) * Mathf.Sin(((percentage * 2f - 1f - s) * (2f * Mathf.PI)) / period)) + start;
 				else
-					return (amplitude) * Mathf.Pow(2, -10f * (period - 1)) * Mathf.Sin(((t - s) * (2f * Mathf.PI)) / period) * 0.5f + (end - start) + start;
+					return (amplitude) * Mathf.Pow(2, -10f * (percentage * 2f - 1f)) * Mathf.Sin(((percentage * 2f - 1f - s) * (2f * Mathf.PI)) / period) * 0.5f + (end - start) + start;
 			default:
 				return -((amplitude) * Mathf.Pow(2, 10f * (percentage - 1)) * Mathf.Sin(((t - s) * (2f * Mathf.PI)) / period)) + start;
 		}

@@ -120,7 +120,7 @@ int buttonPressedSpriteId = -1;
 	public bool isToggleButton = false;
 	public bool isToggled;	
 	public bool cannotUntoggle = false;
-	public tk2dButton[] buttonsToUntoggle;
+	public tk2dButton[] buttonsToUntoggle = new tk2dButton[0];
 	
 	bool m_IsHovered = false;
 	
@@ -619,7 +619,7 @@ int buttonPressedSpriteId = -1;
 			if (buttonUpSpriteId == -1 && !buttonUpSprite.Equals(string.Empty))
 				buttonUpSpriteId = cachedSprite.GetSpriteIdByName(buttonUpSprite);
 
-			isToggled = !isToggled;
+			isToggled = true;
 			if ((isToggled && buttonDownSpriteId == -1) || (!isToggled && buttonUpSpriteId == -1))
 			{
 				cachedRenderer.enabled = false;

@@ -111,7 +111,7 @@ public class tk2dSlider : tk2dGuiElement
             int num = -1;
             for (int i = 0; i < m_Parts.Length; ++i)
             {
-                if (clickPos.x > (cachedParts[i].cachedTransform.position.x - cachedParts[i].size.x / 2))
+                if (clickPos.x > (cachedParts[i].cachedTransform.position.x - cachedParts[i].size.x))
                 {
                     num = i;
                 }
@@ -192,7 +192,7 @@ public class tk2dSlider : tk2dGuiElement
 
                         s.cachedTransform.position = Vector3.zero;
 
-                        s.cachedTransform.localPosition = new Vector3(i * (s.size.x + (s.size.x * spacingPercentOfWidth)), 0, 0);
+                        s.cachedTransform.localPosition = new Vector3(i * 2 * (s.size.x + (s.size.x * spacingPercentOfWidth)), 0, 0);
 
                         s.Build();
                         s.enabled = false;
@@ -213,7 +213,7 @@ public class tk2dSlider : tk2dGuiElement
         {
             if (m_Width == 0)
             {
-                m_Width = (cachedParts[numberOfMarkers - 1].size.x + (cachedParts[numberOfMarkers - 1].size.x * spacingPercentOfWidth)) * (numberOfMarkers + 1);
+                m_Width = (cachedParts[numberOfMarkers - 1].size.x + (cachedParts[numberOfMarkers - 1].size.x * spacingPercentOfWidth)) * 2 * (numberOfMarkers + 1);
             }
 
             return m_Width;
@@ -382,7 +382,7 @@ public class tk2dSlider : tk2dGuiElement
 
         if (disableRendererAfter)
         {
-            renderer.enabled = false;
+            foreach (tk2dSprite sprite in cachedParts) sprite.cachedRenderer.enabled = false;
         }
     }
 

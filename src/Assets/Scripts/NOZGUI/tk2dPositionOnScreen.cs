@@ -61,7 +61,7 @@ public class tk2dPositionOnScreen : MonoBehaviour
 			
 		foreach(tk2dBaseSprite s in sprites)
 		{		
-			float spriteY = cachedTransform.position.y - s.cachedTransform.position.y + s.GetSpriteUpperLeft().y;
+			float spriteY = s.GetSpriteUpperLeft().y - cachedTransform.position.y;
 			
 			if(spriteY > y)
 			{
@@ -83,7 +83,7 @@ public class tk2dPositionOnScreen : MonoBehaviour
 			
 		foreach(tk2dBaseSprite s in sprites)
 		{		
-			float spriteY = cachedTransform.position.y - s.cachedTransform.position.y + s.GetSpriteLowerRight().y;
+			float spriteY = s.GetSpriteLowerRight().y - cachedTransform.position.y;
 				
 			if(spriteY < y)
 			{
@@ -105,7 +105,7 @@ public class tk2dPositionOnScreen : MonoBehaviour
 			
 		foreach(tk2dBaseSprite s in sprites)
 		{		
-			float spriteX = cachedTransform.position.x - s.cachedTransform.position.x + s.GetSpriteUpperLeft().x;
+			float spriteX = s.GetSpriteUpperLeft().x - cachedTransform.position.x;
 			
 			if(spriteX < x)
 			{
@@ -127,7 +127,7 @@ public class tk2dPositionOnScreen : MonoBehaviour
 			
 		foreach(tk2dBaseSprite s in sprites)
 		{		
-			float spriteX = cachedTransform.position.x - s.cachedTransform.position.x + s.GetSpriteLowerRight().x;
+			float spriteX = s.GetSpriteLowerRight().x - cachedTransform.position.x;
 			
 			if(spriteX > x)
 			{
@@ -226,7 +226,7 @@ public class tk2dPositionOnScreen : MonoBehaviour
 			
 			float spriteWidth = Mathf.Abs(Mathf.Max(leftC, rightC) - Mathf.Min(leftC, rightC));
 			
-			return new Vector2(-(spriteWidth / 2f), 0f);
+			return new Vector2(leftC + (spriteWidth / 2f), 0f);
 		case ScreenAnchor.Right:
 			return new Vector2(GetRightPoint(sprites), 0f);
 		case ScreenAnchor.UpperLeft:
@@ -234,11 +234,11 @@ public class tk2dPositionOnScreen : MonoBehaviour
 		case ScreenAnchor.UpperCenter:
 			float spriteWidthUC = Mathf.Abs(Mathf.Max(GetLeftPoint(sprites), GetRightPoint(sprites)) - Mathf.Min(GetLeftPoint(sprites), GetRightPoint(sprites)));
 			
-			return new Vector2(-(spriteWidthUC / 2f), GetUpperPoint(sprites));
+			return new Vector2(GetLeftPoint(sprites) + (spriteWidthUC / 2f), GetUpperPoint(sprites));
 		case ScreenAnchor.UpperRight:
 			float spriteWidthUR = Mathf.Abs(Mathf.Max(GetLeftPoint(sprites), GetRightPoint(sprites)) - Mathf.Min(GetLeftPoint(sprites), GetRightPoint(sprites)));
 			
-			return new Vector2(-spriteWidthUR, GetUpperPoint(sprites));
+			return new Vector2(GetLeftPoint(sprites) + spriteWidthUR, GetUpperPoint(sprites));
 		case ScreenAnchor.MiddleLeft:
 			float lowerML = GetLowerPoint(sprites);
 			float upperML = GetUpperPoint(sprites);
@@ -254,7 +254,7 @@ public class tk2dPositionOnScreen : MonoBehaviour
 			float diffMC = lowerMC - upperMC;
 			float spriteWidthMC = Mathf.Abs(Mathf.Max(leftMC, rightMC) - Mathf.Min(leftMC, rightMC));
 			
-			return new Vector2(-(spriteWidthMC / 2f), upperMC + (diffMC / 2f));
+			return new Vector2(leftMC + (spriteWidthMC / 2f), upperMC + (diffMC / 2f));
 		case ScreenAnchor.MiddleRight:
 			float lowerMR = GetLowerPoint(sprites);
 			float upperMR = GetUpperPoint(sprites);
@@ -264,17 +264,17 @@ public class tk2dPositionOnScreen : MonoBehaviour
 			float diffMR = lowerMR - upperMR;
 			float spriteWidthMR = Mathf.Abs(Mathf.Max(leftMR, rightMR) - Mathf.Min(leftMR, rightMR));
 			
-			return new Vector2(-spriteWidthMR, upperMR + (diffMR / 2f));
+			return new Vector2(leftMR + spriteWidthMR, upperMR + (diffMR / 2f));
 		case ScreenAnchor.LowerLeft:
 			return new Vector2(GetLeftPoint(sprites), GetLowerPoint(sprites));
 		case ScreenAnchor.LowerCenter:
 			float spriteWidthLC = Mathf.Abs(Mathf.Max(GetLeftPoint(sprites), GetRightPoint(sprites)) - Mathf.Min(GetLeftPoint(sprites), GetRightPoint(sprites)));
 			
-			return new Vector2(-(spriteWidthLC / 2f), GetLowerPoint(sprites));
+			return new Vector2(GetLeftPoint(sprites) + (spriteWidthLC / 2f), GetLowerPoint(sprites));
 		case ScreenAnchor.LowerRight:
 			float spriteWidthLR = Mathf.Abs(Mathf.Max(GetLeftPoint(sprites), GetRightPoint(sprites)) - Mathf.Min(GetLeftPoint(sprites), GetRightPoint(sprites)));
 			
-			return new Vector2(-spriteWidthLR, GetLowerPoint(sprites));
+			return new Vector2(GetLeftPoint(sprites) + spriteWidthLR, GetLowerPoint(sprites));
 		case ScreenAnchor.CustomX:
 			float leftCX = GetLeftPoint(sprites);
 			float rightCX = GetRightPoint(sprites);
@@ -311,11 +311,11 @@ public class tk2dPositionOnScreen : MonoBehaviour
 		
 		if(logInfo)
 		{
-			Debug.Log(new Vector3(PosToadd.x + PosToRemove.x, PosToadd.y + PosToRemove.y, cachedTransform.position.z) + ", " + PosToRemove);
+			Debug.Log(new Vector3(PosToadd.x - PosToRemove.x, PosToadd.y - PosToRemove.y, cachedTransform.position.z) + ", " + PosToRemove);
 			logInfo = false;
 		}
 		
-		cachedTransform.position = new Vector3(PosToadd.x + PosToRemove.x, PosToadd.y + PosToRemove.y, cachedTransform.position.z);
+		cachedTransform.position = new Vector3(PosToadd.x - PosToRemove.x, PosToadd.y - PosToRemove.y, cachedTransform.position.z);
 	}
 	
 	public Transform cachedTransform

@@ -168,6 +168,7 @@ public class tk2dSpriteBiCurve : MonoBehaviour
     List<tk2dBiCurveBar> bars = new List<tk2dBiCurveBar>();
 
     void Awake() {
+        cachedTransform = gameObject.transform;
         RandomizeCurve();
     }
     protected void UpdateMaterial() {
@@ -243,7 +244,7 @@ public class tk2dSpriteBiCurve : MonoBehaviour
     // Create the original list of movable bars filling the full screen and a bit more
     protected void CleanCreateBars() {
         // create a full screen curve plus an extra step
-        numPoints = Mathf.CeilToInt((float)(_curveWidth/_xIncrement)) + 1;
+        numPoints = Mathf.CeilToInt((float)_curveWidth/_xIncrement) + 1;
         if (numPoints <= 1)
             return;
         Transform[] childTransforms = cachedTransform.GetComponentsInChildren<Transform>();

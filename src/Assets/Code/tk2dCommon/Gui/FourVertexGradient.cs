@@ -34,7 +34,7 @@ public class FourVertexGradient : tk2dGuiElement
 	private static Material s_WhiteMaterial = null;
 	private bool m_IsSetup = false;
 
-	public Color color { get { return _color1; } set { if (value != _color1) { _color1 = value; UpdateColors(); } } }
+	public Color color { get { return _color1; } set { if (value != _color1 || value != _color2) { _color1 = _color2 = value; UpdateColors(); } } }
 	public Color color1 { get { return _color1; } set { if (value != _color1) { _color1 = value; UpdateColors(); } } } 
 	public Color color2 { get { return _color2; } set { if (value != _color2) { _color2 = value; UpdateColors(); } } } 
 	public Vector3 scale { get { return _scale; } set { if (value != _scale) { _scale = value; UpdateVertices(); } } }

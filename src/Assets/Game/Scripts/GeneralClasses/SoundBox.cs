@@ -21,7 +21,7 @@ using Object = UnityEngine.Object;
 		
 		#region UnityMessages
 
-		private void Start()
+		private void Awake()
 		{
 			if (soundEffectKeys.Count != soundEffectVals.Count || musicKeys.Count != musicVals.Count)
 			{

@@ -294,18 +294,18 @@ public class tk2dScrollView : tk2dGuiElement
 	{
 		if(!dontScrollTransform)
 		{
-			if( (Mathf.Abs(Mathf.Abs(lastTriggerPos.x) - Mathf.Abs(cachedTransform.position.x))) >= Mathf.Abs(triggerScrollDistance.x) ||
-				(Mathf.Abs(Mathf.Abs(lastTriggerPos.y) - Mathf.Abs(cachedTransform.position.y))) >= Mathf.Abs(triggerScrollDistance.y) )
+			if( (Mathf.Abs(lastTriggerPos.x - cachedTransform.position.x)) >= Mathf.Abs(triggerScrollDistance.x) ||
+				(Mathf.Abs(lastTriggerPos.y - cachedTransform.position.y)) >= Mathf.Abs(triggerScrollDistance.y) )
 			{
 				lastDirection = 
-				lastTriggerPos.x < cachedTransform.position.x  && lastTriggerPos.y == cachedTransform.position.y ? Direction.Left :
-				lastTriggerPos.x > cachedTransform.position.x  && lastTriggerPos.y == cachedTransform.position.y ? Direction.Right :
+				lastTriggerPos.x < cachedTransform.position.x  && lastTriggerPos.y == cachedTransform.position.y ? Direction.Right :
+				lastTriggerPos.x > cachedTransform.position.x  && lastTriggerPos.y == cachedTransform.position.y ? Direction.Left :
 				lastTriggerPos.x == cachedTransform.position.x && lastTriggerPos.y < cachedTransform.position.y ? Direction.Up :
 				lastTriggerPos.x == cachedTransform.position.x && lastTriggerPos.y > cachedTransform.position.y ? Direction.Down :
-				lastTriggerPos.x < cachedTransform.position.x  && lastTriggerPos.y < cachedTransform.position.y ? Direction.UpLeft :
-				lastTriggerPos.x > cachedTransform.position.x  && lastTriggerPos.y < cachedTransform.position.y ? Direction.UpRight :
-				lastTriggerPos.x < cachedTransform.position.x  && lastTriggerPos.y > cachedTransform.position.y ? Direction.DownLeft :
-				lastTriggerPos.x > cachedTransform.position.x  && lastTriggerPos.y > cachedTransform.position.y ? Direction.DownRight :
+				lastTriggerPos.x < cachedTransform.position.x  && lastTriggerPos.y < cachedTransform.position.y ? Direction.UpRight :
+				lastTriggerPos.x > cachedTransform.position.x  && lastTriggerPos.y < cachedTransform.position.y ? Direction.UpLeft :
+				lastTriggerPos.x < cachedTransform.position.x  && lastTriggerPos.y > cachedTransform.position.y ? Direction.DownRight :
+				lastTriggerPos.x > cachedTransform.position.x  && lastTriggerPos.y > cachedTransform.position.y ? Direction.DownLeft :
 				lastDirection;
 				
 				if(ScrollViewAutoFireEvent != null) { ScrollViewAutoFireEvent(this); }
@@ -313,18 +313,18 @@ public class tk2dScrollView : tk2dGuiElement
 			}
 		}else
 		{
-			if( (Mathf.Abs(Mathf.Abs(lastTriggerPos.x) - Mathf.Abs(scrolledAmount.x))) >= Mathf.Abs(triggerScrollDistance.x) ||
-				(Mathf.Abs(Mathf.Abs(lastTriggerPos.y) - Mathf.Abs(scrolledAmount.y))) >= Mathf.Abs(triggerScrollDistance.y) )
+			if( (Mathf.Abs(lastTriggerPos.x - scrolledAmount.x)) >= Mathf.Abs(triggerScrollDistance.x) ||
+				(Mathf.Abs(lastTriggerPos.y - scrolledAmount.y)) >= Mathf.Abs(triggerScrollDistance.y) )
 			{
 				lastDirection = 
-				lastTriggerPos.x < scrolledAmount.x  && lastTriggerPos.y == scrolledAmount.y ? Direction.Left :
-				lastTriggerPos.x > scrolledAmount.x  && lastTriggerPos.y == scrolledAmount.y ? Direction.Right :
+				lastTriggerPos.x < scrolledAmount.x  && lastTriggerPos.y == scrolledAmount.y ? Direction.Right :
+				lastTriggerPos.x > scrolledAmount.x  && lastTriggerPos.y == scrolledAmount.y ? Direction.Left :
 				lastTriggerPos.x == scrolledAmount.x && lastTriggerPos.y < scrolledAmount.y ? Direction.Up :
 				lastTriggerPos.x == scrolledAmount.x && lastTriggerPos.y > scrolledAmount.y ? Direction.Down :
-				lastTriggerPos.x < scrolledAmount.x  && lastTriggerPos.y < scrolledAmount.y ? Direction.UpLeft :
-				lastTriggerPos.x > scrolledAmount.x  && lastTriggerPos.y < scrolledAmount.y ? Direction.UpRight :
-				lastTriggerPos.x < scrolledAmount.x  && lastTriggerPos.y > scrolledAmount.y ? Direction.DownLeft :
-				lastTriggerPos.x > scrolledAmount.x  && lastTriggerPos.y > scrolledAmount.y ? Direction.DownRight :
+				lastTriggerPos.x < scrolledAmount.x  && lastTriggerPos.y < scrolledAmount.y ? Direction.UpRight :
+				lastTriggerPos.x > scrolledAmount.x  && lastTriggerPos.y < scrolledAmount.y ? Direction.UpLeft :
+				lastTriggerPos.x < scrolledAmount.x  && lastTriggerPos.y > scrolledAmount.y ? Direction.DownRight :
+				lastTriggerPos.x > scrolledAmount.x  && lastTriggerPos.y > scrolledAmount.y ? Direction.DownLeft :
 				lastDirection;
 			
 				if(ScrollViewAutoFireEvent != null) { ScrollViewAutoFireEvent(this); }

@@ -31,7 +31,7 @@ using Object = UnityEngine.Object;
 		
 		#region UnityMessages
 
-		private void Start()
+		private void Awake()
 		{
 			s_Inst = this;
 			
