@@ -30,6 +30,7 @@ public static class Player
 			Console.WriteLine("no builder for MainMenuScene yet: nothing to show");
 			return;
 		}
+		EngineHost.LoadScene("MenuTransition");
 		EngineHost.LoadScene("MainMenuScene");
 		GameObject.Find("MainMenuScene/MainMenu").SendMessage("AppearAndEnable");
 		EngineHost.Frame();
@@ -123,7 +124,9 @@ public static class Player
 			Console.WriteLine("  " + path + ": not found");
 			return false;
 		}
+		// A screen point has no depth: Input.mousePosition.z is 0, as in Unity
 		point = EngineHost.ScreenPointOf(target);
+		point.z = 0f;
 		return true;
 	}
 

@@ -74,7 +74,7 @@ public class ScoresMenu : MonoBehaviour
     {
         yield return StartCoroutine(cachedPreviousScoreTexts[4].coColour(cachedPreviousScoreTexts[4].color.r, cachedPreviousScoreTexts[4].color.g, cachedPreviousScoreTexts[4].color.b, 0f, 0.4f));
         string spaces = "             ";
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < 10 && i < scores.Length; i++)
         {
             cachedPreviousScoreTexts[i].color = new Color(cachedPreviousScoreTexts[i].color.r, cachedPreviousScoreTexts[i].color.g, cachedPreviousScoreTexts[i].color.b, 0f);
             if (scores[i].name.Contains("\n"))

@@ -770,7 +770,7 @@ public class LevelSelectWorld : MonoBehaviour
 	{
 		WorldZone tempRef = m_SelectedWorldZone;
 		m_TargettedWorldZone = tempRef;
-		cachedPlayButton.enabled = !(tempRef.isLocked);
+		cachedPlayButton.enabled = !(tempRef.isLocked) && !m_LeavingScene;
 		
 		// New drag movement system
 		// Gets the world position of the mouse click

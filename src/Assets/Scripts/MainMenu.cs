@@ -399,6 +399,7 @@ public class MainMenu : MonoBehaviour {
       cachedBodyPartsAnim.enabled = true;
       cachedHeadAnim.enabled = true;
       cachedLogoAnim.enabled = true;
+      foreach (Orb orb in cachedOrbs) { orb.shouldAnimatePosition = true; } // The Orbs bob again
       
       // Show the buttons
       foreach (tk2dButton button in cachedButtons) {

@@ -386,7 +386,7 @@ public class LevelSelectZone : MonoBehaviour
         }
 
 
-        locationParent.FindChild("Title").GetComponent<tk2dSprite>().cachedRenderer.enabled = false;
+        cachedTransform.FindChild("Title").GetComponent<tk2dSprite>().cachedRenderer.enabled = false;
 
         tk2dSprite scrollPic = locationParent.FindChild("BG").GetComponent<tk2dSprite>();
         scrollPic.cachedRenderer.enabled = false;

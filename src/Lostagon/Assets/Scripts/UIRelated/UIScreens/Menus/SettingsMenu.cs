@@ -219,10 +219,10 @@ public class SettingsMenu : MonoBehaviour
         if (SoundManager.Current)
         {
             cachedMusicVolSlider.SliderChangedEvent += MusicVolChanged;
-            cachedMusicVolSlider.SetSelectedNum(Mathf.FloorToInt(cachedMusicVolSlider.numberOfMarkers * SoundManager.Current.musicVolume));
+            cachedMusicVolSlider.SetSelectedNum(Mathf.RoundToInt(cachedMusicVolSlider.numberOfMarkers * SoundManager.Current.musicVolume) - 1);
 
             cachedEffectsVolSlider.SliderChangedEvent += SoundEffectVolChanged;
-            cachedEffectsVolSlider.SetSelectedNum(Mathf.FloorToInt(cachedEffectsVolSlider.numberOfMarkers * SoundManager.Current.soundEffectVolume));
+            cachedEffectsVolSlider.SetSelectedNum(Mathf.RoundToInt(cachedEffectsVolSlider.numberOfMarkers * SoundManager.Current.soundEffectVolume) - 1);
         }
     }
 
