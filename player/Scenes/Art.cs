@@ -4,10 +4,11 @@ using UnityEngine;
 // text meshes and colliders that the scenes' objects carry, as the editor would have set them up.
 public static class Art
 {
-	// A collection named NAME with one blank WIDTH x HEIGHT sprite per name, kept out of the scene as an asset.
+	// A collection named NAME with one blank WIDTH x HEIGHT sprite per name, kept out of the scene as an asset (Resources "SpriteCollections/NAME").
 	public static tk2dSpriteCollectionData Collection(string name, float width, float height, params string[] sprites)
 	{
-		tk2dSpriteCollectionData data = EngineHost.BuildPrefab("SpriteCollections/" + name, () => new GameObject(name)).AddComponent<tk2dSpriteCollectionData>();
+		tk2dSpriteCollectionData data = EngineHost.BuildPrefab(null, () => new GameObject(name)).AddComponent<tk2dSpriteCollectionData>();
+		EngineHost.RegisterResource("SpriteCollections/" + name, data);	// the maps load the collection itself
 		data.spriteDefinitions = new tk2dSpriteDefinition[sprites.Length];
 		for (int i = 0; i < sprites.Length; ++i)
 		{

@@ -5,6 +5,7 @@ public static partial class Scenes
 {
 	public static void RegisterAll()
 	{
+		RegisterGameScene();
 		RegisterMenus();
 	}
 }

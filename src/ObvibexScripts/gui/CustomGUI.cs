@@ -666,7 +666,9 @@ public class CustomGUI : MonoBehaviour
 			highScore = saveLevelData.levelScore;
 		}
 		
-		SavedGameManager.Inst.currentSave.SetDataForLevel(level, currScore, cachedInfoOrbManager.orbCollected, true);
+		bool[] orbsFound = (bool[])cachedInfoOrbManager.orbCollected.Clone();
+		for(int i = 0; saveLevelData != null && i < orbsFound.Length && i < saveLevelData.orbsCollected.Length; i++) { orbsFound[i] |= saveLevelData.orbsCollected[i]; }	// orbs found in an earlier play stay found
+		SavedGameManager.Inst.currentSave.SetDataForLevel(level, Mathf.Max(currScore, highScore), orbsFound, true);	// a lower score keeps the best
 
 		if(level != SaveGame.s_FinalLevel)
 		{

@@ -358,7 +358,7 @@ public abstract class BaseTileMap : MonoBehaviour
 		}
 		
 		Destroy(text1Obj);
-		StartCoroutine(this.coAnimText3());
+		StartCoroutine(this.coAnimText2());
 	}
 
 	private IEnumerator coAnimText2()
@@ -459,11 +459,12 @@ public abstract class BaseTileMap : MonoBehaviour
 
 	private void ClosedButtonPressed(tk2dButton sender)
 	{
+		if(sender.gameObject != closeButton) return; // an earlier text's faded button
 		this.textNum = this.textNum+1;
 		if(this.textNum == 1) {
 			this.StopAllCoroutines();
 			StartCoroutine(this.coCloseButton());
-			StartCoroutine(this.coAnimText3());
+			StartCoroutine(this.coAnimText2());
 		}
 
 		if(this.textNum == 2) {

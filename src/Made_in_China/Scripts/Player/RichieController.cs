@@ -250,6 +250,7 @@ public class RichieController : BaseCharacterController
         transformToMove = cachedTileMap.cachedCells;
 
         m_AbsoluteGround = cachedTileMap.isGroundCollidable ? -cachedTransform.localPosition.y + cachedTileMap.cachedGroundY * 2 + 75 : cachedCamera.orthographicSize - cachedTileMap.minY;
+        collideWithAbsoluteGround = cachedTileMap.isGroundCollidable;
 
         if(cachedShadow && cachedTileMap.GetType() == typeof(China)){
             cachedShadow.cachedRenderer.enabled = false;
@@ -1118,6 +1119,8 @@ public class RichieController : BaseCharacterController
 							Idle();
 						}
                         cachedTransform.position = new Vector3(1024, cachedTransform.position.y, cachedTransform.position.z);
+                        End(); // reached the map's right end: the level is done
+                        cachedGUI.ShowWellDone();
                     }
                 }
                 else if (cachedTransform.position.x - m_MoveSpeed / (1f / Time.deltaTime) <= 0)

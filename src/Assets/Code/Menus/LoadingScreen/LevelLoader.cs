@@ -61,6 +61,7 @@ public class LevelLoader : MonoBehaviour {
 		m_TileMap.cachedTransform.parent = cachedTransform.parent;
 		m_TileMap.cachedTransform.localPosition = Vector3.zero;
 		m_TileMap.cachedGUI.level = levelToLoad;
+		((RichieController)m_TileMap.cachedCharacter.cachedController).SetCostumeForLevel(levelToLoad);
 
 		if(isCustomBuild)
 		{
@@ -73,6 +74,17 @@ public class LevelLoader : MonoBehaviour {
 		{
 			m_TileMap.Build();
 		}
+		StartCoroutine(coStartCharacter());
+	}
+
+	// Richie's controller moves the map's cells: it starts once the map has built them
+	private IEnumerator coStartCharacter()
+	{
+		while(!m_TileMap.isReady)
+		{
+			yield return 0;
+		}
+		m_TileMap.cachedCharacter.cachedController.enabled = true;
 	}
 
 	// Back from a mini game: count down, then let the level go on

@@ -157,7 +157,7 @@ using Object = UnityEngine.Object;
 				}
 			}
 			
-			SetDataForLevel(returnLevel, 0, new bool[5], true);
+			SetDataForLevel(returnLevel, GetDataForLevel(returnLevel).levelScore, GetDataForLevel(returnLevel).orbsCollected, true);	// an already played next level keeps its play
 			switch (returnLevel)
 			{
 			case Level.Belgium:

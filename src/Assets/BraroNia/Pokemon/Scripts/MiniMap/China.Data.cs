@@ -51,7 +51,7 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
 					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
@@ -60,7 +60,7 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
 					new TileInfo(new Vector3(0f, 0f, 0f), TileAnchor.UpperLeft, TileAnchor.LowerLeft)
@@ -71,7 +71,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "A typical coal fired power station needs 3 million tonnes of coal each year whilst a similar sized nuclear power station needs just 25 tonnes of uranium fuel!")
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -81,7 +81,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -91,7 +91,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -101,7 +101,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -112,7 +112,7 @@ public partial class China
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "1 nuclear fuel pellet about the size of the end of your little finger will generate the same amount of electricity as approximately 1 tonne of coal.")
 				}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -122,7 +122,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -130,14 +130,14 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{})
+				new TileMapRow(300, new TileInfo[]{})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -149,7 +149,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -157,7 +157,7 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -165,7 +165,7 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
 					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
@@ -177,7 +177,7 @@ public partial class China
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "If you used only nuclear fuelled electricity throughout your life, the high level nuclear waste produced would be about the size of a tennis ball.")
 				}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -187,7 +187,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -195,7 +195,7 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -205,7 +205,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -215,7 +215,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -225,7 +225,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, "Portal", false, false, false, false, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter, "DragonChase")
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -233,7 +233,7 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -244,7 +244,7 @@ public partial class China
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "At NORRANOR, we supply enriched uranium for nuclear power generation using our world leading centrifuge technology.")
 				}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -254,7 +254,7 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
@@ -262,7 +262,7 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
 					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
@@ -271,7 +271,7 @@ public partial class China
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
+				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
