@@ -7,5 +7,6 @@ public static partial class Scenes
 	{
 		RegisterGameScene();
 		RegisterMenus();
+		RegisterTrailer();
 	}
 }

@@ -334,7 +334,7 @@ public class Trailer : MonoBehaviour
         tk2dSprite chinaTitle = zone.cachedTransform.FindChild("China/Title").GetComponent<tk2dSprite>();
         tk2dSprite usa = zone.cachedTransform.FindChild("USA/BG").GetComponent<tk2dSprite>();
         tk2dSprite usaTitle = zone.cachedTransform.FindChild("USA/Title").GetComponent<tk2dSprite>();
-        tk2dSprite fade = zone.cachedTransform.FindChild("ZonePopup/BGFade").GetComponent<tk2dSprite>();
+        FourVertexGradient fade = zone.cachedTransform.FindChild("ZonePopup/BGFade").GetComponent<FourVertexGradient>();
         tk2dSprite europe = zone.cachedTransform.FindChild("Europe/BG").GetComponent<tk2dSprite>();
         tk2dSprite europeTitle = zone.cachedTransform.FindChild("Europe/Title").GetComponent<tk2dSprite>();
         tk2dSprite[] clouds = zone.cachedTransform.FindChild("Clouds").GetComponentsInChildren<tk2dSprite>();
@@ -490,7 +490,7 @@ public class Trailer : MonoBehaviour
 
             page8.localPosition = new Vector3(page8.localPosition.x, page8.localPosition.y, page8.localPosition.z + 50f);
             zone.DisappearAndDisable(WorldLocation.Europe);
-            zone.cachedTransform.FindChild("ZonePopup/BGFade").GetComponent<tk2dSprite>().cachedRenderer.enabled = false;
+            zone.cachedTransform.FindChild("ZonePopup/BGFade").GetComponent<FourVertexGradient>().cachedRenderer.enabled = false;
             zone.cachedTransform.FindChild("China/BG").GetComponent<tk2dSprite>().cachedRenderer.enabled = false;
             zone.cachedTransform.FindChild("China/Title").GetComponent<tk2dSprite>().cachedRenderer.enabled = false;
             zone.cachedTransform.FindChild("USA/BG").GetComponent<tk2dSprite>().cachedRenderer.enabled = false;
@@ -1567,7 +1567,7 @@ public class Trailer : MonoBehaviour
         Orb orb3 = world.cachedTransform.FindChild("Orbs/Orb3").GetComponent<Orb>();
         Collider grass = world.cachedTransform.FindChild("GrassBottom").collider;
         Collider dirt = world.cachedTransform.FindChild("DirtBottom").collider;
-        tk2dButton rightButton = page20.FindChild("GUI/RightButton").GetComponent<tk2dButton>();
+        tk2dButton rightButton = page20.FindChild("GUI/RightLeftTrans/RightButton").GetComponent<tk2dButton>();
         tk2dButton jumpButton = page20.FindChild("GUI/JumpButton").GetComponent<tk2dButton>();
         CustomGUI gui = page20.FindChild("GUI").GetComponent<CustomGUI>();
         InfoOrbManager orbManager = gui.cachedTransform.FindChild("Score/InfoBack").GetComponent<InfoOrbManager>();

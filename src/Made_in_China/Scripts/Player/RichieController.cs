@@ -245,6 +245,7 @@ public class RichieController : BaseCharacterController
 	private void OnEnable(){
         m_LayerMask = LayerMask.NameToLayer("Collidable");
         m_OtherCollidableLayerIndex = LayerMask.NameToLayer("OtherCollidable");    
+        if (cachedTileMap == null) { enabled = false; return; } // no level around him (the trailer moves him itself): nothing to drive
 
         rigidBodyToMove = cachedTileMap.cachedRigidbody;
         transformToMove = cachedTileMap.cachedCells;
