@@ -142,6 +142,7 @@ public class OrbMover : MonoBehaviour
 
 	void Start()
 	{
+		welldone = false;
 		StartCoroutine(coCreateOrbs());
 	}
 

@@ -63,6 +63,7 @@ public class MovementManager : MonoBehaviour
 	
 	private IEnumerator coHandleRichieSpeed()
 	{
+		yield return StartCoroutine(coAnimIn());
 		float oldSpeed = richieDragon.moveSpeed;
 		
 		float[] startBGSpeed = new float[]

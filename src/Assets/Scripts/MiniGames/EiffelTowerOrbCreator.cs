@@ -76,11 +76,11 @@ public class EiffelTowerOrbCreator : MonoBehaviour {
 
 	void GamePaused(tk2dButton sender)
 	{
-		m_LastOrb.Pause();
+		if(m_LastOrb) m_LastOrb.Pause();
 	}
 	void GameResumed(tk2dButton sender)
 	{
-		m_LastOrb.Resume();
+		if(m_LastOrb) m_LastOrb.Resume();
 	}
 
 	public void GameEnd()
@@ -105,7 +105,7 @@ public class EiffelTowerOrbCreator : MonoBehaviour {
 
 			Transform targetTrans = spawnablePlatforms[Random.Range(0, spawnablePlatforms.Length)];
 			float dist = (targetTrans.position - character.cachedTransform.position).sqrMagnitude;
-			while(dist < minDistanceFromChar)
+			while(dist < minDistanceFromChar * minDistanceFromChar)
 			{
 				targetTrans = spawnablePlatforms[Random.Range(0, spawnablePlatforms.Length)];
 				dist = (targetTrans.position - character.cachedTransform.position).sqrMagnitude;

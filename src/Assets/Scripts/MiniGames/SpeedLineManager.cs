@@ -125,6 +125,7 @@ public class SpeedLineManager : MonoBehaviour {
 					line.cachedRenderer.enabled = false;
 					m_LinesToReuse.Enqueue(line);
 					m_VisibleLines.Remove(line);
+					continue;
 				}
 
 				if(m_VisibleLines.Count - i > numberOfLines && !line.isAnimatingColour)

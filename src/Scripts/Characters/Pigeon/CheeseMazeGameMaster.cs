@@ -98,13 +98,6 @@ public class CheeseMazeGameMaster : MiniGameMaster
 		
 		cachedGUI.scoreForCurrentScene = m_NumberCollected * 1000;
 		
-		int score = 0;
-		if (int.TryParse(cachedGUI.cachedScoreNum.text, out score))
-		{
-			cachedGUI.cachedScoreNum.text = ""+Mathf.Max(score + CustomGUI.s_ScoreForBlueOrb, 0);
-			cachedGUI.cachedScoreNum.Commit();
-		}
-		
 		if (orb.isFinalOrb)
 		{
 			cachedCharController.enabled = false;

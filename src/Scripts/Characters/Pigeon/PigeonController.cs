@@ -265,6 +265,7 @@ public class PigeonController : MonoBehaviour
 				}
 			}
 		}
+		if (tmpTransforms.Count == 0) { tmpTransforms.AddRange(platforms); } // none ahead: any platform will do
 		Transform targetPlat = tmpTransforms[Random.Range(0, tmpTransforms.Count)]; // Choose a random Platform ahead of the pigeon
 		Vector3 pointToCarryTo = new Vector3(targetPlat.localPosition.x , targetPlat.localPosition.y + 200, cachedTransform.localPosition.z);										
 		yield return StartCoroutine(coFlyToPoint(pointToCarryTo));

@@ -141,6 +141,7 @@ public class DragonChaseGameMaster : MiniGameMaster
 		}
 
 		StartCoroutine(coAnimIn());
+		base.OnEnable();
 	}
 	
 	private void OrbCollected(Orb sender)

@@ -657,8 +657,8 @@ public class StatueOfLibertyController : BaseCharacterController
 					else
 					{
 						cachedGUI.ShowGameOverMiniGame();
-						Orb orb = GameObject.Find("Orb").GetComponent<Orb>();
-						orb.Pause();
+						Orb orb = GameObject.Find("Orb") ? GameObject.Find("Orb").GetComponent<Orb>() : null;
+						if (orb) orb.Pause();
 					}
 					cachedGUI.ShowGameOverMiniGame();
 					base.enabled = false;
@@ -800,7 +800,7 @@ public class StatueOfLibertyController : BaseCharacterController
 			{
 				float num2 = m_GroundTrans.position.x - m_GroundSize.x / 2f;
 				float num3 = m_GroundTrans.position.x + m_GroundSize.x / 2f;
-				float num4 = cachedTransform.position.x - m_CharWidth / 2f * ((!invertX) ? 1f : (-1f));
+				float num4 = cachedTransform.position.x + m_CharWidth / 2f;
 				float num5 = cachedTransform.position.x - m_CharWidth / 2f;
 				if ((num2 > num4 && !m_NextDirIsRight) || (num3 < num5 && m_NextDirIsRight))
 				{
