@@ -5,34 +5,12 @@ public partial class USA
 {
 	public override Dictionary<string, int>[] cachedSpriteData
 	{
-		get
-		{
-			if (s_SpriteData == null)
-			{
-				s_SpriteData = new Dictionary<string, int>[] {
-					new Dictionary<string, int> { { "Background", -1 }, { "Title", -1 }, { "Ground", -1 }, { "Platform", -1 } },
-					new Dictionary<string, int> { { "Bush", -1 } },
-					new Dictionary<string, int> { { "Green-orb", -1 }, { "Blue-orb", -1 }, { "Orb-flash", -1 }, { "Portal", -1 } }
-				};
-			}
-			return s_SpriteData;
-		}
+		get { return LoadSpriteData("Background", "Title", "Ground", "Platform"); }
 	}
 
 	public override tk2dSpriteCollectionData[] cachedSpriteCollectionsData
 	{
-		get
-		{
-			if (s_SpriteCollectionsData == null)
-			{
-				s_SpriteCollectionsData = new tk2dSpriteCollectionData[] {
-					Resources.Load("SpriteCollections/USA", typeof(tk2dSpriteCollectionData)) as tk2dSpriteCollectionData,
-					Resources.Load("SpriteCollections/Generic", typeof(tk2dSpriteCollectionData)) as tk2dSpriteCollectionData,
-					Resources.Load("SpriteCollections/Objects", typeof(tk2dSpriteCollectionData)) as tk2dSpriteCollectionData
-				};
-			}
-			return s_SpriteCollectionsData;
-		}
+		get { return LoadSpriteCollectionsData(); }
 	}
 
 	public override void Build()

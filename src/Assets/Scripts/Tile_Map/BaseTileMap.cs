@@ -159,6 +159,39 @@ public abstract class BaseTileMap : MonoBehaviour
 		}
 	}
 	
+	// The maps' generated data parts share these: the level's own atlas sprites (index 0), the generic props (1) and the objects (2)
+	protected Dictionary<string, int>[] LoadSpriteData(params string[] levelSprites)
+	{
+		if (s_SpriteData == null)
+		{
+			Dictionary<string, int> tmpLevelSprites = new Dictionary<string, int>();
+			foreach (string sprite in levelSprites)
+			{
+				tmpLevelSprites[sprite] = -1;
+			}
+			s_SpriteData = new Dictionary<string, int>[] {
+				tmpLevelSprites,
+				new Dictionary<string, int> { { "Bush", -1 } },
+				new Dictionary<string, int> { { "Green-orb", -1 }, { "Blue-orb", -1 }, { "Orb-flash", -1 }, { "Portal", -1 } }
+			};
+		}
+		return s_SpriteData;
+	}
+
+	// The level's own atlas (named as the map), the generic props and the objects, loaded as the game loads its assets
+	protected tk2dSpriteCollectionData[] LoadSpriteCollectionsData()
+	{
+		if (s_SpriteCollectionsData == null)
+		{
+			s_SpriteCollectionsData = new tk2dSpriteCollectionData[] {
+				Resources.Load("SpriteCollections/" + GetType().Name, typeof(tk2dSpriteCollectionData)) as tk2dSpriteCollectionData,
+				Resources.Load("SpriteCollections/Generic", typeof(tk2dSpriteCollectionData)) as tk2dSpriteCollectionData,
+				Resources.Load("SpriteCollections/Objects", typeof(tk2dSpriteCollectionData)) as tk2dSpriteCollectionData
+			};
+		}
+		return s_SpriteCollectionsData;
+	}
+	
 	protected IEnumerator CreateCells(TileMapColumn[] columns)
 	{
 		m_Cells = new GameObject("Cells").transform;
