@@ -146,23 +146,12 @@ public static class tk2dEasing
 	{
 		float distance;
 		float adjustedStart = start;
-		if (direction == EasingDirection.InOut) return percentage < 0.5f ? EaseBounce(EasingDirection.In, start, (start + end) / 2f, percentage * 2f) : EaseBounce(EasingDirection.Out, (start + end) / 2f, end, percentage * 2f - 1f);
 		switch (direction)
 		{
 			case EasingDirection.Out:
 				break;
 			case EasingDirection.InOut:
-				if (percentage < 0.5f)
-				{
-					percentage *= 2f;
-					start = 0f;
-				}
-				else
-				{
-					percentage = percentage * 2 - 1f;
-					start = 0f;
-				}
-				break;
+				return percentage < 0.5f ? EaseBounce(EasingDirection.In, start, (start + end) / 2f, percentage * 2f) : EaseBounce(EasingDirection.Out, (start + end) / 2f, end, percentage * 2f - 1f);
 			default:
 				percentage = 1f - percentage;
 				end -= start;
@@ -193,9 +182,6 @@ public static class tk2dEasing
 		{
 			case EasingDirection.Out:
 				return distance;
-			case EasingDirection.InOut:
-				if (percentage < 0.5f) return distance * 0.5f + adjustedStart;
-				return distance * 0.5f + (end - start) * 0.5f + adjustedStart;
 			default:
 				return end - start - distance + adjustedStart;
 		}
