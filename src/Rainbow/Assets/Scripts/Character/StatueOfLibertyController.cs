@@ -657,7 +657,8 @@ public class StatueOfLibertyController : BaseCharacterController
 					else
 					{
 						cachedGUI.ShowGameOverMiniGame();
-						Orb orb = GameObject.Find("Orb") ? GameObject.Find("Orb").GetComponent<Orb>() : null;
+						GameObject orbObject = GameObject.Find("Orb");
+						Orb orb = orbObject ? orbObject.GetComponent<Orb>() : null;
 						if (orb) orb.Pause();
 					}
 					cachedGUI.ShowGameOverMiniGame();
