@@ -36,7 +36,7 @@ public static class Player
 		EngineHost.Frame();
 	}
 
-	// Plays an input script: frames N, tap PATH, hold PATH N, drag PATH DX DY N, tilt X Y, show PATH.
+	// Plays an input script: frames N, tap PATH, hold PATH N, drag PATH DX DY N, tilt X Y, type TEXT, show PATH.
 	public static void Run(string[] lines, TextWriter output)
 	{
 		foreach (string raw in lines)
@@ -62,6 +62,17 @@ public static class Player
 				break;
 			case "tilt":
 				EngineHost.SetAcceleration(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f));
+				EngineHost.Frame();
+				break;
+			case "type":
+				if (!EngineHost.TypeOnKeyboard(line.Substring(4).Trim()))
+				{
+					output.WriteLine("  no keyboard open");
+					break;
+				}
+				// the game reads the text in a frame, then Done closes the keyboard
+				EngineHost.Frame();
+				EngineHost.CloseKeyboard();
 				EngineHost.Frame();
 				break;
 			case "show":

@@ -65,6 +65,7 @@ namespace UnityEngine
 			Input.s_MouseDownFrame = -1;
 			Input.s_Touches = new Touch[0];
 			Input.s_Acceleration = Vector3.zero;
+			TouchScreenKeyboard.s_Current = null;
 			s_LoadedScenes.Clear();
 			s_OpenedUrls.Clear();
 			s_Screenshots.Clear();
@@ -232,6 +233,23 @@ namespace UnityEngine
 		public static void SetAcceleration( Vector3 acceleration )
 		{
 			Input.s_Acceleration = acceleration;
+		}
+
+		// Types TEXT after the text of the open on-screen keyboard; false when none is open.
+		public static bool TypeOnKeyboard( string text )
+		{
+			TouchScreenKeyboard keyboard = TouchScreenKeyboard.s_Current;
+			if( keyboard == null || keyboard.m_Done )
+				return false;
+			keyboard.text += text;
+			return true;
+		}
+
+		// Closes the open keyboard (its Done key): done turns true.
+		public static void CloseKeyboard()
+		{
+			if( TouchScreenKeyboard.s_Current != null )
+				TouchScreenKeyboard.s_Current.m_Done = true;
 		}
 
 		// Through the nearest camera on go or its ancestors, else the main camera; no camera: the world position.

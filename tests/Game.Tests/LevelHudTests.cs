@@ -172,9 +172,12 @@ public class LevelHudTests
 
 		Tap(Menus + "WellDone/WellDoneBox/SubmitButton");
 		Assert.True(Shown(Menus + "WellDone/WellDoneBox/EnterName/AcceptButton"));
-		// the stand-in keyboard types nothing: the name is in the field as typed, the keyboard opens on it
-		GameObject.Find(Menus + "WellDone/WellDoneBox/EnterName/BGBox/NameText").GetComponent<tk2dTextMesh>().text = "RICH";
+		Tap(Menus + "WellDone/WellDoneBox/EnterName/AcceptButton");	// no name: refused
+		Assert.Equal("Enter your name (Max 4 characters)", Text(Menus + "WellDone/WellDoneBox/EnterName/EnterNameText"));
+		// the name box opens the keyboard; the player types into it and closes it, the field keeps four characters
 		Tap(Menus + "WellDone/WellDoneBox/EnterName/BGBox");
+		Player.Run(new[] { "type RICHIE" }, System.IO.TextWriter.Null);
+		Assert.Equal("RICH", Text(Menus + "WellDone/WellDoneBox/EnterName/BGBox/NameText"));
 		Tap(Menus + "WellDone/WellDoneBox/EnterName/AcceptButton");
 		Assert.Equal("Score submitted.", Text(Menus + "WellDone/WellDoneBox/EnterName/EnterNameText"));
 		LeaderboardScore[] table = null;
