@@ -36,7 +36,7 @@ public static class Player
 		EngineHost.Frame();
 	}
 
-	// Plays an input script: frames N, tap PATH, hold PATH N, drag PATH DX DY N, tilt X Y, type TEXT, show PATH.
+	// Plays an input script: frames N, tap PATH, hold PATH N, drag PATH DX DY N, tilt X Y [Z], type TEXT, show PATH.
 	public static void Run(string[] lines, TextWriter output)
 	{
 		foreach (string raw in lines)
@@ -61,7 +61,7 @@ public static class Player
 				Drag(words[1], float.Parse(words[2]), float.Parse(words[3]), int.Parse(words[4]));
 				break;
 			case "tilt":
-				EngineHost.SetAcceleration(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f));
+				EngineHost.SetAcceleration(new Vector3(float.Parse(words[1]), float.Parse(words[2]), words.Length > 3 ? float.Parse(words[3]) : 0f));
 				EngineHost.Frame();
 				break;
 			case "type":

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -324,11 +326,10 @@ public class MiniGameTests
 
 	#region G3 Cheese maze
 
-	// Tilts the phone (x, y as Input.acceleration) for FRAMES frames; the maze is played with the phone held at z -0.4.
+	// Tilts the phone with the player's "tilt X Y Z" (as Input.acceleration) for FRAMES frames; the maze is played with the phone held at z -0.4.
 	static void Tilt(float x, float y, float z, int frames)
 	{
-		EngineHost.SetAcceleration(new Vector3(x, y, z));
-		EngineHost.Frames(frames);
+		Player.Run(new[] { string.Format(CultureInfo.InvariantCulture, "tilt {0} {1} {2}", x, y, z), "frames " + (frames - 1) }, TextWriter.Null);
 	}
 
 	[Fact]
