@@ -7,10 +7,12 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Player.Start();
-		if (args.Length > 0)
+		// --scene NAME: NAME is the first scene of the build instead of the main menu
+		int script = args.Length > 1 && args[0] == "--scene" ? 2 : 0;
+		Player.Start(script == 2 ? args[1] : "MainMenuScene");
+		if (args.Length > script)
 		{
-			Player.Run(File.ReadAllLines(args[0]), Console.Out);
+			Player.Run(File.ReadAllLines(args[script]), Console.Out);
 		}
 		return 0;
 	}
@@ -18,21 +20,27 @@ public static class Program
 
 public static class Player
 {
-	// Sets the screen, registers the scene builders and starts the game as LevelSelectWorld.cs:364-366 does.
-	public static void Start()
+	// Sets the screen, registers the scene builders and loads FIRSTSCENE as the first scene of the build; the main menu comes with
+	// its transition and is shown as LevelSelectWorld.cs:364-366 does.
+	public static void Start(string firstScene = "MainMenuScene")
 	{
 		EngineHost.Reset();
 		EngineHost.SetScreen(960, 640);
 		EngineHost.log = Console.WriteLine;
 		Scenes.RegisterAll();
-		if (!EngineHost.HasScene("MainMenuScene"))
+		if (!EngineHost.HasScene(firstScene))
 		{
-			Console.WriteLine("no builder for MainMenuScene yet: nothing to show");
+			Console.WriteLine("no builder for " + firstScene + " yet: nothing to show");
 			return;
 		}
-		EngineHost.LoadScene("MenuTransition");
-		EngineHost.LoadScene("MainMenuScene");
-		GameObject.Find("MainMenuScene/MainMenu").SendMessage("AppearAndEnable");
+		if (firstScene == "MainMenuScene")
+		{
+			EngineHost.LoadScene("MenuTransition");
+			EngineHost.LoadScene("MainMenuScene");
+			GameObject.Find("MainMenuScene/MainMenu").SendMessage("AppearAndEnable");
+		}
+		else
+			EngineHost.LoadScene(firstScene);
 		EngineHost.Frame();
 	}
 

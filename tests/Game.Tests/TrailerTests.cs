@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,12 +12,21 @@ public class TrailerTests
 	[Fact]
 	public void TrailerPlaysItsPagesInOrderToTheEnd()
 	{
-		List<string> log = new List<string>();
-		EngineHost.Reset();
-		EngineHost.log = log.Add;
-		Scenes.RegisterAll();
+		// as the player starts it ("--scene TrailerScene": the first scene of the build), its output kept
 		SavedGameManager.Inst.ResetData();
-		EngineHost.LoadScene("TrailerScene");
+		StringWriter start = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(start);
+		try
+		{
+			Player.Start("TrailerScene");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		List<string> log = new List<string>(start.ToString().Split('\n'));
+		EngineHost.log = log.Add;
 		Transform menus = GameObject.Find("Menus").transform;
 		Renderer whiteFade = GameObject.Find("Menus/WhiteFade").renderer;
 		Renderer[] firstSprites = new Renderer[26];
