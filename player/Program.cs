@@ -149,12 +149,15 @@ public static class Player
 		return true;
 	}
 
-	// Prints the subtree: active, local position, renderer on/off, sprite name, text, colour.
+	// Prints the subtree: active, local position, scale (when not 1, 1, 1), renderer on/off, sprite name, text, colour.
 	public static void Show(Transform node, string indent, TextWriter output)
 	{
 		GameObject go = node.gameObject;
 		Vector3 p = node.localPosition;
 		string line = indent + go.name + (go.active ? "" : " (inactive)") + string.Format(" at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z);
+		Vector3 s = node.localScale;
+		if (s != Vector3.one)
+			line += string.Format(" scale ({0:0.##}, {1:0.##}, {2:0.##})", s.x, s.y, s.z);
 		if (go.renderer != null)
 			line += go.renderer.enabled ? " shown" : " hidden";
 		tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
