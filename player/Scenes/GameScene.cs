@@ -195,9 +195,7 @@ public static partial class Scenes
 		// Pause, settings, well done, game over, quit and the mini games' menus
 		Transform menus = Art.Node("PauseMenus", g, 0f, 0f, -50f).transform;
 		Gradient("Fade", menus);
-		tk2dButton sound = Button("SoundButton", Art.Node("SoundButtonTrans", menus, 1000f, 600f).transform, 0f, 0f, "Sound-on", null, "", false, null);
-		sound.buttonDownSprite = "Sound-off";
-		sound.isToggleButton = true;
+		MenuParts.SoundButton(menus, s_GameGUIArt, 1000f, 600f);
 
 		Transform pause = Art.Node("Pause", menus).transform;
 		Text("Title", pause, 0f, 500f, "Paused", false);

@@ -19,6 +19,10 @@ public class LevelHudTests
 		EngineHost.Reset();
 		EngineHost.log = m_Log.Add;
 		Scenes.RegisterAll();
+		// the sound manager and menu sounds that the main menu leaves to every level (MainMenuScene.cs:19-26), the menu gone
+		EngineHost.LoadScene("MainMenuScene");
+		UnityEngine.Object.DestroyImmediate(GameObject.Find("MainMenuScene"));
+		EngineHost.loadedScenes.Clear();
 		if (freshSave)
 		{
 			SavedGameManager.Inst.ResetData();
@@ -53,6 +57,12 @@ public class LevelHudTests
 	static bool Enabled(string path)
 	{
 		return GameObject.Find(path).GetComponent<tk2dButton>().enabled;
+	}
+
+	static string SpriteOf(string path)
+	{
+		tk2dBaseSprite sprite = GameObject.Find(path).GetComponent<tk2dBaseSprite>();
+		return sprite.collection.spriteDefinitions[sprite.spriteId].name;
 	}
 
 	static string Text(string path)
@@ -125,6 +135,11 @@ public class LevelHudTests
 		Assert.True(gui.isPaused);
 		Assert.True(Shown(Menus + "Pause/PauseBox/ResumeButton") && Enabled(Menus + "Pause/PauseBox/ResumeButton"));
 		Assert.False(Enabled(GUI + "JumpButton") || Enabled(GUI + "RightLeftTrans/LeftButton") || Enabled(GUI + "PauseBtnTrans/PauseButton"));
+		// the sound button, toggled while the sound is on as the menus' is, mutes on the first tap
+		Assert.Equal("Sound-on", SpriteOf(Menus + "SoundButtonTrans/SoundButton"));
+		Tap(Menus + "SoundButtonTrans/SoundButton");
+		Assert.True(SoundManager.Current.isMuted);
+		Assert.Equal("Sound-off", SpriteOf(Menus + "SoundButtonTrans/SoundButton"));
 
 		Tap(Menus + "Pause/PauseBox/SettingsButton");
 		Assert.True(Shown(Menus + "Settings/SettingsBox/BackButton"));
