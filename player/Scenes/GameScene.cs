@@ -38,7 +38,7 @@ public static partial class Scenes
 
 		s_GameGUIArt = Art.Collection("GameGUI", 200f, 200f, "Left", "Left-down", "Right", "Right-down", "Jump", "Jump-down", "Pause", "Pause-down",
 			"Button", "Button-down", "Close", "Close-down", "Sound-on", "Sound-off", "Box", "Score-back", "Info-back", "Info-orb", "Orb-light",
-			"Orb-collected", "Battery-mid", "Battery-Green-Glow", "Battery-Red-Glow", "Line", "Facebook", "Twitter", "up_image", "down_image");
+			"Orb-collected", "Battery-mid", "Battery-Green-Glow", "Battery-Red-Glow", "Line", "Facebook", "Twitter");
 
 		System.Collections.Generic.List<string> appliances = new System.Collections.Generic.List<string> { "Bulb", "Bulb-off", "Bulb eyes",
 			"Bulb eyes closed", "Bulb mouth", "Bulb mouth sad", "Phone eye closed", "TV eye shut", "Washing machine eye shut", "Part" };
@@ -204,13 +204,13 @@ public static partial class Scenes
 		Button("ResumeButton", pauseBox, 0f, 250f, "Button", guiObject, "ResumePressed", false, "Resume");
 		Button("SettingsButton", pauseBox, 0f, 0f, "Button", guiObject, "SettingsPressed", false, "Settings");
 
-		Transform settings = Art.Node("Settings", menus).transform;
+		Transform settings = Art.Node("Settings", menus).AddComponent<SettingsMenu>().transform;	// SettingsMenu finds its sliders under SettingsBox/
 		Text("Title", settings, 0f, 500f, "Settings", false);
 		Transform settingsBox = SlicedBox("SettingsBox", settings, 0f, 0f);
 		Text("EffectsVolText", settingsBox, -400f, 250f, "Effects", false);
-		Slider("EffectsVolSlider", settingsBox, 0f, 250f);
+		BuildVolumeSlider("EffectsVolSlider", settingsBox, 250f);
 		Text("MusicVolText", settingsBox, -400f, 50f, "Music", false);
-		Slider("MusicVolSlider", settingsBox, 0f, 50f);
+		BuildVolumeSlider("MusicVolSlider", settingsBox, 50f);
 		Button("BackButton", settingsBox, -400f, -300f, "Button", guiObject, "SettingsBackPressed", false, "Back");
 		Text("ResetGameText", settingsBox, -400f, -150f, "Reset game", false);
 		Button("ResetButton", settingsBox, 400f, -150f, "Button", guiObject, "SettingsResetPressed", false, "Reset");
@@ -357,17 +357,6 @@ public static partial class Scenes
 			button.enabled = false;
 		}
 		return button;
-	}
-
-	static void Slider(string name, Transform parent, float x, float y)
-	{
-		GameObject go = Art.Node(name, parent, x, y);
-		Art.Box(go, 800f, 100f).center = new Vector3(350f, 0f, 0f);
-		tk2dSlider slider = go.AddComponent<tk2dSlider>();
-		slider.spriteCollectionData = s_GameGUIArt;
-		slider.numberOfMarkers = 10;
-		slider.acceptInput = false;
-		slider.enabled = false;
 	}
 
 	// A sound box holding a (silent) clip for each key, as music or as sound effects.

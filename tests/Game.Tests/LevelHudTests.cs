@@ -144,7 +144,12 @@ public class LevelHudTests
 		Tap(Menus + "Pause/PauseBox/SettingsButton");
 		Assert.True(Shown(Menus + "Settings/SettingsBox/BackButton"));
 		Assert.False(Shown(Menus + "Pause/PauseBox/ResumeButton"));
-		Assert.True(GameObject.Find(Menus + "Settings/SettingsBox/MusicVolSlider").GetComponent<tk2dSlider>().acceptInput);
+		// the sliders open at the saved volumes (music 0.75: eight markers) and set them
+		Assert.Equal("down_image", SpriteOf(Menus + "Settings/SettingsBox/MusicVolSlider/Part7"));
+		Assert.Equal("up_image", SpriteOf(Menus + "Settings/SettingsBox/MusicVolSlider/Part8"));
+		Assert.True(Player.Drag(Menus + "Settings/SettingsBox/MusicVolSlider/Part4", -60f, 0f, 5));
+		Assert.Equal(0.3f, SoundManager.Current.musicVolume);
+		Assert.Equal(0.3f, PlayerPrefs.GetFloat("music_volume", 0f));
 		Tap(Menus + "Settings/SettingsBox/BackButton");
 		Assert.False(Shown(Menus + "Settings/SettingsBox/BackButton"));
 
