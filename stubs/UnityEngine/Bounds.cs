@@ -80,10 +80,5 @@ namespace UnityEngine
 			}
 			return FromMinMax( lo, hi );
 		}
-
-		public override string ToString()
-		{
-			return string.Format( "Center: {0}, Extents: {1}", m_Center, m_Extents );
-		}
 	}
 }

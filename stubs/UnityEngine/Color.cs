@@ -34,8 +34,7 @@ namespace UnityEngine
 
 		public static bool operator ==( Color lhs, Color rhs )
 		{
-			float dr = lhs.r - rhs.r, dg = lhs.g - rhs.g, db = lhs.b - rhs.b, da = lhs.a - rhs.a;
-			return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
+			return lhs.r == rhs.r && lhs.g == rhs.g && lhs.b == rhs.b && lhs.a == rhs.a;
 		}
 
 		public static bool operator !=( Color lhs, Color rhs )
@@ -51,14 +50,9 @@ namespace UnityEngine
 			return r.Equals( c.r ) && g.Equals( c.g ) && b.Equals( c.b ) && a.Equals( c.a );
 		}
 
-		public override int GetHashCode()
-		{
-			return r.GetHashCode() ^ ( g.GetHashCode() << 2 ) ^ ( b.GetHashCode() >> 2 ) ^ ( a.GetHashCode() >> 1 );
-		}
-
 		public override string ToString()
 		{
-			return string.Format( "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a );
+			return string.Format( "({0}, {1}, {2}, {3})", r, g, b, a );
 		}
 	}
 }

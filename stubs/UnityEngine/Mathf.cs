@@ -6,8 +6,8 @@ namespace UnityEngine
 	public struct Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Rad2Deg = 360f / ( PI * 2f );
-		internal const float Deg2Rad = PI * 2f / 360f;
+		public const float Rad2Deg = 180f / PI;
+		internal const float Deg2Rad = PI / 180f;
 
 		public static float Abs( float f ) { return Math.Abs( f ); }
 		public static int Abs( int value ) { return Math.Abs( value ); }

@@ -122,7 +122,7 @@ namespace UnityEngine
 
 		public static bool operator ==( Quaternion lhs, Quaternion rhs )
 		{
-			return Dot( lhs, rhs ) > 0.999999f;
+			return lhs.x == rhs.x && lhs.y == rhs.y && lhs.z == rhs.z && lhs.w == rhs.w;
 		}
 
 		public static bool operator !=( Quaternion lhs, Quaternion rhs )
@@ -138,14 +138,9 @@ namespace UnityEngine
 			return x.Equals( q.x ) && y.Equals( q.y ) && z.Equals( q.z ) && w.Equals( q.w );
 		}
 
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ ( y.GetHashCode() << 2 ) ^ ( z.GetHashCode() >> 2 ) ^ ( w.GetHashCode() >> 1 );
-		}
-
 		public override string ToString()
 		{
-			return string.Format( "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w );
+			return string.Format( "({0}, {1}, {2}, {3})", x, y, z, w );
 		}
 	}
 }

@@ -40,10 +40,5 @@ namespace UnityEngine
 		{
 			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
 		}
-
-		public override string ToString()
-		{
-			return string.Format( "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height );
-		}
 	}
 }

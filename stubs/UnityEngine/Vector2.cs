@@ -30,8 +30,7 @@ namespace UnityEngine
 
 		public static bool operator ==( Vector2 lhs, Vector2 rhs )
 		{
-			float dx = lhs.x - rhs.x, dy = lhs.y - rhs.y;
-			return dx * dx + dy * dy < 9.99999944E-11f;
+			return lhs.x == rhs.x && lhs.y == rhs.y;
 		}
 
 		public static bool operator !=( Vector2 lhs, Vector2 rhs )
@@ -57,14 +56,9 @@ namespace UnityEngine
 			return x.Equals( v.x ) && y.Equals( v.y );
 		}
 
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ ( y.GetHashCode() << 2 );
-		}
-
 		public override string ToString()
 		{
-			return string.Format( "({0:F1}, {1:F1})", x, y );
+			return string.Format( "({0}, {1})", x, y );
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace UnityEngine
 			get
 			{
 				float m = magnitude;
-				return m > 1E-05f ? this * ( 1f / m ) : zero;
+				return m > 0f ? this * ( 1f / m ) : zero;
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace UnityEngine
 
 		public static bool operator ==( Vector3 lhs, Vector3 rhs )
 		{
-			return ( lhs - rhs ).sqrMagnitude < 9.99999944E-11f;
+			return lhs.x == rhs.x && lhs.y == rhs.y && lhs.z == rhs.z;
 		}
 
 		public static bool operator !=( Vector3 lhs, Vector3 rhs )
@@ -125,12 +125,12 @@ namespace UnityEngine
 
 		public override int GetHashCode()
 		{
-			return x.GetHashCode() ^ ( y.GetHashCode() << 2 ) ^ ( z.GetHashCode() >> 2 );
+			return HashCode.Combine( x, y, z );
 		}
 
 		public override string ToString()
 		{
-			return string.Format( "({0:F1}, {1:F1}, {2:F1})", x, y, z );
+			return string.Format( "({0}, {1}, {2})", x, y, z );
 		}
 	}
 }
