@@ -25,7 +25,6 @@ namespace UnityEngine
 
 		public static void CaptureScreenshot( string filename )
 		{
-			EngineHost.screenshots.Add( filename );
 			EngineHost.Log( "CaptureScreenshot: " + filename );
 		}
 	}

@@ -20,7 +20,6 @@ namespace UnityEngine
 		static bool s_InFrame;
 		static List<string> s_LoadedScenes = new List<string>();
 		static List<string> s_OpenedUrls = new List<string>();
-		static List<string> s_Screenshots = new List<string>();
 
 		public static int frameCount { get { return s_FrameCount; } }
 		// A wait of one frame ends in the next frame when made during a frame, in the coming one when made between frames.
@@ -28,7 +27,6 @@ namespace UnityEngine
 		public static float time { get { return Time.s_Time; } }
 		public static List<string> loadedScenes { get { return s_LoadedScenes; } }
 		public static List<string> openedUrls { get { return s_OpenedUrls; } }
-		public static List<string> screenshots { get { return s_Screenshots; } }
 
 		// Destroys everything (the scene with OnDisable/OnDestroy, assets without messages) and clears scenes, resources, prefs, input and the recorded lists; time 0, screen 960x640,
 		// Random seeded with 0. Keeps log.
@@ -67,7 +65,6 @@ namespace UnityEngine
 			Input.s_Acceleration = Vector3.zero;
 			s_LoadedScenes.Clear();
 			s_OpenedUrls.Clear();
-			s_Screenshots.Clear();
 			Application.s_LoadedLevelName = "";
 			s_FrameCount = 0;
 			s_InFrame = false;
@@ -152,7 +149,7 @@ namespace UnityEngine
 			return operation;
 		}
 
-		// One frame: scene loads, Start, FixedUpdate, physics, Update, coroutines, LateUpdate, visibility,
+		// One frame: scene loads, Start, FixedUpdate, physics, Update, coroutines, visibility,
 		// end-of-frame coroutines, pending Destroy; then time moves on by 1/60 s.
 		public static void Frame()
 		{
@@ -181,7 +178,6 @@ namespace UnityEngine
 				Physics.Step( FrameTime );
 				CallStarted( "Update" );
 				Coroutine.RunPhase( false );
-				CallStarted( "LateUpdate" );
 				Renderer.UpdateVisibility();
 				Coroutine.RunPhase( true );
 				Object.DestroyPending();

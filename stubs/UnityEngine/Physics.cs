@@ -80,13 +80,6 @@ namespace UnityEngine
 				}
 			}
 
-			// pairs that came apart while both are still there (Unity 4 sends no exit for a disabled or destroyed side)
-			List<Pair> exited = new List<Pair>();
-			foreach( Pair pair in s_Triggers )
-			{
-				if( !triggers.Contains( pair ) && pair.a.isInScene && pair.b.isInScene )
-					exited.Add( pair );
-			}
 			s_Triggers = triggers;
 			s_Contacts = contacts;
 
@@ -94,8 +87,6 @@ namespace UnityEngine
 				SendBoth( entered[i], "OnTriggerEnter" );
 			for( int i = 0; i < stayed.Count; i++ )
 				SendBoth( stayed[i], "OnTriggerStay" );
-			for( int i = 0; i < exited.Count; i++ )
-				SendBoth( exited[i], "OnTriggerExit" );
 			for( int i = 0; i < touched.Count; i++ )
 			{
 				Send( touched[i].a, "OnCollisionEnter", new Collision( touched[i].b ) );

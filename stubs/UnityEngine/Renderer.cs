@@ -27,7 +27,7 @@ namespace UnityEngine
 			}
 		}
 
-		// After LateUpdate: OnBecameVisible / OnBecameInvisible when an enabled renderer enters / leaves the main camera's view.
+		// After Update and the coroutines: OnBecameVisible / OnBecameInvisible when an enabled renderer enters / leaves the main camera's view.
 		internal static void UpdateVisibility()
 		{
 			Camera main = Camera.FindMain();
