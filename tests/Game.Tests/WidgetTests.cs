@@ -67,16 +67,6 @@ public class WidgetTests
 		Assert.Empty(receiver.pressed);
 	}
 
-	[Fact]
-	public void W9_EasingReachesItsEndsAndCurves()
-	{
-		Assert.Equal(10f, tk2dEasing.Ease(10f, 20f, 0f), 3);
-		Assert.Equal(15f, tk2dEasing.Ease(10f, 20f, 0.5f), 3);
-		Assert.Equal(12.5f, tk2dEasing.Ease(EasingDirection.In, EasingType.Quadratic, 10f, 20f, 0.5f), 3);
-		Assert.Equal(17.5f, tk2dEasing.Ease(EasingDirection.Out, EasingType.Quadratic, 10f, 20f, 0.5f), 3);
-		Assert.Equal(20f, tk2dEasing.Ease(EasingDirection.Out, EasingType.Cubic, 10f, 20f, 1f), 3);
-	}
-
 	#region Helpers
 
 	// Clears the engine (the last test's scene unloads first), then keeps the log: script exceptions reach it as "Exception: ...".
@@ -759,13 +749,15 @@ public class WidgetTests
 			// The InOut halves meet halfway.
 			Assert.Equal(15f, tk2dEasing.Ease(EasingDirection.InOut, type, 10f, 20f, 0.5f), 3);
 		}
+		Assert.Equal(12.5f, tk2dEasing.Ease(EasingDirection.In, EasingType.Quadratic, 10f, 20f, 0.5f), 3);
 		Assert.Equal(19.375f, tk2dEasing.Ease(EasingDirection.InOut, EasingType.Cubic, 10f, 20f, 0.75f), 3);
 		Assert.Equal(12.344f, tk2dEasing.Ease(EasingDirection.In, EasingType.Bounce, 10f, 20f, 0.5f), 3);
 		Assert.Equal(11.172f, tk2dEasing.Ease(EasingDirection.InOut, EasingType.Bounce, 10f, 20f, 0.25f), 3);
 		Assert.Equal(19.88f, tk2dEasing.Ease(EasingDirection.InOut, EasingType.Elastic, 10f, 20f, 0.75f), 2);
-		// The other overloads: EasingType first, and a plain lerp by type alone.
+		// The other overloads: EasingType first, a plain lerp by type alone, and by the ends alone.
 		Assert.Equal(17.5f, tk2dEasing.Ease(EasingType.Quadratic, EasingDirection.Out, 10f, 20f, 0.5f), 3);
 		Assert.Equal(15f, tk2dEasing.Ease(EasingType.Lerp, 10f, 20f, 0.5f), 3);
+		Assert.Equal(15f, tk2dEasing.Ease(10f, 20f, 0.5f), 3);
 	}
 
 	[Fact]
