@@ -156,67 +156,6 @@ public class LevelTests
 		throw new FileNotFoundException(relative);
 	}
 
-	// Issue 3 ---------------------------------------------------------------------------------------------------------
-
-	[Fact]
-	public void Issue3_AMapBuildsItsColumnsFromItsData()
-	{
-		BaseTileMap map = Load(Level.UK);
-		Assert.True(map.isReady);
-		Assert.Equal(24, map.tileMapData.Length);
-		// screen width / column width + 2 * padding columns: 0..14
-		Assert.Equal(Enumerable.Range(0, 15), Cells.GetComponentsInChildren<BaseTileMapColumn>().Select(c => c.columnIndex).OrderBy(i => i));
-		Assert.Equal(new[] { 512f, 768f }, new[] { 2, 3 }.Select(i => Column(i).cachedTransform.localPosition.x));
-
-		// UK.Data: the ground in every row 2, the start in column 1, a green orb with its fact in column 2, a blue orb in 3, a platform in 4
-		Assert.All(Enumerable.Range(0, 15), i => Assert.Equal("Ground", SpriteOf(Column(i).rows[2].cachedTiles[0])));
-		Assert.True(Column(1).hasStartLocation);
-		Orb green = Column(2).rows[1].GetComponentInChildren<Orb>();
-		Assert.Equal(OrbColour.Green, green.orbColour);
-		Assert.Equal(1, green.positionID);
-		Assert.Equal("In Europe, 35% of all electricity is produced by nuclear power plants.", green.orbInfo);
-		Assert.Equal(OrbColour.Blue, Column(3).rows[1].GetComponentInChildren<Orb>().orbColour);
-		Transform platform = Column(4).rows[1].cachedTransform.FindChild("Platform");
-		Assert.Equal(LayerMask.NameToLayer("Collidable"), platform.gameObject.layer);
-		Assert.True(platform.collider.isTrigger);
-		Assert.Equal(192f, ((BoxCollider)platform.collider).size.x);
-		// The HUD has a slot per green orb
-		Assert.Equal(5, Gui.cachedInfoOrbManager.orbCollected.Length);
-		NoExceptions();
-	}
-
-	[Fact]
-	public void Issue3_ApplianceStateMachine_AWalkerOnTheGroundMovesAndStompedDiesAndRaisesApplianceDied()
-	{
-		Load(Level.UK);
-		BaseAppliance toaster = SpawnOnGround(Appliance.Toaster, 900f);
-		List<BaseAppliance> died = new List<BaseAppliance>();
-		toaster.ApplianceDied += died.Add;
-		EngineHost.Frames(5);
-		// No SetState: it falls onto the ground, then picks Move itself and walks
-		Assert.Equal(ApplianceState.Move, toaster.currentState);
-		Assert.False(toaster.isFalling);
-		Assert.Equal(240f, toaster.cachedTransform.localPosition.y);
-		float x = toaster.cachedTransform.position.x;
-		EngineHost.Frames(30);
-		Assert.True(toaster.cachedTransform.position.x < x - 80f);
-
-		// Stomped (RichieController.EnemyCollision): dies once, sad and eyes shut, no collider, falls out and is gone
-		toaster.SetState(ApplianceState.Die);
-		Assert.Equal(new[] { toaster }, died);
-		Assert.Equal(ApplianceState.Die, toaster.currentState);
-		Assert.False(toaster.cachedCollider.enabled);
-		Assert.Equal("Toaster mouth sad", SpriteOf(toaster.cachedMouth));
-		Assert.Equal("Toaster eye shut", SpriteOf(toaster.cachedEyeLeft));
-		int column = toaster.currentIndex;
-		for (int i = 0; i < 200 && toaster != null; i++)
-			EngineHost.Frame();
-		Assert.True(toaster == null);
-		Assert.Null(BaseTileMap.currentMap.tileMapData[column].rows[2].tiles[0].aiChars);
-		Assert.Single(died);
-		NoExceptions();
-	}
-
 	// L1 ----------------------------------------------------------------------------------------------------------------
 
 	[Fact]
@@ -231,10 +170,28 @@ public class LevelTests
 			Assert.Equal("GameScene", map.cachedTransform.parent.name);
 			Assert.True(map.isReady, maps[i]);
 			Assert.Equal(levels[i], Gui.level);
-			Assert.Equal(15, Cells.GetComponentsInChildren<BaseTileMapColumn>().Length);
+			// screen width / column width + 2 * padding columns: 0..14
+			Assert.Equal(Enumerable.Range(0, 15), Cells.GetComponentsInChildren<BaseTileMapColumn>().Select(c => c.columnIndex).OrderBy(c => c));
 			Assert.Equal(5, Gui.cachedInfoOrbManager.orbCollected.Length);
 			Assert.Equal(5, map.tileMapData.SelectMany(c => c.rows).SelectMany(r => r.tiles).Count(t => t.tileType == TileInfo.Type.Orb && t.isGreen));
 			Assert.True(Richie.enabled);
+			if (levels[i] == Level.UK)
+			{
+				Assert.Equal(24, map.tileMapData.Length);
+				Assert.Equal(new[] { 512f, 768f }, new[] { 2, 3 }.Select(c => Column(c).cachedTransform.localPosition.x));
+				// UK.Data: the ground in every row 2, the start in column 1, a green orb with its fact in column 2, a blue orb in 3, a platform in 4
+				Assert.All(Enumerable.Range(0, 15), c => Assert.Equal("Ground", SpriteOf(Column(c).rows[2].cachedTiles[0])));
+				Assert.True(Column(1).hasStartLocation);
+				Orb green = Column(2).rows[1].GetComponentInChildren<Orb>();
+				Assert.Equal(OrbColour.Green, green.orbColour);
+				Assert.Equal(1, green.positionID);
+				Assert.Equal("In Europe, 35% of all electricity is produced by nuclear power plants.", green.orbInfo);
+				Assert.Equal(OrbColour.Blue, Column(3).rows[1].GetComponentInChildren<Orb>().orbColour);
+				Transform platform = Column(4).rows[1].cachedTransform.FindChild("Platform");
+				Assert.Equal(LayerMask.NameToLayer("Collidable"), platform.gameObject.layer);
+				Assert.True(platform.collider.isTrigger);
+				Assert.Equal(192f, ((BoxCollider)platform.collider).size.x);
+			}
 			EngineHost.Frames(30);
 			Assert.Equal(5, Richie.currentAnimation);
 		}
@@ -319,8 +276,8 @@ public class LevelTests
 		Load(Level.UK);
 		BaseAppliance toaster = SpawnOnGround(Appliance.Toaster, 800f);
 		BaseAppliance oven = SpawnOnGround(Appliance.Oven, 1100f);
-		int died = 0;
-		toaster.ApplianceDied += delegate { died++; };
+		List<BaseAppliance> died = new List<BaseAppliance>();
+		toaster.ApplianceDied += died.Add;
 		float ovenGround = 0f;
 		float ovenTop = float.MinValue;
 		for (int i = 0; i < 200 && toaster.cachedTransform.position.x > 450f; i++)
@@ -329,31 +286,62 @@ public class LevelTests
 			if (i == 5) ovenGround = oven.cachedTransform.position.y;
 			ovenTop = Mathf.Max(ovenTop, oven.cachedTransform.position.y);
 		}
-		// The walker walks to Richie, the hopper hops
+		// Fallen onto the ground, the walker picks Move itself and walks to Richie; the hopper hops
+		Assert.Equal(ApplianceState.Move, toaster.currentState);
+		Assert.False(toaster.isFalling);
+		Assert.Equal(240f, toaster.cachedTransform.localPosition.y);
 		Assert.True(toaster.cachedTransform.position.x <= 450f);
 		Assert.True(ovenTop > ovenGround + 100f);
 
-		// Jump onto the walker: it dies, +500, Richie bounces off it
+		// Jump onto the walker: it dies (sad, eyes shut, no collider), +500, Richie bounces off it
 		Assert.True(Player.Tap(Jump));
-		for (int i = 0; i < 120 && died == 0; i++)
+		for (int i = 0; i < 120 && died.Count == 0; i++)
 			EngineHost.Frame();
-		Assert.Equal(1, died);
+		Assert.Equal(new[] { toaster }, died);
 		Assert.Equal(ApplianceState.Die, toaster.currentState);
+		Assert.False(toaster.cachedCollider.enabled);
+		Assert.Equal("Toaster mouth sad", SpriteOf(toaster.cachedMouth));
+		Assert.Equal("Toaster eye shut", SpriteOf(toaster.cachedEyeLeft));
 		Assert.Equal("500", Gui.cachedScoreNum.text);
 		Assert.Equal(2, Richie.currentAnimation);
+		int column = toaster.currentIndex;
 		EngineHost.Frames(90);
-
-		// Walk into one: Richie is hurt and thrown back, the score and the battery drop
-		Gui.cachedScoreNum.text = "5000";
-		Gui.scoreForCurrentScene = 5000;
-		float battery = Gui.batteryPercentage;
-		BaseAppliance microwave = SpawnOnGround(Appliance.Microwave, 500f);
-		for (int i = 0; i < 120 && Richie.currentAnimation != 9; i++)
+		// It falls out and is gone, off its tile, having died once
+		for (int i = 0; i < 110 && toaster != null; i++)
 			EngineHost.Frame();
-		Assert.Equal(9, Richie.currentAnimation);
-		Assert.Equal("3000", Gui.cachedScoreNum.text);
-		Assert.True(Gui.batteryPercentage < battery);
-		Assert.Equal(ApplianceState.Move, microwave.currentState);
+		Assert.True(toaster == null);
+		Assert.Null(BaseTileMap.currentMap.tileMapData[column].rows[2].tiles[0].aiChars);
+		Assert.Single(died);
+
+		// Walk into one: Richie is hurt and thrown back (the buttons off until he lands), the appliance pauses, the battery drops
+		// and the score by the kind's cost; no orbs or hopper about while he is thrown
+		foreach (Orb orb in Cells.GetComponentsInChildren<Orb>())
+			UnityEngine.Object.Destroy(orb.gameObject);
+		UnityEngine.Object.Destroy(oven.gameObject);
+		Gui.cachedScoreNum.text = "9000";
+		Gui.scoreForCurrentScene = 9000;
+		string[] expected = { "8000", "6000", "3000" };
+		Appliance[] kinds = { Appliance.Phone, Appliance.Microwave, Appliance.Iron };
+		for (int k = 0; k < kinds.Length; k++)
+		{
+			float battery = Gui.batteryPercentage;
+			BaseAppliance appliance = SpawnOnGround(kinds[k], Richie.transform.position.x + 260f);
+			for (int i = 0; i < 150 && Richie.currentAnimation != 9; i++)
+				EngineHost.Frame();
+			Assert.Equal(9, Richie.currentAnimation);
+			Assert.Equal(expected[k], Gui.cachedScoreNum.text);
+			Assert.True(Gui.batteryPercentage < battery);
+			Assert.False(Gui.cachedRightButton.enabled);
+			Assert.Equal(0.75f, appliance.pauseTime);
+			Assert.Equal(ApplianceState.Move, appliance.currentState);
+			for (int i = 0; i < 150 && Richie.isFalling; i++)
+				EngineHost.Frame();
+			EngineHost.Frames(5);
+			Assert.True(Gui.cachedRightButton.enabled);
+			UnityEngine.Object.Destroy(appliance.gameObject);
+			EngineHost.Frames(5);
+		}
+		Assert.False(GameOverShown);
 		NoExceptions();
 	}
 
@@ -571,37 +559,6 @@ public class LevelTests
 		EngineHost.Frames(30);
 		Assert.False(Richie.isFalling);
 		Assert.Equal(UKGroundCellsY, Cells.localPosition.y, 1);
-		NoExceptions();
-	}
-
-	[Fact]
-	public void StompVersusHurt_TouchedAppliancesCostByKindAndThrowRichieBack()
-	{
-		Load(Level.UK);
-		// no orbs to pick up while he is thrown about
-		foreach (Orb orb in Cells.GetComponentsInChildren<Orb>())
-			UnityEngine.Object.Destroy(orb.gameObject);
-		Gui.cachedScoreNum.text = "9000";
-		Gui.scoreForCurrentScene = 9000;
-		string[] expected = { "8000", "6000", "3000" };
-		Appliance[] kinds = { Appliance.Phone, Appliance.Fridge, Appliance.Iron };
-		for (int k = 0; k < kinds.Length; k++)
-		{
-			BaseAppliance appliance = SpawnOnGround(kinds[k], Richie.transform.position.x + 260f);
-			for (int i = 0; i < 150 && Richie.currentAnimation != 9; i++)
-				EngineHost.Frame();
-			Assert.Equal(expected[k], Gui.cachedScoreNum.text);
-			// Thrown away from it, the appliance pauses, the buttons are off until he lands
-			Assert.False(Gui.cachedRightButton.enabled);
-			Assert.Equal(0.75f, appliance.pauseTime);
-			for (int i = 0; i < 150 && Richie.isFalling; i++)
-				EngineHost.Frame();
-			EngineHost.Frames(5);
-			Assert.True(Gui.cachedRightButton.enabled);
-			UnityEngine.Object.Destroy(appliance.gameObject);
-			EngineHost.Frames(5);
-		}
-		Assert.False(GameOverShown);
 		NoExceptions();
 	}
 
