@@ -536,7 +536,7 @@ public class MenuTests
 	public void SettingsSliderShowsTheVolumeItSet()
 	{
 		StartGame();
-		foreach (int marker in new[] { 2, 6 })
+		foreach (int marker in new[] { 0, 2, 6 })
 		{
 			Tap("MainMenuScene/MainMenu/SettingsButton");
 			EngineHost.Frames(130);

@@ -20,7 +20,7 @@ public class tk2dSlider : tk2dGuiElement
     private float m_Width;
     private float m_Height;
 
-    private int m_SelectedNum;
+    private int m_SelectedNum = -1;
     private tk2dSprite[] m_Parts;
 
     [HideInInspector]
