@@ -353,6 +353,12 @@ public class MenuTests
 		EngineHost.Frames(60);
 		float y = GameObject.Find("MainMenuScene/InfoOrbs/ScrollView").transform.localPosition.y;
 		Assert.InRange(y, 100f, menu.cachedScrollView.maxScrollVals.y);
+		// Up again, then the same drag down: the fling travels as far down as up, back where the first one rested
+		Assert.True(Player.Drag("MainMenuScene/InfoOrbs/ScrollView", 0f, 120f, 12));
+		EngineHost.Frames(60);
+		Assert.True(Player.Drag("MainMenuScene/InfoOrbs/ScrollView", 0f, -120f, 12));
+		EngineHost.Frames(60);
+		Assert.Equal(y, GameObject.Find("MainMenuScene/InfoOrbs/ScrollView").transform.localPosition.y, 0);
 		NoExceptions();
 	}
 

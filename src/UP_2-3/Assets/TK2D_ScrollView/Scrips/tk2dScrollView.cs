@@ -340,7 +340,7 @@ public class tk2dScrollView : tk2dGuiElement
 		
 		timeSeconds = Mathf.Max(seconds, seconds2);
 		
-		float x = (currentVelocity.x * seconds) - (0.5f * (deceleration / (deceleration / m_Deceleration) ) * (seconds * seconds));
+		float x = (currentVelocity.x * seconds) - (0.5f * (deceleration / (deceleration / m_Deceleration) ) * (seconds * seconds)) * (currentVelocity.x < 0 ? -1 : 1);
 		float newX = 0.0f;
 		if(pagingVals.x == 0)
 		{
@@ -350,7 +350,7 @@ public class tk2dScrollView : tk2dGuiElement
 			newX = (float)Mathf.RoundToInt((initialPos.x + x) / (float)pagingVals.x) * (float)pagingVals.x;
 		}
 		
-		float y = (currentVelocity.y * seconds2) - (0.5f * (deceleration / (deceleration / m_Deceleration) ) * (seconds2 * seconds2));
+		float y = (currentVelocity.y * seconds2) - (0.5f * (deceleration / (deceleration / m_Deceleration) ) * (seconds2 * seconds2)) * (currentVelocity.y < 0 ? -1 : 1);
 		float newY = 0.0f;
 		if(pagingVals.y == 0)
 		{
