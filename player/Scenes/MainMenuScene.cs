@@ -98,7 +98,7 @@ public static partial class Scenes
 			MenuParts.Flying("Shooting-star", 1, 2f, true, new Vector2(-1f, -0.5f), new Vector3(800f, 700f, 0f), new Vector3(1300f, 900f, 0f), 3f, 6f) };
 
 		MenuParts.Button("PlayButton", t, buttons, "Play-up", "Play-down", 0f, -250f, go, "coPlayPressed");
-		MenuParts.Button("ContinueButton", t, buttons, "Continue-up", "Continue-down", -450f, -250f, go, "ContinuePressed", true);
+		MenuParts.Button("ContinueButton", t, buttons, "Continue-up", "Continue-down", -450f, -250f, go, "ContinuePressed");
 		MenuParts.Button("InfoOrbsButton", t, buttons, "Info-orbs-up", "Info-orbs-down", -400f, -500f, go, "InfoOrbsPressed");
 		MenuParts.Button("ScoreButton", t, buttons, "Scores-up", "Scores-down", 0f, -550f, go, "ScorePressed");
 		MenuParts.Button("SettingsButton", t, buttons, "Settings-up", "Settings-down", 400f, -500f, go, "SettingsPressed");
@@ -133,9 +133,10 @@ public static partial class Scenes
 	public static ContinueGameMenu BuildContinueGame(Transform parent)
 	{
 		tk2dSpriteCollectionData art = Art.Collection("SaveMenu", 1200f, 500f, "Save-box", "Name-box");
-		tk2dSpriteCollectionData buttons = Art.Collection("SaveMenuButtons", 200f, 100f, "Delete-up", "Delete-down");
+		tk2dSpriteCollectionData buttons = Art.Collection("SaveMenuButtons", 200f, 100f, "Delete-up", "Delete-down", "Menu-up", "Menu-down");
 		GameObject go = Art.Node("ContinueGame", parent);
 		ContinueGameMenu menu = go.AddComponent<ContinueGameMenu>();
+		MenuParts.Button("MenuButton", Art.Node("MenuButtonTrans", go.transform, -1000f, 650f).transform, buttons, "Menu-up", "Menu-down", 0f, 0f);
 		// The slot that Populate copies five times into the scroller
 		Transform box = MenuParts.Sprite("SaveBox", go.transform, art, "Save-box", 0f, -2000f).transform;
 		tk2dButton delete = MenuParts.Button("DeleteButton", box, buttons, "Delete-up", "Delete-down", 450f, -150f);

@@ -88,7 +88,7 @@ public class MenuTests
 		StartGame();
 		const string menu = "MainMenuScene/MainMenu";
 		foreach (string part in new[] { "BG", "Head", "Logo", "Torso", "BodyParts/LeftHand", "GreenPlanet", "Sun", "MainMenuEarth/Earth",
-			"PlayButton", "InfoOrbsButton", "ScoreButton", "SettingsButton", "BotLeftButtonTrans/FacebookButton" })
+			"PlayButton", "ContinueButton", "InfoOrbsButton", "ScoreButton", "SettingsButton", "BotLeftButtonTrans/FacebookButton" })
 		{
 			Assert.True(Shown(menu + "/" + part), part);
 		}
@@ -140,6 +140,8 @@ public class MenuTests
 		EngineHost.Frames(130);
 		Assert.False(Shown(menu + "/PlayButton"));
 		Assert.False(Find<tk2dButton>(menu + "/PlayButton").enabled);
+		Assert.False(Shown(menu + "/ContinueButton"));
+		Assert.False(Find<tk2dButton>(menu + "/ContinueButton").enabled);
 		Assert.Equal(new Vector3(-2505f, 1200f, 0f), GameObject.Find(menu + "/Torso").transform.localPosition);
 		Assert.Equal(Vector3.zero, GameObject.Find(menu + "/MainMenuEarth").transform.localPosition);
 		Assert.True(Shown("MainMenuScene/Settings/Title"));
@@ -162,6 +164,7 @@ public class MenuTests
 		Tap(menu + "/PlayButton");
 		EngineHost.Frames(36);
 		Assert.Equal(-1350f, GameObject.Find("MenuTransition").transform.localPosition.x);
+		Assert.False(Find<tk2dButton>(menu + "/ContinueButton").enabled);
 		EngineHost.Frames(50);
 		Assert.Contains("LevelSelect", EngineHost.loadedScenes);
 		Assert.Null(GameObject.Find("MainMenuScene"));
@@ -423,7 +426,7 @@ public class MenuTests
 	// M9 -------------------------------------------------------------------------------------------------------------
 
 	[Fact]
-	public void M9_ContinueGameAnimatesInItsSaveSlots()
+	public void M9_ContinueGameAnimatesInItsSaveSlotsAndMenuGoesBack()
 	{
 		StartGame();
 		Tap("MainMenuScene/MainMenu/ContinueButton");
@@ -438,6 +441,21 @@ public class MenuTests
 		}
 		Assert.Equal(new[] { "RAWR1", "BLA", "POSAKDASD", "LFDSJF", "ASDLKAJSD" }, names);
 		Assert.False(Find<tk2dButton>("MainMenuScene/MainMenu/PlayButton").enabled);
+		Assert.False(Shown("MainMenuScene/MainMenu/ContinueButton"));
+
+		// Menu: the slots fade out, the robot comes back and the main menu's buttons work again; Continue shows new slots
+		Tap("MainMenuScene/ContinueGame/MenuButtonTrans/MenuButton");
+		EngineHost.Frames(130);
+		Assert.False(Shown("MainMenuScene/ContinueGame/MenuButtonTrans/MenuButton"));
+		Assert.All(GameObject.Find("MainMenuScene/ContinueGame/SaveScroller").transform.GetComponentsInChildren<tk2dSprite>(), slot => Assert.False(slot.renderer.enabled));
+		Assert.Equal(new Vector3(600f, 0f, 0f), GameObject.Find("MainMenuScene/MainMenu/Torso").transform.localPosition);
+		Assert.True(Shown("MainMenuScene/MainMenu/ContinueButton"));
+		Assert.True(Find<tk2dButton>("MainMenuScene/MainMenu/PlayButton").enabled);
+		Tap("MainMenuScene/MainMenu/ContinueButton");
+		EngineHost.Frames(130);
+		tk2dSprite[] shown = GameObject.Find("MainMenuScene/ContinueGame/SaveScroller").transform.GetComponentsInChildren<tk2dSprite>();
+		Assert.Equal(15, shown.Length); // five slots, each its box, Delete button and name box
+		Assert.All(shown, slot => Assert.True(slot.renderer.enabled));
 		NoExceptions();
 	}
 

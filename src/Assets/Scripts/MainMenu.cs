@@ -128,6 +128,7 @@ public class MainMenu : MonoBehaviour {
       if (m_Buttons == null || (m_Buttons != null && m_Buttons.Length == 0)) {
         m_Buttons = new tk2dButton[] {
             cachedTransform.FindChild("BotLeftButtonTrans/FacebookButton").GetComponent<tk2dButton>(),
+            cachedTransform.FindChild("ContinueButton").GetComponent<tk2dButton>(),
             cachedTransform.FindChild("InfoOrbsButton").GetComponent<tk2dButton>(),
             cachedTransform.FindChild("PlayButton").GetComponent<tk2dButton>(),
             cachedTransform.FindChild("ScoreButton").GetComponent<tk2dButton>(),
