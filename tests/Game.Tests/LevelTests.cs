@@ -16,6 +16,9 @@ public class LevelTests
 	const string Left = GUI + "RightLeftTrans/LeftButton";
 	const string Jump = GUI + "JumpButton";
 
+	// The six levels with a map (LevelLoader)
+	static readonly Level[] s_Maps = { Level.UK, Level.Netherlands, Level.France, Level.USA, Level.Germany, Level.China };
+
 	// Where Richie stands on a ground map's ground (RichieController.OnEnable: m_AbsoluteGround) with the UK's ground row.
 	const float UKGroundCellsY = -(270f + 120f * 2f + 75f);
 
@@ -126,6 +129,14 @@ public class LevelTests
 		EngineHost.Frame();
 	}
 
+	// A map whose columns have all been seen places no appliances (BaseTileMap.MoveColumnRight): a run about the map's data.
+	internal static BaseTileMap WithoutAppliances(BaseTileMap map)
+	{
+		foreach (TileMapColumn column in map.tileMapData)
+			column.hasMadeFirstAppearance = true;
+		return map;
+	}
+
 	// An appliance placed at world x as BaseTileMap.SpawnOnGround places the map's walkers and hoppers (Resources "Prefabs/<Type>").
 	static BaseAppliance SpawnOnGround(Appliance type, float worldX)
 	{
@@ -163,20 +174,20 @@ public class LevelTests
 	{
 		BaseTileMap map = Load(Level.UK);
 		Assert.True(map.isReady);
-		Assert.Equal(24, map.tileMapData.Length);
+		Assert.Equal(27, map.tileMapData.Length);
 		// screen width / column width + 2 * padding columns: 0..14
 		Assert.Equal(Enumerable.Range(0, 15), Cells.GetComponentsInChildren<BaseTileMapColumn>().Select(c => c.columnIndex).OrderBy(i => i));
 		Assert.Equal(new[] { 512f, 768f }, new[] { 2, 3 }.Select(i => Column(i).cachedTransform.localPosition.x));
 
-		// UK.Data: the ground in every row 2, the start in column 1, a green orb with its fact in column 2, a blue orb in 3, a platform in 4
+		// UK.Data: the ground in every row 2, the start in column 4, a green orb with its fact in column 5, a blue orb in 6, a platform in 7
 		Assert.All(Enumerable.Range(0, 15), i => Assert.Equal("Ground", SpriteOf(Column(i).rows[2].cachedTiles[0])));
-		Assert.True(Column(1).hasStartLocation);
-		Orb green = Column(2).rows[1].GetComponentInChildren<Orb>();
+		Assert.True(Column(4).hasStartLocation);
+		Orb green = Column(5).rows[1].GetComponentInChildren<Orb>();
 		Assert.Equal(OrbColour.Green, green.orbColour);
 		Assert.Equal(1, green.positionID);
 		Assert.Equal("In Europe, 35% of all electricity is produced by nuclear power plants.", green.orbInfo);
-		Assert.Equal(OrbColour.Blue, Column(3).rows[1].GetComponentInChildren<Orb>().orbColour);
-		Transform platform = Column(4).rows[1].cachedTransform.FindChild("Platform");
+		Assert.Equal(OrbColour.Blue, Column(6).rows[1].GetComponentInChildren<Orb>().orbColour);
+		Transform platform = Column(7).rows[1].cachedTransform.FindChild("Platform");
 		Assert.Equal(LayerMask.NameToLayer("Collidable"), platform.gameObject.layer);
 		Assert.True(platform.collider.isTrigger);
 		Assert.Equal(192f, ((BoxCollider)platform.collider).size.x);
@@ -289,7 +300,7 @@ public class LevelTests
 	public void L2_FallingIntoAGapEndsInGameOverAndPlayAgainLoadsTheLevelAgain()
 	{
 		Load(Level.Germany);
-		// Germany has no ground to stand on but its hidden platforms; column 8 has none
+		// Germany has no ground to stand on but its hidden platforms; columns 11 and 12 have none
 		Assert.False(BaseTileMap.currentMap.isGroundCollidable);
 		Run(Right, 600, false, () => GameOverShown);
 		Assert.True(GameOverShown);
@@ -308,6 +319,27 @@ public class LevelTests
 		EngineHost.Frames(10);
 		Assert.True(Richie.enabled);
 		Assert.Equal("0", Gui.cachedScoreNum.text);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void L2_EachMapStartsWithRichieStandingAtItsLeftEnd_LeftMovesHimNotTheMap()
+	{
+		foreach (Level level in s_Maps)
+		{
+			Load(level);
+			// the map's left end is at the screen's, where RichieController stops it: -screen width + column width
+			Assert.Equal(-1152f + 128f, Cells.position.x);
+			// he stands on the ground: a jump lands him where he started
+			float start = Cells.localPosition.y;
+			Assert.True(Player.Tap(Jump));
+			for (int i = 0; i < 150 && (Richie.currentAnimation != 5 || Richie.isFalling); i++)
+				EngineHost.Frame();
+			Assert.Equal(start, Cells.localPosition.y, 1);
+			Assert.True(Player.Hold(Left, 30));
+			Assert.Equal(-1024f, Cells.position.x);
+			Assert.True(Richie.transform.position.x < -300f, level + ": " + Richie.transform.position);
+		}
 		NoExceptions();
 	}
 
@@ -489,27 +521,31 @@ public class LevelTests
 	public void L10_TheLevelEditorsParsersReadAMapsDataFileBackIntoCells()
 	{
 		List<List<TileMapCell>> uk = ParseMap("Assets/Scripts/Tilemap/Maps/UK.Data.cs");
-		Assert.Equal(24, uk.Count);
+		Assert.Equal(27, uk.Count);
 		Assert.All(uk, column => Assert.Equal(new float[] { 100, 100, 120 }, column.Select(c => c.height)));
 		Assert.All(uk, column => Assert.All(column, c => Assert.Equal(128f, c.width)));
 		Assert.Equal(new[] { 4, 1 }, new[] { uk[4][1].xIndex, uk[4][1].yIndex });
 		Assert.All(uk, column => Assert.True(column[2].tiles[0].spriteName == "Ground" && column[2].tiles[0].stretchWidth && column[2].tiles[0].stretchHeight));
-		Assert.Equal("Bush", uk[0][2].generics[0].spriteName);
-		Assert.Equal("StartLocation", uk[1][2].objects[0].spriteName);
-		Assert.Equal(TileAnchor.UpperLeft, uk[1][2].objects[0].cellAnchor);
-		Assert.Equal("Green-orb", uk[2][1].objects[0].spriteName);
-		Assert.Equal("In Europe, 35% of all electricity is produced by nuclear power plants.", uk[2][1].objects[0].orbInfo);
-		Assert.Equal("Blue-orb", uk[3][1].objects[0].spriteName);
-		Assert.True(uk[4][1].tiles[0].isPlatform);
-		Assert.Equal(96, uk[4][1].tiles[0].width);
-		Assert.Equal("Portal", uk[18][1].objects[0].spriteName);
-		Assert.Equal("Underground", uk[18][1].objects[0].portalDestination);
+		Assert.Equal("Bush", uk[3][2].generics[0].spriteName);
+		// the start stands above the ground: its place in the row above, given as a share of Richie's size
+		Assert.Equal("StartLocation", uk[4][1].objects[0].spriteName);
+		Assert.Equal(TileAnchor.UpperLeft, uk[4][1].objects[0].cellAnchor);
+		Assert.Equal(TileAnchor.Custom, uk[4][1].objects[0].spriteAnchor);
+		Assert.Equal(new Vector2(0f, 0.432f), uk[4][1].objects[0].anchorPercent);
+		Assert.Equal("Green-orb", uk[5][1].objects[0].spriteName);
+		Assert.Equal("In Europe, 35% of all electricity is produced by nuclear power plants.", uk[5][1].objects[0].orbInfo);
+		Assert.Equal("Blue-orb", uk[6][1].objects[0].spriteName);
+		Assert.True(uk[7][1].tiles[0].isPlatform);
+		Assert.Equal(96, uk[7][1].tiles[0].width);
+		Assert.Equal("Portal", uk[21][1].objects[0].spriteName);
+		Assert.Equal("Underground", uk[21][1].objects[0].portalDestination);
 		Assert.Equal(5, uk.SelectMany(c => c).SelectMany(c => c.objects).Count(o => o.spriteName == "Green-orb"));
 
-		// Germany stands on hidden platforms, with a gap in column 8
+		// Germany stands on hidden platforms, with a gap in columns 11 and 12
 		List<List<TileMapCell>> germany = ParseMap("germany/scripts/Germany.Data.cs");
 		Assert.False(germany[0][2].tiles.Single(t => t.isPlatform).isVisible);
-		Assert.Empty(germany[8][2].tiles);
+		Assert.Empty(germany[11][2].tiles);
+		Assert.Empty(germany[12][2].tiles);
 	}
 
 	// The level's end ---------------------------------------------------------------------------------------------------
@@ -552,13 +588,13 @@ public class LevelTests
 		AnswerPopups();
 		EngineHost.Frames(40);
 
-		// Run, jump, run on: he lands on column 4's platform, higher than the ground
+		// Run, jump, run on: he lands on column 7's platform, higher than the ground
 		Assert.True(Player.Hold(Right, 8));
 		Assert.True(Player.Tap(Jump));
 		Assert.True(Player.Hold(Right, 22));
 		for (int i = 0; i < 150 && (Richie.currentAnimation != 5 || Richie.isFalling); i++)
 			EngineHost.Frame();
-		Transform platform = Column(4).rows[1].cachedTransform.FindChild("Platform");
+		Transform platform = Column(7).rows[1].cachedTransform.FindChild("Platform");
 		Assert.True(Cells.localPosition.y < UKGroundCellsY - 20f, "cells " + Cells.localPosition + " platform " + platform.position);
 		Assert.True(Richie.transform.position.x >= platform.position.x && Richie.transform.position.x <= platform.position.x + 192f, "richie " + Richie.transform.position + " platform " + platform.position + " cells " + Cells.localPosition);
 		Assert.False(Richie.isFalling, "cells " + Cells.localPosition + " anim " + Richie.currentAnimation + " platform " + platform.position);

@@ -125,6 +125,7 @@ public class MiniGameTests
 		levelLoader.levelToLoad = Level.UK;
 		levelLoader.enabled = true;
 		EngineHost.Frames(3);
+		LevelTests.WithoutAppliances(BaseTileMap.currentMap);	// none stands in his way
 		Vector3 right = EngineHost.ScreenPointOf(GameObject.Find(LevelGUI + "RightLeftTrans/RightButton"));
 		for (int i = 0; i < 1200 && !LevelGui.cachedPortalMenu[5].cachedButton.enabled; i++)
 		{

@@ -30,8 +30,21 @@ public partial class Netherlands
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(190, new TileInfo[]{
-					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
-					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
@@ -39,7 +52,16 @@ public partial class Netherlands
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
-					new TileInfo(new Vector3(0f, 0f, 0f), TileAnchor.UpperLeft, TileAnchor.LowerLeft)
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(new Vector3(0f, 0.572f, 0f), TileAnchor.UpperLeft, TileAnchor.Custom)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{

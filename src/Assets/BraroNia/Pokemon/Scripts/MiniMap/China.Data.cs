@@ -31,8 +31,23 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
-					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
-					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
@@ -41,7 +56,17 @@ public partial class China
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
-					new TileInfo(new Vector3(0f, 0f, 0f), TileAnchor.UpperLeft, TileAnchor.LowerLeft)
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(new Vector3(0f, 0.276f, 0f), TileAnchor.UpperLeft, TileAnchor.Custom)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
@@ -112,13 +137,8 @@ public partial class China
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
-					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
-				}),
-				new TileMapRow(300, new TileInfo[]{
-					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
-					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
-				})
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{
