@@ -86,6 +86,11 @@ public class LevelTests
 		get { return Gui.cachedGameOverMenu[3].cachedButton.enabled; }
 	}
 
+	static bool PortalAsks
+	{
+		get { return Gui.cachedPortalMenu[5].cachedButton.enabled; }
+	}
+
 	// A fact's popup: closed; the portal's question: no.
 	static void AnswerPopups()
 	{
@@ -97,7 +102,7 @@ public class LevelTests
 			Assert.True(Player.Tap(GUI + "OrbPopup/CloseButton"));
 			EngineHost.Frames(20);
 		}
-		if (Gui.cachedPortalMenu[5].cachedButton.enabled)
+		if (PortalAsks)
 		{
 			EngineHost.SetTouches();
 			EngineHost.Frame();
@@ -107,7 +112,7 @@ public class LevelTests
 	}
 
 	// Runs with one finger on BUTTON for up to FRAMES frames, answering popups, until UNTIL holds; STOMP: a second finger taps
-	// Jump when an appliance comes near in front of him on the ground.
+	// Jump when an appliance comes near in front of him on the ground, or the ground ahead ends.
 	static void Run(string button, int frames, bool stomp, Func<bool> until)
 	{
 		Vector3 run = EngineHost.ScreenPointOf(GameObject.Find(button));
@@ -116,8 +121,8 @@ public class LevelTests
 		for (int i = 0; i < frames && !until(); i++)
 		{
 			AnswerPopups();
-			if (stomp && jumping == 0 && !Richie.isFalling && Richie.currentAnimation != 2 && BaseTileMap.currentMap.appliances.Any(a => a != null
-				&& a.currentState == ApplianceState.Move && a.cachedTransform.position.x > 150f && a.cachedTransform.position.x < 500f && a.cachedTransform.position.y < -200f))
+			if (stomp && jumping == 0 && !Richie.isFalling && Richie.currentAnimation != 2 && (NoGroundAhead() || BaseTileMap.currentMap.appliances.Any(a => a != null
+				&& a.currentState == ApplianceState.Move && a.cachedTransform.position.x > 150f && a.cachedTransform.position.x < 500f && a.cachedTransform.position.y < -200f)))
 				jumping = 4;
 			if (jumping > 0 && --jumping > 0)
 				EngineHost.SetTouches(run, jump);
@@ -129,6 +134,14 @@ public class LevelTests
 		EngineHost.Frame();
 	}
 
+	// The column 200 units ahead of Richie has nothing in its ground row (Germany's and China's gap).
+	static bool NoGroundAhead()
+	{
+		TileMapColumn[] data = BaseTileMap.currentMap.tileMapData;
+		int column = Math.Min(Mathf.RoundToInt((Richie.transform.position.x + 200f - Cells.position.x) / 256f), data.Length - 1);
+		return data[column].rows[data[column].rows.Length - 1].tiles.All(t => t.isNull);
+	}
+
 	// A map whose columns have all been seen places no appliances (BaseTileMap.MoveColumnRight): a run about the map's data.
 	internal static BaseTileMap WithoutAppliances(BaseTileMap map)
 	{
@@ -137,15 +150,18 @@ public class LevelTests
 		return map;
 	}
 
-	// An appliance placed at world x as BaseTileMap.SpawnOnGround places the map's walkers and hoppers (Resources "Prefabs/<Type>").
-	static BaseAppliance SpawnOnGround(Appliance type, float worldX)
+	// An appliance placed at world x as BaseTileMap.SpawnOnGround places the map's walkers and hoppers (Resources "Prefabs/<Type>");
+	// ONTO: a platform it is dropped onto instead, as SpawnOnPlatform drops one, to walk to and fro on it.
+	static BaseAppliance SpawnOnGround(Appliance type, float worldX, Transform onto = null)
 	{
 		BaseTileMap map = BaseTileMap.currentMap;
 		BaseAppliance prefab = (Resources.Load("Prefabs/" + type, typeof(GameObject)) as GameObject).GetComponent<BaseAppliance>();
 		BaseAppliance spawn = UnityEngine.Object.Instantiate(prefab) as BaseAppliance;
 		spawn.cachedTransform.parent = Cells.FindChild("Appliances");
 		spawn.cachedTransform.localPosition = new Vector3(worldX - Cells.position.x, map.cachedGroundY, -10);
-		spawn.usesMinGround = true;
+		if (onto != null)
+			spawn.cachedTransform.position = new Vector3(worldX, onto.position.y + 200f, -10);
+		spawn.usesMinGround = onto == null;
 		spawn.minGroundY = map.cachedGroundY * 2;
 		spawn.moveDistance = 315f * 2;
 		map.appliances.Add(spawn);
@@ -574,6 +590,34 @@ public class LevelTests
 		Assert.Single(GameObject.FindGameObjectsWithTag("GameScene"));
 		Assert.Null(GameObject.Find("LoadingScreen"));
 		Assert.True(Richie.enabled);
+		NoExceptions();
+	}
+
+	// The portal -------------------------------------------------------------------------------------------------------
+
+	// Each map's portal asks a running Richie; after No an appliance the map keeps on a platform (BaseTileMap.SpawnOnPlatform)
+	// may throw him back when he runs into it (RichieController.coGetHurt), but not onto the portal again.
+	[Fact]
+	public void G1_EachMapsPortalAsks_NoMapKeepsAnApplianceWhereItThrowsRichieBackOntoIt()
+	{
+		foreach (Level level in s_Maps)
+		{
+			BaseTileMap map = WithoutAppliances(Load(level));
+			Run(Right, 900, true, () => PortalAsks);
+			Assert.True(PortalAsks, level + "'s portal");
+			AnswerPopups();
+			// a kettle on the first platform in sight after the portal
+			int portal = Array.FindIndex(map.tileMapData, c => c.rows.Any(r => r.tiles.Any(t => t.tileType == TileInfo.Type.Portal)));
+			int next = Array.FindIndex(map.tileMapData, portal, c => c.rows.Any(r => r.tiles.Any(t => t.tileType == TileInfo.Type.Platform && t.isVisible)));
+			Run(Right, 300, false, () => map.tileMapData[next].transform != null);
+			Transform platform = map.tileMapData[next].transform.GetComponentsInChildren<Transform>().Single(t => t.name == "Platform" && t.renderer.enabled);
+			SpawnOnGround(Appliance.Kettle, platform.position.x + 96f, platform);
+			Run(Right, 300, false, () => Richie.currentAnimation == 9 || PortalAsks);
+			Assert.Equal(9, Richie.currentAnimation);
+			for (int i = 0; i < 150 && Richie.isFalling; i++)
+				EngineHost.Frame();
+			Assert.False(PortalAsks, level + "'s portal asked again");
+		}
 		NoExceptions();
 	}
 

@@ -198,9 +198,7 @@ public partial class USA
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
-					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
-				}),
+				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(105, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
@@ -222,10 +220,7 @@ public partial class USA
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{
-					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
-					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "The electricity produced by 100 nuclear power plants could supply about 70 million U.S. citizens or twice as many Europeans.")
-				}),
+				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(105, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
@@ -249,7 +244,10 @@ public partial class USA
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
+					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "The electricity produced by 100 nuclear power plants could supply about 70 million U.S. citizens or twice as many Europeans.")
+				}),
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(105, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
