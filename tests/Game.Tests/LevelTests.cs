@@ -76,9 +76,10 @@ public class LevelTests
 		return Cells.GetComponentsInChildren<BaseTileMapColumn>().Single(c => c.columnIndex == index);
 	}
 
+	// its title: after the last level (China) its Continue stays off
 	static bool WellDoneShown
 	{
-		get { return Gui.cachedWellDoneMenu[3].cachedButton.enabled; }
+		get { return Gui.cachedWellDoneMenu[1].cachedRenderer.enabled; }
 	}
 
 	static bool GameOverShown
@@ -122,7 +123,7 @@ public class LevelTests
 		{
 			AnswerPopups();
 			if (stomp && jumping == 0 && !Richie.isFalling && Richie.currentAnimation != 2 && (NoGroundAhead() || BaseTileMap.currentMap.appliances.Any(a => a != null
-				&& a.currentState == ApplianceState.Move && a.cachedTransform.position.x > 150f && a.cachedTransform.position.x < 500f && a.cachedTransform.position.y < -200f)))
+				&& a.currentState == ApplianceState.Move && a.cachedTransform.position.x - Richie.transform.position.x is > 150f and < 500f && a.cachedTransform.position.y < -200f)))
 				jumping = 4;
 			if (jumping > 0 && --jumping > 0)
 				EngineHost.SetTouches(run, jump);
@@ -190,7 +191,7 @@ public class LevelTests
 	{
 		BaseTileMap map = Load(Level.UK);
 		Assert.True(map.isReady);
-		Assert.Equal(27, map.tileMapData.Length);
+		Assert.Equal(40, map.tileMapData.Length);
 		// screen width / column width + 2 * padding columns: 0..14
 		Assert.Equal(Enumerable.Range(0, 15), Cells.GetComponentsInChildren<BaseTileMapColumn>().Select(c => c.columnIndex).OrderBy(i => i));
 		Assert.Equal(new[] { 512f, 768f }, new[] { 2, 3 }.Select(i => Column(i).cachedTransform.localPosition.x));
@@ -537,7 +538,7 @@ public class LevelTests
 	public void L10_TheLevelEditorsParsersReadAMapsDataFileBackIntoCells()
 	{
 		List<List<TileMapCell>> uk = ParseMap("Assets/Scripts/Tilemap/Maps/UK.Data.cs");
-		Assert.Equal(27, uk.Count);
+		Assert.Equal(40, uk.Count);
 		Assert.All(uk, column => Assert.Equal(new float[] { 100, 100, 120 }, column.Select(c => c.height)));
 		Assert.All(uk, column => Assert.All(column, c => Assert.Equal(128f, c.width)));
 		Assert.Equal(new[] { 4, 1 }, new[] { uk[4][1].xIndex, uk[4][1].yIndex });
@@ -617,6 +618,44 @@ public class LevelTests
 			for (int i = 0; i < 150 && Richie.isFalling; i++)
 				EngineHost.Frame();
 			Assert.False(PortalAsks, level + "'s portal asked again");
+		}
+		NoExceptions();
+	}
+
+	// Stars -------------------------------------------------------------------------------------------------------------
+
+	// LevelSelectZone.SetupLocation gives a level's flag a star per fifth of its blue orbs (s_NumBlueOrbsInLevels) in its score.
+	[Fact]
+	public void M4_EachMapsBlueOrbsCollectedToItsEnd_AfterNoAtItsPortal_ShowFiveStarsOnItsZoneMap()
+	{
+		int[] blueOrbs = { 41, 36, 35, 39, 37, 33 };
+		string[] games = { "Underground", "CheeseMaze", "EiffelTower", "StatueOfLiberty", "Underground", "DragonChase" };
+		for (int m = 0; m < s_Maps.Length; m++)
+		{
+			BaseTileMap map = WithoutAppliances(Load(s_Maps[m]));
+			Run(Right, 900, true, () => PortalAsks);
+			Assert.Equal("Would you like to play the\n'" + games[m] + "' minigame?", Gui.cachedPortalMenu[4].cachedText.text);
+			AnswerPopups();
+			Run(Right, 1200, true, () => PortalAsks || WellDoneShown || GameOverShown);
+			Assert.True(WellDoneShown, s_Maps[m] + ": asked again or fell");
+			IEnumerable<TileInfo> blue = map.tileMapData.SelectMany(c => c.rows).SelectMany(r => r.tiles).Where(t => t.tileType == TileInfo.Type.Orb && !t.isGreen);
+			Assert.Equal(blueOrbs[m], blue.Count());
+			Assert.All(blue, t => Assert.True(t.orbCollected));
+			Assert.Equal(blueOrbs[m] * 1000, SavedGameManager.Inst.currentSave.GetDataForLevel(s_Maps[m]).levelScore);
+
+			// the zone map as LevelSelectWorld opens it: the level's flag and its popup
+			string zone = s_Maps[m] == Level.USA ? "USA" : s_Maps[m] == Level.China ? "China" : "Europe";
+			UnityEngine.Object.Destroy(GameObject.Find("GameScene"));
+			EngineHost.Frame();
+			EngineHost.LoadScene("MenuTransition");
+			EngineHost.LoadScene("LevelSelectZone" + zone);
+			EngineHost.Frame();
+			MenuTests.OpenZone("LevelSelectZone" + zone, zone == "USA" ? WorldLocation.NorthAmerica : zone == "China" ? WorldLocation.Asia : WorldLocation.Europe);
+			string flag = "LevelSelectZone" + zone + "/" + (zone == "China" ? "Asia" : zone) + "/" + s_Maps[m] + "/Flag";
+			Assert.True(Player.Tap(flag));
+			EngineHost.Frames(5);
+			Assert.All(new[] { 1, 2, 3, 4, 5 }, i => Assert.Equal("Hi-star", MenuTests.SpriteOf(flag + "/Star" + i)));
+			Assert.All(new[] { 1, 2, 3, 4, 5 }, i => Assert.Equal("Hi-star", MenuTests.SpriteOf("LevelSelectZone" + zone + "/ZonePopup/Stars/Star" + i)));
 		}
 		NoExceptions();
 	}

@@ -59,7 +59,7 @@ public class MenuTests
 		return go.GetComponent<T>();
 	}
 
-	static string SpriteOf(string path)
+	internal static string SpriteOf(string path)
 	{
 		tk2dBaseSprite sprite = Find<tk2dBaseSprite>(path);
 		return sprite.collection.spriteDefinitions[sprite.spriteId].name;
@@ -212,7 +212,7 @@ public class MenuTests
 	// M4 -------------------------------------------------------------------------------------------------------------
 
 	// The zone map as LevelSelectWorld.coSwapZone opens it.
-	void OpenZone(string scene, WorldLocation location)
+	internal static void OpenZone(string scene, WorldLocation location)
 	{
 		GameObject.Find(scene).GetComponent<LevelSelectZone>().AppearAndEnable(location);
 		EngineHost.Frame();

@@ -83,7 +83,9 @@ public partial class Netherlands
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -92,7 +94,9 @@ public partial class Netherlands
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -105,7 +109,20 @@ public partial class Netherlands
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "Nuclear power is the only energy source which takes full responsibility for any waste it produces.")
 				}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
@@ -120,14 +137,9 @@ public partial class Netherlands
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(190, new TileInfo[]{
-					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
-				})
-			}),
-			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -147,15 +159,21 @@ public partial class Netherlands
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
@@ -166,7 +184,9 @@ public partial class Netherlands
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "Nuclear power is a very reliable, long-term source of energy.")
 				}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
@@ -181,8 +201,12 @@ public partial class Netherlands
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
@@ -197,8 +221,12 @@ public partial class Netherlands
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
@@ -214,14 +242,123 @@ public partial class Netherlands
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
+					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "Strict regulations control how nuclear waste material is treated and safely stored.")
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				})
@@ -239,15 +376,33 @@ public partial class Netherlands
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{
-					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
-					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "Strict regulations control how nuclear waste material is treated and safely stored.")
-				}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(190, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(190, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)

@@ -90,7 +90,9 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -100,7 +102,9 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -114,14 +118,18 @@ public partial class China
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "1 nuclear fuel pellet about the size of the end of your little finger will generate the same amount of electricity as approximately 1 tonne of coal.")
 				}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -153,8 +161,12 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -162,7 +174,9 @@ public partial class China
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
@@ -174,7 +188,9 @@ public partial class China
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "If you used only nuclear fuelled electricity throughout your life, the high level nuclear waste produced would be about the size of a tennis ball.")
 				}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -191,8 +207,12 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -209,8 +229,12 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -228,7 +252,9 @@ public partial class China
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -236,7 +262,124 @@ public partial class China
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
+					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "At NORRANOR, we supply enriched uranium for nuclear power generation using our world leading centrifuge technology.")
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -257,15 +400,36 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
 					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{
-					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
-					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "At NORRANOR, we supply enriched uranium for nuclear power generation using our world leading centrifuge technology.")
-				}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
