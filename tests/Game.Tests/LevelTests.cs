@@ -16,6 +16,9 @@ public class LevelTests
 	const string Left = GUI + "RightLeftTrans/LeftButton";
 	const string Jump = GUI + "JumpButton";
 
+	// The six levels with a map (LevelLoader)
+	static readonly Level[] s_Maps = { Level.UK, Level.Netherlands, Level.France, Level.USA, Level.Germany, Level.China };
+
 	// Where Richie stands on a ground map's ground (RichieController.OnEnable: m_AbsoluteGround) with the UK's ground row.
 	const float UKGroundCellsY = -(270f + 120f * 2f + 75f);
 
@@ -73,14 +76,20 @@ public class LevelTests
 		return Cells.GetComponentsInChildren<BaseTileMapColumn>().Single(c => c.columnIndex == index);
 	}
 
+	// its title: after the last level (China) its Continue stays off
 	static bool WellDoneShown
 	{
-		get { return Gui.cachedWellDoneMenu[3].cachedButton.enabled; }
+		get { return Gui.cachedWellDoneMenu[1].cachedRenderer.enabled; }
 	}
 
 	static bool GameOverShown
 	{
 		get { return Gui.cachedGameOverMenu[3].cachedButton.enabled; }
+	}
+
+	static bool PortalAsks
+	{
+		get { return Gui.cachedPortalMenu[5].cachedButton.enabled; }
 	}
 
 	// A fact's popup: closed; the portal's question: no.
@@ -94,7 +103,7 @@ public class LevelTests
 			Assert.True(Player.Tap(GUI + "OrbPopup/CloseButton"));
 			EngineHost.Frames(20);
 		}
-		if (Gui.cachedPortalMenu[5].cachedButton.enabled)
+		if (PortalAsks)
 		{
 			EngineHost.SetTouches();
 			EngineHost.Frame();
@@ -104,7 +113,7 @@ public class LevelTests
 	}
 
 	// Runs with one finger on BUTTON for up to FRAMES frames, answering popups, until UNTIL holds; STOMP: a second finger taps
-	// Jump when an appliance comes near in front of him on the ground.
+	// Jump when an appliance comes near in front of him on the ground, or the ground ahead ends.
 	static void Run(string button, int frames, bool stomp, Func<bool> until)
 	{
 		Vector3 run = EngineHost.ScreenPointOf(GameObject.Find(button));
@@ -113,8 +122,8 @@ public class LevelTests
 		for (int i = 0; i < frames && !until(); i++)
 		{
 			AnswerPopups();
-			if (stomp && jumping == 0 && !Richie.isFalling && Richie.currentAnimation != 2 && BaseTileMap.currentMap.appliances.Any(a => a != null
-				&& a.currentState == ApplianceState.Move && a.cachedTransform.position.x > 150f && a.cachedTransform.position.x < 500f && a.cachedTransform.position.y < -200f))
+			if (stomp && jumping == 0 && !Richie.isFalling && Richie.currentAnimation != 2 && (NoGroundAhead() || BaseTileMap.currentMap.appliances.Any(a => a != null
+				&& a.currentState == ApplianceState.Move && a.cachedTransform.position.x - Richie.transform.position.x is > 150f and < 500f && a.cachedTransform.position.y < -200f)))
 				jumping = 4;
 			if (jumping > 0 && --jumping > 0)
 				EngineHost.SetTouches(run, jump);
@@ -126,15 +135,34 @@ public class LevelTests
 		EngineHost.Frame();
 	}
 
-	// An appliance placed at world x as BaseTileMap.SpawnOnGround places the map's walkers and hoppers (Resources "Prefabs/<Type>").
-	static BaseAppliance SpawnOnGround(Appliance type, float worldX)
+	// The column 200 units ahead of Richie has nothing in its ground row (Germany's and China's gap).
+	static bool NoGroundAhead()
+	{
+		TileMapColumn[] data = BaseTileMap.currentMap.tileMapData;
+		int column = Math.Min(Mathf.RoundToInt((Richie.transform.position.x + 200f - Cells.position.x) / 256f), data.Length - 1);
+		return data[column].rows[data[column].rows.Length - 1].tiles.All(t => t.isNull);
+	}
+
+	// A map whose columns have all been seen places no appliances (BaseTileMap.MoveColumnRight): a run about the map's data.
+	internal static BaseTileMap WithoutAppliances(BaseTileMap map)
+	{
+		foreach (TileMapColumn column in map.tileMapData)
+			column.hasMadeFirstAppearance = true;
+		return map;
+	}
+
+	// An appliance placed at world x as BaseTileMap.SpawnOnGround places the map's walkers and hoppers (Resources "Prefabs/<Type>");
+	// ONTO: a platform it is dropped onto instead, as SpawnOnPlatform drops one, to walk to and fro on it.
+	static BaseAppliance SpawnOnGround(Appliance type, float worldX, Transform onto = null)
 	{
 		BaseTileMap map = BaseTileMap.currentMap;
 		BaseAppliance prefab = (Resources.Load("Prefabs/" + type, typeof(GameObject)) as GameObject).GetComponent<BaseAppliance>();
 		BaseAppliance spawn = UnityEngine.Object.Instantiate(prefab) as BaseAppliance;
 		spawn.cachedTransform.parent = Cells.FindChild("Appliances");
 		spawn.cachedTransform.localPosition = new Vector3(worldX - Cells.position.x, map.cachedGroundY, -10);
-		spawn.usesMinGround = true;
+		if (onto != null)
+			spawn.cachedTransform.position = new Vector3(worldX, onto.position.y + 200f, -10);
+		spawn.usesMinGround = onto == null;
 		spawn.minGroundY = map.cachedGroundY * 2;
 		spawn.moveDistance = 315f * 2;
 		map.appliances.Add(spawn);
@@ -177,17 +205,17 @@ public class LevelTests
 			Assert.True(Richie.enabled);
 			if (levels[i] == Level.UK)
 			{
-				Assert.Equal(24, map.tileMapData.Length);
+				Assert.Equal(40, map.tileMapData.Length);
 				Assert.Equal(new[] { 512f, 768f }, new[] { 2, 3 }.Select(c => Column(c).cachedTransform.localPosition.x));
-				// UK.Data: the ground in every row 2, the start in column 1, a green orb with its fact in column 2, a blue orb in 3, a platform in 4
+				// UK.Data: the ground in every row 2, the start in column 4, a green orb with its fact in column 5, a blue orb in 6, a platform in 7
 				Assert.All(Enumerable.Range(0, 15), c => Assert.Equal("Ground", SpriteOf(Column(c).rows[2].cachedTiles[0])));
-				Assert.True(Column(1).hasStartLocation);
-				Orb green = Column(2).rows[1].GetComponentInChildren<Orb>();
+				Assert.True(Column(4).hasStartLocation);
+				Orb green = Column(5).rows[1].GetComponentInChildren<Orb>();
 				Assert.Equal(OrbColour.Green, green.orbColour);
 				Assert.Equal(1, green.positionID);
 				Assert.Equal("In Europe, 35% of all electricity is produced by nuclear power plants.", green.orbInfo);
-				Assert.Equal(OrbColour.Blue, Column(3).rows[1].GetComponentInChildren<Orb>().orbColour);
-				Transform platform = Column(4).rows[1].cachedTransform.FindChild("Platform");
+				Assert.Equal(OrbColour.Blue, Column(6).rows[1].GetComponentInChildren<Orb>().orbColour);
+				Transform platform = Column(7).rows[1].cachedTransform.FindChild("Platform");
 				Assert.Equal(LayerMask.NameToLayer("Collidable"), platform.gameObject.layer);
 				Assert.True(platform.collider.isTrigger);
 				Assert.Equal(192f, ((BoxCollider)platform.collider).size.x);
@@ -246,7 +274,7 @@ public class LevelTests
 	public void L2_FallingIntoAGapEndsInGameOverAndPlayAgainLoadsTheLevelAgain()
 	{
 		Load(Level.Germany);
-		// Germany has no ground to stand on but its hidden platforms; column 8 has none
+		// Germany has no ground to stand on but its hidden platforms; columns 11 and 12 have none
 		Assert.False(BaseTileMap.currentMap.isGroundCollidable);
 		Run(Right, 600, false, () => GameOverShown);
 		Assert.True(GameOverShown);
@@ -265,6 +293,27 @@ public class LevelTests
 		EngineHost.Frames(10);
 		Assert.True(Richie.enabled);
 		Assert.Equal("0", Gui.cachedScoreNum.text);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void L2_EachMapStartsWithRichieStandingAtItsLeftEnd_LeftMovesHimNotTheMap()
+	{
+		foreach (Level level in s_Maps)
+		{
+			Load(level);
+			// the map's left end is at the screen's, where RichieController stops it: -screen width + column width
+			Assert.Equal(-1152f + 128f, Cells.position.x);
+			// he stands on the ground: a jump lands him where he started
+			float start = Cells.localPosition.y;
+			Assert.True(Player.Tap(Jump));
+			for (int i = 0; i < 150 && (Richie.currentAnimation != 5 || Richie.isFalling); i++)
+				EngineHost.Frame();
+			Assert.Equal(start, Cells.localPosition.y, 1);
+			Assert.True(Player.Hold(Left, 30));
+			Assert.Equal(-1024f, Cells.position.x);
+			Assert.True(Richie.transform.position.x < -300f, level + ": " + Richie.transform.position);
+		}
 		NoExceptions();
 	}
 
@@ -477,27 +526,31 @@ public class LevelTests
 	public void L10_TheLevelEditorsParsersReadAMapsDataFileBackIntoCells()
 	{
 		List<List<TileMapCell>> uk = ParseMap("Assets/Scripts/Tilemap/Maps/UK.Data.cs");
-		Assert.Equal(24, uk.Count);
+		Assert.Equal(40, uk.Count);
 		Assert.All(uk, column => Assert.Equal(new float[] { 100, 100, 120 }, column.Select(c => c.height)));
 		Assert.All(uk, column => Assert.All(column, c => Assert.Equal(128f, c.width)));
 		Assert.Equal(new[] { 4, 1 }, new[] { uk[4][1].xIndex, uk[4][1].yIndex });
 		Assert.All(uk, column => Assert.True(column[2].tiles[0].spriteName == "Ground" && column[2].tiles[0].stretchWidth && column[2].tiles[0].stretchHeight));
-		Assert.Equal("Bush", uk[0][2].generics[0].spriteName);
-		Assert.Equal("StartLocation", uk[1][2].objects[0].spriteName);
-		Assert.Equal(TileAnchor.UpperLeft, uk[1][2].objects[0].cellAnchor);
-		Assert.Equal("Green-orb", uk[2][1].objects[0].spriteName);
-		Assert.Equal("In Europe, 35% of all electricity is produced by nuclear power plants.", uk[2][1].objects[0].orbInfo);
-		Assert.Equal("Blue-orb", uk[3][1].objects[0].spriteName);
-		Assert.True(uk[4][1].tiles[0].isPlatform);
-		Assert.Equal(96, uk[4][1].tiles[0].width);
-		Assert.Equal("Portal", uk[18][1].objects[0].spriteName);
-		Assert.Equal("Underground", uk[18][1].objects[0].portalDestination);
+		Assert.Equal("Bush", uk[3][2].generics[0].spriteName);
+		// the start stands above the ground: its place in the row above, given as a share of Richie's size
+		Assert.Equal("StartLocation", uk[4][1].objects[0].spriteName);
+		Assert.Equal(TileAnchor.UpperLeft, uk[4][1].objects[0].cellAnchor);
+		Assert.Equal(TileAnchor.Custom, uk[4][1].objects[0].spriteAnchor);
+		Assert.Equal(new Vector2(0f, 0.432f), uk[4][1].objects[0].anchorPercent);
+		Assert.Equal("Green-orb", uk[5][1].objects[0].spriteName);
+		Assert.Equal("In Europe, 35% of all electricity is produced by nuclear power plants.", uk[5][1].objects[0].orbInfo);
+		Assert.Equal("Blue-orb", uk[6][1].objects[0].spriteName);
+		Assert.True(uk[7][1].tiles[0].isPlatform);
+		Assert.Equal(96, uk[7][1].tiles[0].width);
+		Assert.Equal("Portal", uk[21][1].objects[0].spriteName);
+		Assert.Equal("Underground", uk[21][1].objects[0].portalDestination);
 		Assert.Equal(5, uk.SelectMany(c => c).SelectMany(c => c.objects).Count(o => o.spriteName == "Green-orb"));
 
-		// Germany stands on hidden platforms, with a gap in column 8
+		// Germany stands on hidden platforms, with a gap in columns 11 and 12
 		List<List<TileMapCell>> germany = ParseMap("germany/scripts/Germany.Data.cs");
 		Assert.False(germany[0][2].tiles.Single(t => t.isPlatform).isVisible);
-		Assert.Empty(germany[8][2].tiles);
+		Assert.Empty(germany[11][2].tiles);
+		Assert.Empty(germany[12][2].tiles);
 	}
 
 	// The level's end ---------------------------------------------------------------------------------------------------
@@ -529,6 +582,72 @@ public class LevelTests
 		NoExceptions();
 	}
 
+	// The portal -------------------------------------------------------------------------------------------------------
+
+	// Each map's portal asks a running Richie; after No an appliance the map keeps on a platform (BaseTileMap.SpawnOnPlatform)
+	// may throw him back when he runs into it (RichieController.coGetHurt), but not onto the portal again.
+	[Fact]
+	public void G1_EachMapsPortalAsks_NoMapKeepsAnApplianceWhereItThrowsRichieBackOntoIt()
+	{
+		foreach (Level level in s_Maps)
+		{
+			BaseTileMap map = WithoutAppliances(Load(level));
+			Run(Right, 900, true, () => PortalAsks);
+			Assert.True(PortalAsks, level + "'s portal");
+			AnswerPopups();
+			// a kettle on the first platform in sight after the portal
+			int portal = Array.FindIndex(map.tileMapData, c => c.rows.Any(r => r.tiles.Any(t => t.tileType == TileInfo.Type.Portal)));
+			int next = Array.FindIndex(map.tileMapData, portal, c => c.rows.Any(r => r.tiles.Any(t => t.tileType == TileInfo.Type.Platform && t.isVisible)));
+			Run(Right, 300, false, () => map.tileMapData[next].transform != null);
+			Transform platform = map.tileMapData[next].transform.GetComponentsInChildren<Transform>().Single(t => t.name == "Platform" && t.renderer.enabled);
+			SpawnOnGround(Appliance.Kettle, platform.position.x + 96f, platform);
+			Run(Right, 300, false, () => Richie.currentAnimation == 9 || PortalAsks);
+			Assert.Equal(9, Richie.currentAnimation);
+			for (int i = 0; i < 150 && Richie.isFalling; i++)
+				EngineHost.Frame();
+			Assert.False(PortalAsks, level + "'s portal asked again");
+		}
+		NoExceptions();
+	}
+
+	// Stars -------------------------------------------------------------------------------------------------------------
+
+	// LevelSelectZone.SetupLocation gives a level's flag a star per fifth of its blue orbs (s_NumBlueOrbsInLevels) in its score.
+	[Fact]
+	public void M4_EachMapsBlueOrbsCollectedToItsEnd_AfterNoAtItsPortal_ShowFiveStarsOnItsZoneMap()
+	{
+		int[] blueOrbs = { 41, 36, 35, 39, 37, 33 };
+		string[] games = { "Underground", "CheeseMaze", "EiffelTower", "StatueOfLiberty", "Underground", "DragonChase" };
+		for (int m = 0; m < s_Maps.Length; m++)
+		{
+			BaseTileMap map = WithoutAppliances(Load(s_Maps[m]));
+			Run(Right, 900, true, () => PortalAsks);
+			Assert.Equal("Would you like to play the\n'" + games[m] + "' minigame?", Gui.cachedPortalMenu[4].cachedText.text);
+			AnswerPopups();
+			Run(Right, 1200, true, () => PortalAsks || WellDoneShown || GameOverShown);
+			Assert.True(WellDoneShown, s_Maps[m] + ": asked again or fell");
+			IEnumerable<TileInfo> blue = map.tileMapData.SelectMany(c => c.rows).SelectMany(r => r.tiles).Where(t => t.tileType == TileInfo.Type.Orb && !t.isGreen);
+			Assert.Equal(blueOrbs[m], blue.Count());
+			Assert.All(blue, t => Assert.True(t.orbCollected));
+			Assert.Equal(blueOrbs[m] * 1000, SavedGameManager.Inst.currentSave.GetDataForLevel(s_Maps[m]).levelScore);
+
+			// the zone map as LevelSelectWorld opens it: the level's flag and its popup
+			string zone = s_Maps[m] == Level.USA ? "USA" : s_Maps[m] == Level.China ? "China" : "Europe";
+			UnityEngine.Object.Destroy(GameObject.Find("GameScene"));
+			EngineHost.Frame();
+			EngineHost.LoadScene("MenuTransition");
+			EngineHost.LoadScene("LevelSelectZone" + zone);
+			EngineHost.Frame();
+			MenuTests.OpenZone("LevelSelectZone" + zone, zone == "USA" ? WorldLocation.NorthAmerica : zone == "China" ? WorldLocation.Asia : WorldLocation.Europe);
+			string flag = "LevelSelectZone" + zone + "/" + (zone == "China" ? "Asia" : zone) + "/" + s_Maps[m] + "/Flag";
+			Assert.True(Player.Tap(flag));
+			EngineHost.Frames(5);
+			Assert.All(new[] { 1, 2, 3, 4, 5 }, i => Assert.Equal("Hi-star", MenuTests.SpriteOf(flag + "/Star" + i)));
+			Assert.All(new[] { 1, 2, 3, 4, 5 }, i => Assert.Equal("Hi-star", MenuTests.SpriteOf("LevelSelectZone" + zone + "/ZonePopup/Stars/Star" + i)));
+		}
+		NoExceptions();
+	}
+
 	// Rules -------------------------------------------------------------------------------------------------------------
 
 	[Fact]
@@ -540,13 +659,13 @@ public class LevelTests
 		AnswerPopups();
 		EngineHost.Frames(40);
 
-		// Run, jump, run on: he lands on column 4's platform, higher than the ground
+		// Run, jump, run on: he lands on column 7's platform, higher than the ground
 		Assert.True(Player.Hold(Right, 8));
 		Assert.True(Player.Tap(Jump));
 		Assert.True(Player.Hold(Right, 22));
 		for (int i = 0; i < 150 && (Richie.currentAnimation != 5 || Richie.isFalling); i++)
 			EngineHost.Frame();
-		Transform platform = Column(4).rows[1].cachedTransform.FindChild("Platform");
+		Transform platform = Column(7).rows[1].cachedTransform.FindChild("Platform");
 		Assert.True(Cells.localPosition.y < UKGroundCellsY - 20f, "cells " + Cells.localPosition + " platform " + platform.position);
 		Assert.True(Richie.transform.position.x >= platform.position.x && Richie.transform.position.x <= platform.position.x + 192f, "richie " + Richie.transform.position + " platform " + platform.position + " cells " + Cells.localPosition);
 		Assert.False(Richie.isFalling, "cells " + Cells.localPosition + " anim " + Richie.currentAnimation + " platform " + platform.position);

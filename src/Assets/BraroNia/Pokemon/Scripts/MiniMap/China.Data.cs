@@ -31,8 +31,23 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
-					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
-					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
@@ -41,7 +56,17 @@ public partial class China
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
-					new TileInfo(new Vector3(0f, 0f, 0f), TileAnchor.UpperLeft, TileAnchor.LowerLeft)
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(new Vector3(0f, 0.276f, 0f), TileAnchor.UpperLeft, TileAnchor.Custom)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
@@ -65,7 +90,9 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -75,7 +102,9 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -89,14 +118,18 @@ public partial class China
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "1 nuclear fuel pellet about the size of the end of your little finger will generate the same amount of electricity as approximately 1 tonne of coal.")
 				}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(100, new TileInfo[]{
 					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
@@ -112,13 +145,8 @@ public partial class China
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{
-					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
-				}),
-				new TileMapRow(300, new TileInfo[]{
-					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
-					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
-				})
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{
@@ -133,8 +161,12 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -142,7 +174,9 @@ public partial class China
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
@@ -154,7 +188,9 @@ public partial class China
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "If you used only nuclear fuelled electricity throughout your life, the high level nuclear waste produced would be about the size of a tennis ball.")
 				}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -171,8 +207,12 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
-				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -189,9 +229,11 @@ public partial class China
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
-				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(100, new TileInfo[]{
-					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
 				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
@@ -210,7 +252,86 @@ public partial class China
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -221,7 +342,44 @@ public partial class China
 					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.LowerCenter, TileAnchor.LowerCenter),
 					new TileInfo(2, true, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter, "At NORRANOR, we supply enriched uranium for nuclear power generation using our world leading centrifuge technology.")
 				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
 				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
+					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(2, false, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
+				new TileMapRow(100, new TileInfo[]{
+					new TileInfo(0, 96, new Vector3(0f, 0f, 0f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter)
+				}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
@@ -242,8 +400,32 @@ public partial class China
 				new TileMapRow(100, new TileInfo[]{}),
 				new TileMapRow(300, new TileInfo[]{
 					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
 					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter),
 					new TileInfo(1, "Bush", false, false, false, false, new Vector3(0f, 0f, 1f), TileAnchor.UpperCenter, TileAnchor.LowerCenter)
+				})
+			}),
+			new TileMapColumn(128, new TileMapRow[]{
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(100, new TileInfo[]{}),
+				new TileMapRow(300, new TileInfo[]{
+					new TileInfo(0, "Ground", false, false, true, true, new Vector3(0f, 0f, 1f), TileAnchor.MiddleCenter, TileAnchor.MiddleCenter),
+					new TileInfo(0, 128, false, new Vector3(0f, 0f, 0f), TileAnchor.UpperCenter, TileAnchor.UpperCenter)
 				})
 			}),
 			new TileMapColumn(128, new TileMapRow[]{
