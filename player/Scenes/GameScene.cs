@@ -26,7 +26,7 @@ public static partial class Scenes
 		}
 		Art.Collection("Generic", 200f, 100f, "Bush");
 		s_ObjectsArt = Art.Collection("Objects", 100f, 100f, "Green-orb", "Blue-orb", "Orb-flash", "Portal");
-		s_ObjectsArt.spriteDefinitions[3].boundsData[1] = new Vector3(100f, 300f, 0f);	// a door Richie walks into, standing on the ground
+		s_ObjectsArt.spriteDefinitions[s_ObjectsArt.GetSpriteIdByName("Portal")].boundsData[1] = new Vector3(100f, 300f, 0f);	// a door Richie walks into, standing on the ground
 
 		System.Collections.Generic.List<string> richie = new System.Collections.Generic.List<string> { "Body", "Head", "Balls", "Eyes-right", "Eyes-left",
 			"Eyes-closed", "Hat", "Smile-open", "Smile-closed", "Foot", "Hand", "Shirt", "Shadow" };

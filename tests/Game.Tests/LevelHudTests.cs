@@ -59,12 +59,6 @@ public class LevelHudTests
 		return GameObject.Find(path).GetComponent<tk2dButton>().enabled;
 	}
 
-	static string SpriteOf(string path)
-	{
-		tk2dBaseSprite sprite = GameObject.Find(path).GetComponent<tk2dBaseSprite>();
-		return sprite.collection.spriteDefinitions[sprite.spriteId].name;
-	}
-
 	static string Text(string path)
 	{
 		return GameObject.Find(path).GetComponent<tk2dTextMesh>().text;
@@ -136,17 +130,17 @@ public class LevelHudTests
 		Assert.True(Shown(Menus + "Pause/PauseBox/ResumeButton") && Enabled(Menus + "Pause/PauseBox/ResumeButton"));
 		Assert.False(Enabled(GUI + "JumpButton") || Enabled(GUI + "RightLeftTrans/LeftButton") || Enabled(GUI + "PauseBtnTrans/PauseButton"));
 		// the sound button, toggled while the sound is on as the menus' is, mutes on the first tap
-		Assert.Equal("Sound-on", SpriteOf(Menus + "SoundButtonTrans/SoundButton"));
+		Assert.Equal("Sound-on", MenuTests.SpriteOf(Menus + "SoundButtonTrans/SoundButton"));
 		Tap(Menus + "SoundButtonTrans/SoundButton");
 		Assert.True(SoundManager.Current.isMuted);
-		Assert.Equal("Sound-off", SpriteOf(Menus + "SoundButtonTrans/SoundButton"));
+		Assert.Equal("Sound-off", MenuTests.SpriteOf(Menus + "SoundButtonTrans/SoundButton"));
 
 		Tap(Menus + "Pause/PauseBox/SettingsButton");
 		Assert.True(Shown(Menus + "Settings/SettingsBox/BackButton"));
 		Assert.False(Shown(Menus + "Pause/PauseBox/ResumeButton"));
 		// the sliders open at the saved volumes (music 0.75: eight markers) and set them
-		Assert.Equal("down_image", SpriteOf(Menus + "Settings/SettingsBox/MusicVolSlider/Part7"));
-		Assert.Equal("up_image", SpriteOf(Menus + "Settings/SettingsBox/MusicVolSlider/Part8"));
+		Assert.Equal("down_image", MenuTests.SpriteOf(Menus + "Settings/SettingsBox/MusicVolSlider/Part7"));
+		Assert.Equal("up_image", MenuTests.SpriteOf(Menus + "Settings/SettingsBox/MusicVolSlider/Part8"));
 		Assert.True(Player.Drag(Menus + "Settings/SettingsBox/MusicVolSlider/Part4", -60f, 0f, 5));
 		Assert.Equal(0.3f, SoundManager.Current.musicVolume);
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("music_volume", 0f));

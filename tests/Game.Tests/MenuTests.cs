@@ -9,22 +9,28 @@ public class MenuTests
 {
 	List<string> m_Log = new List<string>();
 
-	// The game as the player starts it: MenuTransition and MainMenuScene loaded, the main menu shown. The save holds only UK.
-	void StartGame()
+	// The player's start with FIRSTSCENE as the first scene of the build; what it prints, then the engine's log, kept in LOG.
+	internal static void StartPlayer(List<string> log, string firstScene = "MainMenuScene")
 	{
 		StringWriter start = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(start);
 		try
 		{
-			Player.Start();
+			Player.Start(firstScene);
 		}
 		finally
 		{
 			Console.SetOut(console);
 		}
-		m_Log.AddRange(start.ToString().Split('\n'));
-		EngineHost.log = m_Log.Add;
+		log.AddRange(start.ToString().Split('\n'));
+		EngineHost.log = log.Add;
+	}
+
+	// The game as the player starts it: MenuTransition and MainMenuScene loaded, the main menu shown. The save holds only UK.
+	void StartGame()
+	{
+		StartPlayer(m_Log);
 		SavedGameManager.Inst.ResetData();
 	}
 

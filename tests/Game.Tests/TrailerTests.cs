@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,19 +12,8 @@ public class TrailerTests
 	{
 		// as the player starts it ("--scene TrailerScene": the first scene of the build), its output kept
 		SavedGameManager.Inst.ResetData();
-		StringWriter start = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(start);
-		try
-		{
-			Player.Start("TrailerScene");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		List<string> log = new List<string>(start.ToString().Split('\n'));
-		EngineHost.log = log.Add;
+		List<string> log = new List<string>();
+		MenuTests.StartPlayer(log, "TrailerScene");
 		Transform menus = GameObject.Find("Menus").transform;
 		Renderer whiteFade = GameObject.Find("Menus/WhiteFade").renderer;
 		Renderer[] firstSprites = new Renderer[26];
