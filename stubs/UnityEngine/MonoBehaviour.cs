@@ -21,7 +21,7 @@ namespace UnityEngine
 			return Coroutine.Start( this, routine );
 		}
 
-		// Stops this behaviour's coroutines of that name (a method name, also for StartCoroutine(coX())).
+		// Stops this behaviour's coroutines started by that name, as Unity 4 does: not those started by StartCoroutine(coX()).
 		public void StopCoroutine( string methodName )
 		{
 			Coroutine.Stop( this, methodName );
@@ -62,7 +62,7 @@ namespace UnityEngine
 
 		MonoBehaviour m_Owner;
 		IEnumerator m_Routine;
-		string m_Name;
+		string m_Name;	// the name it was started by; the game starts none by name
 		internal bool m_Done;
 		// what it waits on
 		int m_ResumeFrame;
@@ -80,10 +80,6 @@ namespace UnityEngine
 			Coroutine co = new Coroutine();
 			co.m_Owner = owner;
 			co.m_Routine = routine;
-			// an iterator's compiler type is "<coName>d__N"
-			string type = routine.GetType().Name;
-			int end = type.IndexOf( '>' );
-			co.m_Name = type.StartsWith( "<" ) && end > 1 ? type.Substring( 1, end - 1 ) : type;
 			s_All.Add( co );
 			co.Step();
 			return co;
