@@ -323,6 +323,26 @@ public class MiniGameTests
 		NoExceptions();
 	}
 
+	[Fact]
+	public void G2_ARepeatorOfOneObjectBringsItBackEachTimeItPassesItsMinimum()
+	{
+		GameObject root = Enter("Underground");
+		ObjectRepeator repeator = new GameObject("Lamps").AddComponent<ObjectRepeator>();
+		repeator.transform.parent = root.transform.Find("World");
+		Transform lamp = new GameObject("Lamp").transform;
+		lamp.parent = repeator.transform;
+		repeator.objectsToTile = new Transform[] { lamp };	// one object to tile
+		repeator.distanceBetweenObjects = 1000f;
+		repeator.moveSpeed = -1000f;
+		repeator.minimumValue = -500f;
+		int repeats = 0;
+		repeator.Repeated += r => repeats++;
+		EngineHost.Frames(100);
+		Assert.Equal(2, repeats);
+		Assert.True(lamp.localPosition.x > repeator.minimumValue);
+		NoExceptions();
+	}
+
 	#endregion
 
 	#region G3 Cheese maze

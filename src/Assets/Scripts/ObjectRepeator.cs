@@ -270,7 +270,7 @@ public class ObjectRepeator : MonoBehaviour
 								Repeated(this);
 							}
 
-							if (m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
+							if (numberOfSingleRepeats != -1 && m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
 							{
 								ReachedFinalRepeat(this);
 							}
@@ -331,7 +331,7 @@ public class ObjectRepeator : MonoBehaviour
 								Repeated(this);
 							}
 
-							if (m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
+							if (numberOfSingleRepeats != -1 && m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
 							{
 								ReachedFinalRepeat(this);
 							}
@@ -349,6 +349,11 @@ public class ObjectRepeator : MonoBehaviour
 					}
 				}
 			}
+
+			//Refresh enumerator (the last pass may have repeated an object)
+			iter = cachedObjectQueue.GetEnumerator();
+			iter.MoveNext();
+			item = (Transform)iter.Current;
 
 			if (randomizeOrder && !m_WasRandomized)
 			{
