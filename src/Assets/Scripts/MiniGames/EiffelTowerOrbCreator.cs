@@ -85,7 +85,7 @@ public class EiffelTowerOrbCreator : MonoBehaviour {
 
 	public void GameEnd()
 	{
-		m_LastOrb.Pause();
+		if(m_LastOrb) m_LastOrb.Pause();
 	}
 
 	private IEnumerator coCreateOrb()
