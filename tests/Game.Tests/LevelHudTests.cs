@@ -397,6 +397,13 @@ public class LevelHudTests
 		Assert.False(Enabled(Menus + "WellDone/WellDoneBox/ContinueButton"));
 		Assert.True(Saved(Level.China).levelUnlocked);
 
+		// every level open, the last (Ukraine) played: unlocking the next level keeps its score and orbs
+		foreach (Level open in SaveGame.s_LevelOrder)
+			save.SetDataForLevel(open, open == Level.Ukraine ? 2000 : 0, new[] { open == Level.Ukraine, false, false, false, false }, true);
+		Assert.Equal(Level.Ukraine, save.UnlockNextLevel());
+		Assert.Equal(2000, Saved(Level.Ukraine).levelScore);
+		Assert.True(Saved(Level.Ukraine).orbsCollected[0]);
+
 		// a save with nothing in it (first run, or cleared) starts with UK and Europe open, nothing else
 		EngineHost.Reset();	// clears the prefs
 		EngineHost.log = m_Log.Add;

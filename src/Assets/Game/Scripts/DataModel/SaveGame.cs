@@ -96,6 +96,7 @@ using Object = UnityEngine.Object;
 			PlayerPrefs.SetInt("SaveGame_Location_" + WorldLocation.Asia.ToString() + "Unlocked", 0);
 			PlayerPrefs.SetInt("SaveGame_Location_" + WorldLocation.SouthAmerica.ToString() + "Unlocked", 0);
 			PlayerPrefs.SetInt("SaveGame_Location_" + WorldLocation.Africa.ToString() + "Unlocked", 0);
+			LoadLevelData();
 		}
 		
 		#region Accessors & Mutators
@@ -210,7 +211,7 @@ using Object = UnityEngine.Object;
 				}
 			}
 			
-			SetDataForLevel(nextLevel, 0, new bool[5], true);
+			SetDataForLevel(nextLevel, GetDataForLevel(nextLevel).levelScore, GetDataForLevel(nextLevel).orbsCollected, true);	// an already played level keeps its play
 			switch (nextLevel)
 			{
 			case Level.Belgium:
