@@ -118,6 +118,30 @@ public class LevelHudTests
 		Assert.Equal(0.5f + 1000f / 14000f, gui.batteryPercentage, 4);
 		Assert.Equal(gui.batteryPercentage * 90f, gui.cachedBatteryGradient.cachedTransform.localScale.y, 2);
 		Assert.True(green == null && blue == null);
+
+		// a row whose data has an empty tile before its blue orb, shown again: collecting the orb marks the orb's own tile
+		TileMapColumn column = BaseTileMap.currentMap.tileMapData.First(c => c.transform != null && c.rows.Any(r => r.tiles.Any(t => t.tileType == TileInfo.Type.Orb && !t.isGreen && !t.orbCollected)));
+		TileMapRow row = column.rows.First(r => r.tiles.Any(t => t.tileType == TileInfo.Type.Orb && !t.orbCollected));
+		row.tiles = new[] { new TileInfo() }.Concat(row.tiles).ToArray();
+		column.transform.GetComponent<BaseTileMapColumn>().SetColumnData(column);
+		EngineHost.Frame();
+		Orb moved = column.transform.GetComponentsInChildren<Orb>().Single(o => o.orbColour == OrbColour.Blue);
+		moved.transform.position = GameObject.Find("GameScene/Richie").transform.position;
+		EngineHost.Frames(3);
+		Assert.True(row.tiles.Single(t => t.tileType == TileInfo.Type.Orb).orbCollected);
+
+		// an orb's fade, stopped (as a collected one's is) and started again, fades it out and tells so
+		Orb fading = Orbs().First(o => o.orbColour == OrbColour.Blue && o != moved);
+		int gone = 0;
+		fading.OrbDisappearedEvent += delegate { gone++; };
+		fading.StartDisappearTimer(0.2f);
+		fading.StopDisappear(true);
+		EngineHost.Frames(20);
+		Assert.Equal(0, gone);
+		fading.StartDisappearTimer(0.2f);
+		EngineHost.Frames(20);
+		Assert.Equal(1, gone);
+		Assert.Equal(0f, fading.cachedSprite.color.a);
 		NoExceptions();
 	}
 

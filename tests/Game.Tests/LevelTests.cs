@@ -686,11 +686,13 @@ public class LevelTests
 	{
 		Load(Level.UK);
 		Func<int> first = () => Cells.GetComponentsInChildren<BaseTileMapColumn>().Min(c => c.columnIndex);
-		Run(Right, 600, false, () => first() >= 1);
+		Run(Right, 600, false, () => first() >= 5);
 		int k = first();
-		Assert.True(k >= 1);
+		Assert.True(k >= 5);
 		BaseTileMapColumn[] columns = Cells.GetComponentsInChildren<BaseTileMapColumn>();
 		Assert.Equal(Enumerable.Range(k, 15), columns.Select(c => c.columnIndex).OrderBy(i => i));
+		// the column that showed the start (column 4) shows another now: neither it nor its rows report the start
+		Assert.All(columns, c => Assert.False(c.hasStartLocation || c.rows.Any(r => r.hasStartLocation), "column " + c.columnIndex));
 		// each column sits at its index's place and shows its data
 		Assert.All(columns, c => Assert.Equal(c.columnIndex * 256f, c.cachedTransform.localPosition.x));
 		Assert.All(columns, c => Assert.Same(c.cachedTransform, BaseTileMap.currentMap.tileMapData[c.columnIndex].transform));

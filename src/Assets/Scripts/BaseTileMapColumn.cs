@@ -60,6 +60,7 @@ public class BaseTileMapColumn : MonoBehaviour
 		}
 		m_OldColumnData = column;
 		column.transform = this.cachedTransform;
+		hasStartLocation = false;
 		int idx = 0;
 		foreach (BaseTileMapRow row in m_Rows)
 		{

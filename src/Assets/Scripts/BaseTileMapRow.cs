@@ -125,6 +125,7 @@ public class BaseTileMapRow : MonoBehaviour
 			}
 		}
 		m_Row = null;
+		hasStartLocation = false;
 	}
 
 	public void SetWithRow(int columnWidth, TileMapRow row)
@@ -147,6 +148,7 @@ public class BaseTileMapRow : MonoBehaviour
 		{
 			if (tileInfo.isNull)
 			{
+				collectableOrbs++;
 				continue;
 			}
 			else if (tileInfo.tileType == TileInfo.Type.Tile)

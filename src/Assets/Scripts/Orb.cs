@@ -257,6 +257,7 @@ public class Orb : MonoBehaviour
 	
 	public void StartDisappearTimer(float seconds)
 	{
+		m_StopDisappearing = false;
 		StartCoroutine(coDisappearAfter(seconds));
 	}
 	
