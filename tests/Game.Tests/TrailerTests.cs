@@ -25,10 +25,16 @@ public class TrailerTests
 		}
 		Transform lastRichie = menus.FindChild("Page25/Richie");
 		bool faded = false;
+		Transform page11Orbs = menus.FindChild("Page11/UK/MainGUI/Score/InfoBack/InfoOrbs");
+		Transform[] slots = null;
 		int frame = 0;
 		for (; frame < 6300 && lastRichie.localPosition.x < 1300f; ++frame)
 		{
 			EngineHost.Frame();
+			if (slots == null && page11Orbs.FindChild("InfoOrb5") != null)
+			{
+				slots = Enumerable.Range(1, 5).Select(i => page11Orbs.FindChild("InfoOrb" + i)).ToArray();
+			}
 			for (int page = 1; page <= 25; ++page)
 			{
 				if (shownAt[page] < 0 && firstSprites[page].enabled)
@@ -58,5 +64,9 @@ public class TrailerTests
 		Assert.Equal(1300f, lastRichie.localPosition.x);
 		Assert.Equal(1f, menus.FindChild("Page25/BG").GetComponent<tk2dSprite>().color.a);
 		Assert.False(firstSprites[23].enabled);
+		// Page11's HUD (Trailer.cs:787-788): its five info-orb slots, shrunk to fit the narrow backing, are centred on it
+		Assert.InRange(slots[0].localScale.x, 0.1f, 0.9f);
+		Assert.All(slots, slot => Assert.Equal(slots[0].localScale, slot.localScale));
+		Assert.Equal(-slots[0].localPosition.x, slots[4].localPosition.x, 2);
 	}
 }
