@@ -36,6 +36,7 @@ public partial class USA : BaseTileMap
 		{
 			// More than one scene is present, delete this one
 			Destroy(cachedTransform.parent.gameObject);
+			return;
 		}
         
 		if (cachedCells == null)

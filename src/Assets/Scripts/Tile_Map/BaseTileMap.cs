@@ -525,8 +525,8 @@ public abstract class BaseTileMap : MonoBehaviour
 			t += Time.deltaTime;
 			if(t > duration)t = duration;
 
-			currSprite.color = new Color(currSprite.color.r, currSprite.color.g, currSprite.color.b, tk2dEasing.Ease(1f, 0f, 1f));
-			closeButtonButton.color = new Color(closeButtonButton.color.r, closeButtonButton.color.g, closeButtonButton.color.b, tk2dEasing.Ease(1f, 0f, 1f));
+			currSprite.color = new Color(currSprite.color.r, currSprite.color.g, currSprite.color.b, tk2dEasing.Ease(1f, 0f, t / duration));
+			closeButtonButton.color = new Color(closeButtonButton.color.r, closeButtonButton.color.g, closeButtonButton.color.b, tk2dEasing.Ease(1f, 0f, t / duration));
 			
 			yield return 0;
 		}
@@ -810,12 +810,12 @@ public abstract class BaseTileMap : MonoBehaviour
 				                                                tmpSpawn.cachedTransform.position.y + 100,
 				                                                tmpSpawn.cachedTransform.position.z);
 				m_TileMapData[m_Columns[tmpColIndex].columnIndex].rows[m_TileMapData[m_Columns[tmpColIndex].columnIndex].rows.Length - 1].tiles[0].AddAIChar(tmpSpawn);
-				tmpSpawn.currentColumnTransform = m_TileMapData[m_Columns[m_Columns.Count - 1].columnIndex].transform;
+				tmpSpawn.currentColumnTransform = m_TileMapData[m_Columns[tmpColIndex].columnIndex].transform;
 			}
 			else
 			{
 				m_TileMapData[m_Columns[tmpColIndex].columnIndex].rows[tmpRowIndices[tmpRandomIndex]].tiles[0].AddAIChar(tmpSpawn);
-				tmpSpawn.currentColumnTransform = m_TileMapData[m_Columns[m_Columns.Count - 1].columnIndex].transform;
+				tmpSpawn.currentColumnTransform = m_TileMapData[m_Columns[tmpColIndex].columnIndex].transform;
 			}
 		}
 		else
