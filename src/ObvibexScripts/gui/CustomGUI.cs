@@ -348,7 +348,7 @@ public class CustomGUI : MonoBehaviour
 				float rot = tk2dEasing.Ease(EasingType.Quadratic, EasingDirection.Out, 0,1440,(t+0.35f)/(duration+0.35f));
 				blueOrb.cachedTransform.localScale = new Vector3(val,val,val);
 				blueOrb.cachedTransform.localPosition = new Vector3(tk2dEasing.Ease(EasingType.Quadratic, EasingDirection.In, endPoint1.x, endPoint2.x,t/duration), 
-					tk2dEasing.Ease(EasingType.Quadratic, EasingDirection.Out, startPoint.y, endPoint2.y,(t+0.35f)/(duration+0.35f)), blueOrb.cachedTransform.position.z);
+					tk2dEasing.Ease(EasingType.Quadratic, EasingDirection.Out, startPoint.y, endPoint2.y,(t+0.35f)/(duration+0.35f)), blueOrb.cachedTransform.localPosition.z);
 				
 				blueOrb.cachedTransform.rotation = Quaternion.Lerp(Quaternion.Euler(Vector3.zero), Quaternion.Euler(new Vector3(0,0,rot)), 1);
 				yield return 0;
@@ -1256,7 +1256,8 @@ public class CustomGUI : MonoBehaviour
 	private IEnumerator coTypeDataInTextMesh(tk2dTextMesh textField)
 	{
 		m_Keyboard = TouchScreenKeyboard.Open(textField.text, TouchScreenKeyboardType.Default, false, false, false, false);
-		StartCoroutine(coRaiseTransform(textField.cachedTransform.parent.parent, -TouchScreenKeyboard.area.height));
+		float keyboardHeight = -TouchScreenKeyboard.area.height;
+		StartCoroutine(coRaiseTransform(textField.cachedTransform.parent.parent, keyboardHeight));
 		
 		while(!m_Keyboard.done)
 		{
@@ -1269,7 +1270,7 @@ public class CustomGUI : MonoBehaviour
 			yield return 0;
 		}
 		
-		StartCoroutine(coLowerTransform(textField.cachedTransform.parent.parent, -TouchScreenKeyboard.area.height));
+		StartCoroutine(coLowerTransform(textField.cachedTransform.parent.parent, keyboardHeight));
 	}
 	
 	private IEnumerator coRaiseTransform(Transform trans, float height)

@@ -158,13 +158,14 @@ public class MarqueeText : MonoBehaviour {
 		get {
 			if( sceneGUI == null) {
 				CustomGUI obj = null;
-				Transform root = cachedTransform.parent;
+				Transform root = cachedTransform;
 				while (root.parent != null) {
 					root = root.parent;
 				}
 				Transform guiChild = root.FindChild("GUI");
 				if (!guiChild) {
-					obj = GameObject.Find("GUI").GetComponent<CustomGUI>();
+					GameObject guiObject = GameObject.Find("GUI");
+					obj = guiObject != null ? guiObject.GetComponent<CustomGUI>() : null;
 				}else {
 					obj = guiChild.GetComponent<CustomGUI>();
 				}

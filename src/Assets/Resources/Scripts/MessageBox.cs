@@ -110,6 +110,7 @@ public class MessageBox : MonoBehaviour {
 	}
 	
 	public System.Collections.IEnumerator coAnimOut(){
+		GameObject shownCloseButton = closeButton;
 		while(m_IsAnimating){
 			yield return 0;	
 		}
@@ -136,7 +137,7 @@ public class MessageBox : MonoBehaviour {
 		cachedTransform.localPosition = new Vector3(cachedTransform.localPosition.x,startY,cachedTransform.localPosition.z);
 		m_IsAnimating = false;
 		
-		Destroy(closeButton);
+		Destroy(shownCloseButton);
 		cachedGUI.ResumePressedInfoOrbs();
 		
 	}
