@@ -875,8 +875,22 @@ public class WidgetTests
 		FlickerOther flash = null;
 		tk2dGradientSprite target = null;
 		Rotate stuck = null;
+		Move drift = null;
+		Scale beat = null;
 		Stage(root =>
 		{
+			// Drift runs right at 60 a second and starts over after 40; Beat pauses half a second once, then scales on.
+			drift = Art.Node("Drift", root.transform).AddComponent<Move>();
+			drift.useDirection = true;
+			drift.direction = new Vector3(1f, 0f, 0f);
+			drift.initialMoveSpeed = 60f;
+			drift.distance = 40f;
+			beat = Art.Node("Beat", root.transform).AddComponent<Scale>();
+			beat.durationMinMax = new Vector2(1f, 1f);
+			beat.minScale = Vector3.one;
+			beat.maxScale = new Vector3(2f, 2f, 1f);
+			beat.havePause = true;
+			beat.pauseMinMax = new Vector2(0.5f, 0.5f);
 			swing = Art.Node("Swing", root.transform).AddComponent<Oscilate>();
 			swing.durationMinMax = new Vector2(1f, 1f);
 			swing.minPos = new Vector2(-10f, 0f);
@@ -906,6 +920,7 @@ public class WidgetTests
 		tk2dGradientSprite glowSprite = glow.GetComponent<tk2dGradientSprite>();
 
 		EngineHost.Frames(15);
+		Assert.InRange(drift.transform.localPosition.x, 14f, 16f);
 		Assert.InRange(swing.transform.localPosition.x, -5.5f, -4.5f);
 		Assert.InRange(glowSprite.color1.a, 0.45f, 0.55f);
 		Assert.Equal(glowSprite.color1.a, glowSprite.color2.a);
@@ -918,6 +933,8 @@ public class WidgetTests
 		Assert.False(flash.enabled);
 
 		EngineHost.Frames(30);
+		Assert.InRange(drift.transform.localPosition.x, 18f, 22f);
+		Assert.InRange(beat.transform.localScale.x, 1.45f, 1.55f);
 		Assert.InRange(swing.transform.localPosition.x, 9.5f, 10f);
 		Assert.True(flicker.renderer.enabled);
 		EngineHost.Frames(15);

@@ -105,7 +105,7 @@ public class Move : CustomAnimation
     protected override IEnumerator coPlayAnimation()
     {
         // Wait for initial delay
-        yield return new WaitForSeconds((startDelayMinMax.x == startDelayMinMax.y) ? startDelayMinMax.x : Random.Range(startDelayMinMax.x, startDelayMinMax.y));
+        yield return new WaitForSeconds(!startDelay ? 0f : (startDelayMinMax.x == startDelayMinMax.y) ? startDelayMinMax.x : Random.Range(startDelayMinMax.x, startDelayMinMax.y));
 
         while (enabled)
         {
@@ -115,7 +115,7 @@ public class Move : CustomAnimation
                 moveSpeed += (m_MovingForward) ? velocity * Time.deltaTime : -velocity * Time.deltaTime;
 
                 // Calculate the distance
-                currDistance += Mathf.Abs(moveSpeed);
+                currDistance += Mathf.Abs(moveSpeed) * Time.deltaTime;
                 if (!distance.Equals(0f) && currDistance > distance)
                 {
                     moveSpeed = initialMoveSpeed;
@@ -202,7 +202,6 @@ public class Move : CustomAnimation
 
                 // Move
                 m_Transform.localPosition += ((moveSpeed / (1f / Time.deltaTime)) * m_Direction);
-                yield return 0;
             }
             else
             {

@@ -36,8 +36,9 @@ public class Scale : CustomAnimation
     #region Core
     protected override IEnumerator coPlayAnimation()
     {
+        bool paused = false;    // The pause is taken once each time the animation is started
         // Delay Trigger
-        yield return new WaitForSeconds((startDelayMinMax.x == startDelayMinMax.y) ? startDelayMinMax.x : Random.Range(startDelayMinMax.x, startDelayMinMax.y));
+        yield return new WaitForSeconds(!startDelay ? 0f : (startDelayMinMax.x == startDelayMinMax.y) ? startDelayMinMax.x : Random.Range(startDelayMinMax.x, startDelayMinMax.y));
         while (enabled && continuous)
         {
             m_T += (m_MovingForward) ? Time.deltaTime : -Time.deltaTime;
@@ -100,8 +101,9 @@ public class Scale : CustomAnimation
                 OnComplete();
             }
 
-            if (havePause)
+            if (havePause && !paused)
             {
+                paused = true;
                 yield return new WaitForSeconds((pauseMinMax.x == pauseMinMax.y) ? pauseMinMax.x : Random.Range(pauseMinMax.x, pauseMinMax.y));
             }
             else
@@ -136,6 +138,10 @@ public class Scale : CustomAnimation
         Scale sBase = (Scale)other;
 
         continuous = sBase.continuous;
+        startDelay = sBase.startDelay;
+        startDelayMinMax = sBase.startDelayMinMax;
+        loop = sBase.loop;
+        pauseAtEnd = sBase.pauseAtEnd;
         minScale = sBase.minScale;
         maxScale = sBase.maxScale;
         randomPause = sBase.randomPause;
