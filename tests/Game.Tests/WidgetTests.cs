@@ -675,12 +675,34 @@ public class WidgetTests
 		return bars;
 	}
 
+	// Asserts that the COUNT bars lie side by side with no gap or overlap; answers where the first one starts.
+	static float Joined(tk2dSpriteBiCurve hills, int count)
+	{
+		List<Vector2> spans = new List<Vector2>();
+		foreach (Transform bar in Bars(hills))
+		{
+			Vector2 span = new Vector2(float.MaxValue, float.MinValue);
+			foreach (Vector3 v in bar.GetComponent<MeshFilter>().sharedMesh.vertices)
+				span = new Vector2(Mathf.Min(span.x, bar.TransformPoint(v).x), Mathf.Max(span.y, bar.TransformPoint(v).x));
+			spans.Add(span);
+		}
+		spans.Sort((a, b) => a.x.CompareTo(b.x));
+		Assert.Equal(count, spans.Count);
+		for (int i = 1; i < spans.Count; i++)
+			Assert.Equal(spans[i - 1].y, spans[i].x, 2);
+		return spans[0].x;
+	}
+
 	[Fact]
 	public void W8_CurvedBackgroundBuildsMovesAndRecyclesBars()
 	{
 		List<string> log = Capture();
 		tk2dSpriteBiCurve hills = null;
-		Stage(root => hills = Hills(root, 1000, -120f));
+		Stage(root =>
+		{
+			hills = Hills(root, 1000, -120f);
+			Serialized(hills, "_color2", new Color(0f, 0f, 0f, 1f));
+		});
 
 		// 1000 wide in steps of 64: 16 bars, reaching past the curve's right end.
 		List<Transform> bars = Bars(hills);
@@ -690,6 +712,9 @@ public class WidgetTests
 			foreach (Vector3 v in bar.GetComponent<MeshFilter>().sharedMesh.vertices)
 				right = Mathf.Max(right, bar.TransformPoint(v).x);
 		Assert.True(right >= -480f + 1000f, "the bars end at " + right);
+		// The colours run from color1 at the curve's start towards color2 at its end.
+		Assert.Equal(Color.white, bars[0].GetComponent<MeshFilter>().sharedMesh.colors[0]);
+		Assert.InRange(bars[15].GetComponent<MeshFilter>().sharedMesh.colors[1].r, 0f, 0.1f);
 
 		// 120 units a second to the left for 40 frames: all bars moved 80, the first one gone, a new one at the end.
 		Vector3 start = bars[1].localPosition;
@@ -699,6 +724,19 @@ public class WidgetTests
 		Assert.Equal(new[] { "Bar1", "Bar2" }, new[] { moved[0].name, moved[1].name });
 		Assert.Equal(start.x - 80f, bars[1].localPosition.x, 2);
 		Assert.Equal("Bar18", moved[moved.Count - 1].name);
+
+		// A new band count rebuilds the bars while they move: built anew, they keep the screen's left edge covered until
+		// they have moved a whole step. Turned to the right, the bar that leaves the right end comes back before the first
+		// one; turned back, after the last one.
+		hills.numBands = 3;
+		EngineHost.Frames(26);
+		Assert.True(Joined(hills, 16) <= -480f);
+		hills.moveSpeed = 120f;
+		EngineHost.Frames(60);
+		Joined(hills, 16);
+		hills.moveSpeed = -120f;
+		EngineHost.Frames(80);
+		Joined(hills, 16);
 		NoExceptions(log);
 	}
 

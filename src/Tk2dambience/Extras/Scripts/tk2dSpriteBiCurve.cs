@@ -249,9 +249,13 @@ public class tk2dSpriteBiCurve : MonoBehaviour
             return;
         Transform[] childTransforms = cachedTransform.GetComponentsInChildren<Transform>();
         for (int i = childTransforms.Length - 1; i >= 0; i--) {
-            if (childTransforms[i] != cachedTransform)
+            if (childTransforms[i] != cachedTransform && Application.isPlaying)
                 GameObject.Destroy(childTransforms[i].gameObject);
+            else if (childTransforms[i] != cachedTransform)
+                GameObject.DestroyImmediate(childTransforms[i].gameObject);
         }
+        bars.Clear();
+        currentOffset = 0;
         lastPoint = numPoints;
         Vector3[] points = new Vector3[numPoints];
         Vector3[] inhPts = new Vector3[numPoints];
@@ -299,8 +303,8 @@ public class tk2dSpriteBiCurve : MonoBehaviour
             // create the gameobject and mesh that contains the triangle strip previously created
             if (i > 0) {
                 float totalScale = last - first;
-                float t1 = tempVert[0].x / totalScale;
-                float t2 = tempVert[2].x / totalScale;
+                float t1 = (tempVert[0].x - first * scale.x) / totalScale;
+                float t2 = (tempVert[2].x - first * scale.x) / totalScale;
                 Color startColor = new Color(_color1.r + (_color2.r - color1.r) * t1, _color1.g + (_color2.g - color1.g) * t1, _color1.b + (_color2.b - color1.b) * t1, _color1.a + (_color2.a - color1.a) * t1);
                 Color endColor = new Color(_color1.r + (_color2.r - color1.r) * t2, _color1.g + (_color2.g - color1.g) * t2, _color1.b + (_color2.b - color1.b) * t2, _color1.a + (_color2.a - color1.a) * t2);
                 GameObject verGO = new GameObject("Bar" + bars.Count);
@@ -315,14 +319,18 @@ public class tk2dSpriteBiCurve : MonoBehaviour
     }
     // create a new bar in the location where a previous one has just disappeared
     private void AddNewBar(bool addAtStart) {
-        lastPoint ++;
+        lastPoint += addAtStart ? -1 : 1;
+        // the new point goes past the last one, or before the first one when the bar is added at the start
+        int point = addAtStart ? lastPoint - numPoints : lastPoint - 1;
+        Vector3[] firstVerts = bars[0].GetComponent<MeshFilter>().sharedMesh.vertices;
+        Vector3[] lastVerts = bars[bars.Count - 1].GetComponent<MeshFilter>().sharedMesh.vertices;
         Vector3 topPoint = Vector3.zero;
         Vector3 firstPoint = Vector3.zero;
         float first = cachedTransform.localPosition.x;
         float last = lastPoint * _xIncrement + cachedTransform.localPosition.x;
-        firstPoint = new Vector3(((lastPoint) - 1) * _xIncrement + cachedTransform.localPosition.x, cachedTransform.localPosition.y, cachedTransform.localPosition.z);
-        topPoint = new Vector3(((lastPoint) - 1) * _xIncrement + cachedTransform.localPosition.x,
-                                     _curveHeight + Mathf.Sin(lastPoint * randomWidth * Mathf.PI / numPoints) * randomDepth + cachedTransform.localPosition.y,
+        firstPoint = new Vector3(point * _xIncrement + cachedTransform.localPosition.x, cachedTransform.localPosition.y, cachedTransform.localPosition.z);
+        topPoint = new Vector3(point * _xIncrement + cachedTransform.localPosition.x,
+                                     _curveHeight + Mathf.Sin(point * randomWidth * Mathf.PI / numPoints) * randomDepth + cachedTransform.localPosition.y,
                                      cachedTransform.localPosition.z);
         
         List<Vector3> verts = new List<Vector3>();
@@ -332,15 +340,20 @@ public class tk2dSpriteBiCurve : MonoBehaviour
         for (int j = 0; j < _numBands * 2; j++) {
             prevVerts.Add(new Vector3(firstPoint.x * scale.x + j * distVector.x / (_numBands * 2), firstPoint.y * scale.y + j * distVector.y / (_numBands * 2), firstPoint.z * scale.z + j * distVector.z / (_numBands * 2)));
             prevVerts.Add(new Vector3(firstPoint.x * scale.x + j * distVector.x / (_numBands * 2), firstPoint.y * scale.y + (j + 1) * distVector.y / (_numBands * 2), firstPoint.z * scale.z + (j + 1) * distVector.z / (_numBands * 2)));
-            verts.Add(lastPoints[j * 2]);
-            verts.Add(lastPoints[j * 2 + 1]);
-            verts.Add(prevVerts[j * 2]);
-            verts.Add(prevVerts[j * 2 + 1]);
+            // a bar at the start joins the first bar's left edge; the last bar's right edge becomes the last points
+            verts.Add(addAtStart ? prevVerts[j * 2] : lastPoints[j * 2]);
+            verts.Add(addAtStart ? prevVerts[j * 2 + 1] : lastPoints[j * 2 + 1]);
+            verts.Add(addAtStart ? firstVerts[j * 4] : prevVerts[j * 2]);
+            verts.Add(addAtStart ? firstVerts[j * 4 + 1] : prevVerts[j * 2 + 1]);
+            if (addAtStart) {
+                prevVerts[j * 2] = lastVerts[j * 4 + 2];
+                prevVerts[j * 2 + 1] = lastVerts[j * 4 + 3];
+            }
         }
              
         float totalScale = last - first;
-        float t1 = verts[0].x / totalScale;
-        float t2 = verts[2].x / totalScale;
+        float t1 = (verts[0].x - first * scale.x) / totalScale;
+        float t2 = (verts[2].x - first * scale.x) / totalScale;
         Color startColor = new Color(_color1.r + (_color2.r - color1.r) * t1, _color1.g + (_color2.g - color1.g) * t1, _color1.b + (_color2.b - color1.b) * t1, _color1.a + (_color2.a - color1.a) * t1);
         Color endColor = new Color(_color1.r + (_color2.r - color1.r) * t2, _color1.g + (_color2.g - color1.g) * t2, _color1.b + (_color2.b - color1.b) * t2, _color1.a + (_color2.a - color1.a) * t2);
         GameObject verGO = new GameObject("Bar" + lastPoint);
