@@ -110,6 +110,7 @@ public class tk2dAnimRotate : tk2dAnimation
 				{
 					this.m_Time = 0;
 					this.OnLoop();
+					this.Reset();
 					foreach (tk2dPause p in this.m_Pauses)
 					{
 						if (p.triggerEvent == TriggerEvent.OnLoop) this.m_PauseTime = p.pauseDuration;
