@@ -209,6 +209,38 @@ public class WidgetTests
 		NoExceptions(log);
 	}
 
+	[Fact]
+	public void W1_AButtonWithoutADownSpriteShowsAgainAndOneThatClosesItselfFreesTheOthers()
+	{
+		List<string> log = Capture();
+		Receiver receiver = null;
+		tk2dButton close = null, blockable = null;
+		Stage(root =>
+		{
+			receiver = root.AddComponent<Receiver>();
+			close = Art.Button(Art.Node("Close", root.transform, -200f, -100f), s_Buttons, "button_up", "", root, "OnPlay");
+			blockable = Art.Button(Art.Node("Blockable", root.transform, -200f, 100f), s_Buttons, "button_up", "button_down", root, "OnPlay");
+			blockable.isBlockable = true;
+		});
+		EngineHost.Frame();
+
+		// Without a down sprite it hides while pressed and shows again once released.
+		Tap(close.gameObject);
+		Assert.True(close.renderer.enabled);
+
+		// A press that closes (deactivates) the button's own object mid-press leaves the blockable buttons free.
+		close.ButtonPressedEvent += sender => sender.gameObject.active = false;
+		Tap(close.gameObject);
+		Assert.False(close.gameObject.active);
+		Tap(blockable.gameObject);
+		Assert.Equal(new[] { close, close, blockable }, receiver.pressed);
+		// Shown again, it answers a press.
+		close.gameObject.active = true;
+		Tap(close.gameObject);
+		Assert.Equal(new[] { close, close, blockable, close }, receiver.pressed);
+		NoExceptions(log);
+	}
+
 	#endregion
 
 	#region W2 Button highlight

@@ -527,7 +527,7 @@ int buttonPressedSpriteId = -1;
 					else
 					{
 		                cachedSprite.spriteId = buttonUpSpriteId;
-						if (buttonPressedSpriteId == -1)
+						if (buttonDownSpriteId == -1)
 						{
 							cachedRenderer.enabled = true;
 						}
@@ -654,7 +654,7 @@ int buttonPressedSpriteId = -1;
 		isToggled = toggled;
 		if (targetScale != 1.0f)
 		{
-			StartCoroutine(coPerformScale(coScale(cachedDefaultScale, targetScale, 1.0f, true)));
+			StartCoroutine(coPerformScale(coScale(cachedDefaultScale, toggled ? 1.0f : targetScale, toggled ? targetScale : 1.0f, !toggled)));
 		}
 		if (ButtonToggleEvent != null)
 			ButtonToggleEvent(this);
@@ -688,6 +688,13 @@ int buttonPressedSpriteId = -1;
 	
 	void OnDisable()
 	{
+		if (enabled)
+		{
+			// deactivated or destroyed, not just disabled: the press and scale coroutines stop here, so release the flags they hold
+			if (buttonDown || buttonPressed)
+				globalIsButtonDown = false;
+			m_IsScaling = false;
+		}
 		if (m_Collider != null && cachedCollider != null && cachedCollider.enabled)
 			cachedCollider.enabled = false;
 
