@@ -359,6 +359,19 @@ public class WidgetTests
 		Assert.Equal(new[] { "down_image", "down_image", "up_image", "up_image", "up_image" }, PartSprites(slider));
 		Assert.True(changed >= 6);
 		Assert.Equal(1, released);
+
+		// Deactivated mid-drag (its menu closed), it leaves sliders free: shown again, it follows a press.
+		EngineHost.SetMouse(ScreenOf(slider.cachedParts[3].transform.position), true);
+		EngineHost.Frames(3);
+		slider.gameObject.active = false;
+		EngineHost.SetMouse(ScreenOf(slider.cachedParts[3].transform.position), false);
+		EngineHost.Frames(2);
+		slider.gameObject.active = true;
+		EngineHost.SetMouse(ScreenOf(slider.cachedParts[0].transform.position), true);
+		EngineHost.Frames(3);
+		EngineHost.SetMouse(ScreenOf(slider.cachedParts[0].transform.position), false);
+		EngineHost.Frames(3);
+		Assert.Equal(0, slider.selectedNum);
 		NoExceptions(log);
 	}
 
@@ -391,6 +404,14 @@ public class WidgetTests
 		EngineHost.SetMouse(first, false);
 		EngineHost.Frames(2);
 		Assert.Equal(4, slider.selectedNum);
+
+		// A colour animation asked for while one runs takes over: the last asked colour stays.
+		slider.PlayColourAnimation(1f, 0f, 0f, 1f, 0.5f);
+		EngineHost.Frames(3);
+		slider.PlayColourAnimation(0f, 0f, 1f, 1f, 0.1f);
+		EngineHost.Frames(40);
+		Assert.Equal(new Color(0f, 0f, 1f, 1f), slider.color);
+		Assert.False(slider.isAnimatingColour);
 
 		// A fade that hides the slider afterwards fades and hides its parts.
 		slider.PlayColourAnimation(1f, 1f, 1f, 0f, 0.1f, true);

@@ -25,6 +25,7 @@ public class tk2dSlider : tk2dGuiElement
 
     [HideInInspector]
     public bool isAnimatingColour;
+    private int m_ColourAnimation = 0; // bumped when a new colour animation cuts the running one off: StopCoroutine("coColour") stops none started by enumerator
 
     [HideInInspector]
     public bool acceptInput = true;
@@ -70,6 +71,12 @@ public class tk2dSlider : tk2dGuiElement
 
     void OnDisable()
     {
+        // deactivated or destroyed (not just disabled): a drag's coroutine stops here, so release the flag it holds
+        if (enabled)
+        {
+            globalIsSliderInUse = false;
+        }
+
         for (int i = 0; i < cachedParts.Length; i++)
         {
             if (cachedParts[i])
@@ -285,6 +292,7 @@ public class tk2dSlider : tk2dGuiElement
         if (isAnimatingColour)
         {
             StopCoroutine("coColour");
+            m_ColourAnimation++;
         }
 
         isAnimatingColour = true;
@@ -301,6 +309,7 @@ public class tk2dSlider : tk2dGuiElement
         if (isAnimatingColour)
         {
             StopCoroutine("coColour");
+            m_ColourAnimation++;
         }
 
         isAnimatingColour = true;
@@ -323,6 +332,7 @@ public class tk2dSlider : tk2dGuiElement
     {
         Color startColour = color;
         Color endColour = new Color(r, g, b, a);
+        int animation = m_ColourAnimation;
 
         float timer = 0;
         while (timer < duration)
@@ -340,6 +350,10 @@ public class tk2dSlider : tk2dGuiElement
 
             timer += Time.deltaTime;
             yield return 0;
+            if (animation != m_ColourAnimation)
+            {
+                yield break;
+            }
         }
 
         foreach (tk2dSprite sprite in cachedParts)
@@ -354,6 +368,7 @@ public class tk2dSlider : tk2dGuiElement
     {
         Color startColour = color;
         Color endColour = new Color(r, g, b, a);
+        int animation = m_ColourAnimation;
 
         float timer = 0;
         while (timer < duration)
@@ -371,6 +386,10 @@ public class tk2dSlider : tk2dGuiElement
 
             timer += Time.deltaTime;
             yield return 0;
+            if (animation != m_ColourAnimation)
+            {
+                yield break;
+            }
         }
 
         foreach (tk2dSprite sprite in cachedParts)
