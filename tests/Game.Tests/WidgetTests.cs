@@ -660,6 +660,15 @@ public class WidgetTests
 		Assert.Equal(new[] { new Vector3(480f, -320f, 0f), new Vector3(-480f, -320f, 0f), new Vector3(480f, 320f, 0f), new Vector3(-480f, 320f, 0f) }, mesh.vertices);
 		Assert.Equal(new[] { gradient.color2, gradient.color2, gradient.color1, gradient.color1 }, mesh.colors);
 		Assert.Equal(new Vector2(480f, 320f), gradient.size);
+		Assert.All(mesh.vertices, v => Assert.True(mesh.bounds.Contains(v)));
+
+		// A colour tween asked for while one runs takes over: the last asked colours stay.
+		gradient.PlayColourAnimation(1f, 1f, 0f, 1f, 0.5f);
+		EngineHost.Frames(3);
+		gradient.PlayColourAnimation(1f, 0f, 0f, 1f, 0f, 0f, 1f, 1f, 0.1f);
+		EngineHost.Frames(40);
+		Assert.Equal(new Color(1f, 0f, 0f, 1f), gradient.color1);
+		Assert.Equal(new Color(0f, 0f, 1f, 1f), gradient.color2);
 
 		gradient.PlayColourAnimation(0f, 1f, 0f, 1f, 1f, 1f, 1f, 0.5f, 0.2f, true);
 		EngineHost.Frames(15);

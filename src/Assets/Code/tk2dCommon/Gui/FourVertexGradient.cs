@@ -10,6 +10,7 @@ public class FourVertexGradient : tk2dGuiElement
 {
 	[HideInInspector]
 	public bool isAnimatingColour = false;
+	private int m_ColourAnimation = 0;	// bumped when a new colour animation cuts the running one off: StopCoroutine("coColour") stops none started by enumerator
 
 	Mesh mesh = null;
 
@@ -176,9 +177,9 @@ public class FourVertexGradient : tk2dGuiElement
 		{
 			return new Bounds(Vector3.zero, Vector3.zero);
 		}
-			return new Bounds(new Vector3(-_scale.x * cachedTransform.localScale.x, 
-			                              -_scale.y * cachedTransform.localScale.y,
-			                              -_scale.z * cachedTransform.localScale.z),
+			return new Bounds(new Vector3(0, 
+			                              0,
+			                              cachedTransform.localPosition.z),
 			                  new Vector3(_scale.x * cachedTransform.localScale.x * 2, 
 			            				  _scale.y * cachedTransform.localScale.y * 2, 
 			                              _scale.z * cachedTransform.localScale.z * 2));
@@ -252,6 +253,7 @@ public class FourVertexGradient : tk2dGuiElement
 		if (isAnimatingColour)
 		{
 			StopCoroutine("coColour");	
+			m_ColourAnimation++;
 		}
 
 		isAnimatingColour = true;
@@ -268,6 +270,7 @@ public class FourVertexGradient : tk2dGuiElement
 		if (isAnimatingColour)
 		{
 			StopCoroutine("coColour");	
+			m_ColourAnimation++;
 		}
 		
 		isAnimatingColour = true;
@@ -284,6 +287,7 @@ public class FourVertexGradient : tk2dGuiElement
 		if (isAnimatingColour)
 		{
 			StopCoroutine("coColour");	
+			m_ColourAnimation++;
 		}
 		
 		isAnimatingColour = true;
@@ -312,6 +316,7 @@ public class FourVertexGradient : tk2dGuiElement
 		Color startColour2 = color2;
 		Color endColour1 = new Color(r1, g1, b1, a1);
 		Color endColour2 = new Color(r2, g2, b2, a2);
+		int animation = m_ColourAnimation;
 
 		float t =0;
 		while(t < duration)
@@ -342,6 +347,8 @@ public class FourVertexGradient : tk2dGuiElement
 				color2 = tmpColour2;
 			}
 			yield return 0;
+			if (animation != m_ColourAnimation)
+				yield break;
 		}
 		isAnimatingColour = false;
 	}
@@ -352,6 +359,7 @@ public class FourVertexGradient : tk2dGuiElement
 		Color startColour2 = color2;
 		Color endColour1 = new Color(r1, g1, b1, a1);
 		Color endColour2 = new Color(r2, g2, b2, a2);
+		int animation = m_ColourAnimation;
 		
 		float t =0;
 		while(t < duration)
@@ -382,6 +390,8 @@ public class FourVertexGradient : tk2dGuiElement
 				color2 = tmpColour2;
 			}
 			yield return 0;
+			if (animation != m_ColourAnimation)
+				yield break;
 		}
 		isAnimatingColour = false;
 		if(disableRendererAfter)
