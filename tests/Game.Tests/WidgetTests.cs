@@ -495,7 +495,7 @@ public class WidgetTests
 		tk2dScrollView view = null;
 		Stage(root =>
 		{
-			GameObject scroller = Art.Node("Scroller", root.transform, -50f, 0f);
+			GameObject scroller = Art.Node("Scroller", root.transform, -50f, 30f);
 			Art.Box(scroller, 600f, 400f, true).center = new Vector3(50f, 0f, -100f);
 			view = scroller.AddComponent<tk2dScrollView>();
 			view.horizontalScroll = true;
@@ -541,6 +541,20 @@ public class WidgetTests
 		EngineHost.Frames(60);
 		Assert.Equal(-500f, view.transform.localPosition.x, 2);
 		Assert.Equal(Direction.Left, view.lastDirection);
+		// It scrolls across only: its height is kept through the drags and flings.
+		Assert.Equal(30f, view.transform.localPosition.y);
+
+		// A trigger distance across only: a shorter drag fires nothing.
+		view.triggerScrollDistance = new Vector2(100f, 0f);
+		fired.Clear();
+		EngineHost.SetMouse(point, true);
+		EngineHost.Frame();
+		for (int i = 1; i <= 5; i++)
+		{
+			EngineHost.SetMouse(point + new Vector3(10f * i, 0f, 0f), true);
+			EngineHost.Frame();
+		}
+		Assert.Empty(fired);
 		NoExceptions(log);
 	}
 

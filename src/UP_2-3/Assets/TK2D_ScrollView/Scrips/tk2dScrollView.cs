@@ -294,8 +294,8 @@ public class tk2dScrollView : tk2dGuiElement
 	{
 		if(!dontScrollTransform)
 		{
-			if( (Mathf.Abs(lastTriggerPos.x - cachedTransform.position.x)) >= Mathf.Abs(triggerScrollDistance.x) ||
-				(Mathf.Abs(lastTriggerPos.y - cachedTransform.position.y)) >= Mathf.Abs(triggerScrollDistance.y) )
+			if( (triggerScrollDistance.x != 0.0f && (Mathf.Abs(lastTriggerPos.x - cachedTransform.position.x)) >= Mathf.Abs(triggerScrollDistance.x)) ||
+				(triggerScrollDistance.y != 0.0f && (Mathf.Abs(lastTriggerPos.y - cachedTransform.position.y)) >= Mathf.Abs(triggerScrollDistance.y)) )
 			{
 				lastDirection = 
 				lastTriggerPos.x < cachedTransform.position.x  && lastTriggerPos.y == cachedTransform.position.y ? Direction.Right :
@@ -313,8 +313,8 @@ public class tk2dScrollView : tk2dGuiElement
 			}
 		}else
 		{
-			if( (Mathf.Abs(lastTriggerPos.x - scrolledAmount.x)) >= Mathf.Abs(triggerScrollDistance.x) ||
-				(Mathf.Abs(lastTriggerPos.y - scrolledAmount.y)) >= Mathf.Abs(triggerScrollDistance.y) )
+			if( (triggerScrollDistance.x != 0.0f && (Mathf.Abs(lastTriggerPos.x - scrolledAmount.x)) >= Mathf.Abs(triggerScrollDistance.x)) ||
+				(triggerScrollDistance.y != 0.0f && (Mathf.Abs(lastTriggerPos.y - scrolledAmount.y)) >= Mathf.Abs(triggerScrollDistance.y)) )
 			{
 				lastDirection = 
 				lastTriggerPos.x < scrolledAmount.x  && lastTriggerPos.y == scrolledAmount.y ? Direction.Right :
@@ -359,7 +359,7 @@ public class tk2dScrollView : tk2dGuiElement
 		{
 			newY = (float)Mathf.RoundToInt((initialPos.y + y) / (float)pagingVals.y) * (float)pagingVals.y;
 		}
-		return new Vector2(ignoreScrollBounds ? newX : newX < minScrollVals.x ? minScrollVals.x : newX > maxScrollVals.x ? maxScrollVals.x : newX, ignoreScrollBounds ? newY : newY < minScrollVals.y ? minScrollVals.y : newY > maxScrollVals.y ? maxScrollVals.y : newY);
+		return new Vector2(!horizontalScroll ? initialPos.x : ignoreScrollBounds ? newX : newX < minScrollVals.x ? minScrollVals.x : newX > maxScrollVals.x ? maxScrollVals.x : newX, !verticalScroll ? initialPos.y : ignoreScrollBounds ? newY : newY < minScrollVals.y ? minScrollVals.y : newY > maxScrollVals.y ? maxScrollVals.y : newY);
 	}
 	
 	
@@ -369,7 +369,7 @@ public class tk2dScrollView : tk2dGuiElement
 		if(!isScrolling && Input.GetMouseButton(0))
 		{
 			Vector3 pos = cachedCamera.ScreenToWorldPoint(Input.mousePosition);
-			lastTriggerPos = cachedTransform.position;
+			lastTriggerPos = dontScrollTransform ? scrolledAmount : cachedTransform.position;
 			if((!dontScrollTransform && new Bounds(new Vector3(cachedTransform.position.x + m_Collider.center.x, cachedTransform.position.y + m_Collider.center.y, m_Collider.center.z), m_Collider.size).Contains(pos)) ||
 				(dontScrollTransform && new Bounds(m_Collider.center, m_Collider.size).Contains(pos)))
 			{
