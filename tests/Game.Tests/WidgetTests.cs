@@ -605,6 +605,9 @@ public class WidgetTests
 		EngineHost.Frames(2);
 		Near(new Vector3(240.1f, -99.9f, 0f), smoke.transform.position);
 		Assert.Equal(1.125f, smoke.cachedSprite.scale.x, 3);
+		// Set in play, the height is a fraction of the camera's too: three quarters up is half way to the top.
+		smoke.RelativePosition = new Vector2(0.25f, 0.75f);
+		Near(new Vector3(240.1f, 160.1f, 0f), smoke.transform.position);
 		NoExceptions(log);
 	}
 

@@ -87,7 +87,7 @@ public class tk2dRelativePos : MonoBehaviour
 	
 	void UpdatePosition(bool inGameLoad)
 	{
-		m_RealPos = new Vector2(((m_RelativePosition.x + 0.5f) * (cachedCamera.orthographicSize * m_CurrentRatio) * 2) - (cachedCamera.orthographicSize * m_CurrentRatio), (m_RelativePosition.y * Screen.height * 2) - Screen.height);
+		m_RealPos = new Vector2(((m_RelativePosition.x + 0.5f) * (cachedCamera.orthographicSize * m_CurrentRatio) * 2) - (cachedCamera.orthographicSize * m_CurrentRatio), (m_RelativePosition.y * cachedCamera.orthographicSize * 2) - cachedCamera.orthographicSize);
 
 		cachedTransform.position = new Vector3(Mathf.RoundToInt(m_RealPos.x) + 0.1f, Mathf.RoundToInt(inGameLoad ? cachedTransform.position.y : m_RealPos.y) + 0.1f, Mathf.RoundToInt(cachedTransform.position.z));
 		m_OldRelativePosition = m_RelativePosition;
