@@ -847,6 +847,9 @@ public class WidgetTests
 		Assert.False(tk2dUtils.RectIntersectsRect(new Rect(0f, 0f, 10f, 10f), new Rect(20f, 20f, 10f, 10f)));
 		// A rect given with negative width and height is taken by its corners.
 		Assert.True(tk2dUtils.RectIntersectsRect(new Rect(0f, 0f, 10f, 10f), new Rect(15f, 15f, -10f, -10f)));
+		// Crossed like a plus sign, or one over the other, they intersect.
+		Assert.True(tk2dUtils.RectIntersectsRect(new Rect(4f, 0f, 2f, 10f), new Rect(0f, 4f, 10f, 2f)));
+		Assert.True(tk2dUtils.RectIntersectsRect(new Rect(0f, 0f, 10f, 10f), new Rect(0f, 0f, 10f, 10f)));
 
 		float h, s, l;
 		tk2dUtils.RGB2HSL(new Color(0.2f, 0.6f, 0.4f), out h, out s, out l);
@@ -857,6 +860,9 @@ public class WidgetTests
 		Assert.Equal(0.2f, back.r, 3);
 		Assert.Equal(0.6f, back.g, 3);
 		Assert.Equal(0.4f, back.b, 3);
+		// Pure red has the hue 1, which comes back red.
+		tk2dUtils.RGB2HSL(new Color(1f, 0f, 0f), out h, out s, out l);
+		Assert.Equal(new Color(1f, 0f, 0f, 1f), tk2dUtils.HSL2RGB(h, s, l));
 		// Black has no hue or saturation; grey comes back grey.
 		tk2dUtils.RGB2HSL(new Color(0f, 0f, 0f), out h, out s, out l);
 		Assert.Equal(0f, l);

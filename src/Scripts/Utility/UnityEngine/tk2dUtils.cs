@@ -11,15 +11,17 @@ public class tk2dUtils {
         );
         if (intersectX && intersectY)
             return true;
-        intersectX = (
+        intersectX = intersectX || (
             (rect2.xMin > Mathf.Min(rect1.xMin, rect1.xMax) && rect2.xMin < Mathf.Max(rect1.xMin, rect1.xMax)) ||
             (rect2.xMax > Mathf.Min(rect1.xMin, rect1.xMax) && rect2.xMax < Mathf.Max(rect1.xMin, rect1.xMax)) 
         );
-        intersectY = (
+        intersectY = intersectY || (
             (rect2.yMin > Mathf.Min(rect1.yMin, rect1.yMax) && rect2.yMin < Mathf.Max(rect1.yMin, rect1.yMax)) ||
             (rect2.yMax > Mathf.Min(rect1.yMin, rect1.yMax) && rect2.yMax < Mathf.Max(rect1.yMin, rect1.yMax)) 
         );
-        return intersectX && intersectY;
+        // on an axis where no edge lies strictly inside the other rect, the two overlap only when they span it alike
+        return (intersectX || Mathf.Min(rect1.xMin, rect1.xMax) == Mathf.Min(rect2.xMin, rect2.xMax)) &&
+            (intersectY || Mathf.Min(rect1.yMin, rect1.yMax) == Mathf.Min(rect2.yMin, rect2.yMax));
     } 
 	public static Color HSL2RGB(float h, float sl, float l)
 	{
@@ -38,7 +40,7 @@ public class tk2dUtils {
 				float fract, vsf, mid1, mid2;
 				m = l + l - v;
 				sv = (v - m ) / v;
-				h *= 6.0f;
+				h = (h % 1.0f) * 6.0f;	// a hue of 1 is red again, as 0 is
 				sextant = (int)h;
 				fract = h - sextant;
 				vsf = v * sv * fract;
