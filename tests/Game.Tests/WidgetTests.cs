@@ -1261,6 +1261,11 @@ public class WidgetTests
 		EngineHost.Frames(32);
 		Assert.Same(music, manager.cachedAudioSource.clip);
 		Assert.Equal(0.75f, manager.cachedAudioSource.volume, 3);
+		// Faded out, then played again without a cross-fade: heard at its volume.
+		manager.StopMusic(1f);
+		EngineHost.Frames(62);
+		manager.PlayMusic(music, 0f);
+		Assert.Equal(0.75f, manager.cachedAudioSource.volume, 3);
 		manager.StopMusic(0f);
 		Assert.Null(manager.cachedAudioSource.clip);
 		Assert.DoesNotContain(log, line => line.StartsWith("Exception:"));

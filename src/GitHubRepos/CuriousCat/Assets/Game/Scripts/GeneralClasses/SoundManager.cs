@@ -73,6 +73,7 @@ using Object = UnityEngine.Object;
 			if (crossFadeTime == 0.0f)
 			{
 				cachedAudioSource.clip = music;
+				cachedAudioSource.volume = m_MusicVolume;
 				cachedAudioSource.Play();
 			}
 			else
