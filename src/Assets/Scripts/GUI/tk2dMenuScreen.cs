@@ -113,7 +113,10 @@ public class tk2dMenuScreen : tk2dGuiElement
 	public virtual void ClearCache()
 	{
 		m_Sprites = null;
+		m_GradientSprites = null;
+		m_MaskSprites = null;
 		m_Buttons = null;
+		m_Texts = null;
 		m_Animations = null;
 	}
 	
