@@ -209,6 +209,38 @@ public class WidgetTests
 		NoExceptions(log);
 	}
 
+	[Fact]
+	public void W1_AButtonWithoutADownSpriteShowsAgainAndOneThatClosesItselfFreesTheOthers()
+	{
+		List<string> log = Capture();
+		Receiver receiver = null;
+		tk2dButton close = null, blockable = null;
+		Stage(root =>
+		{
+			receiver = root.AddComponent<Receiver>();
+			close = Art.Button(Art.Node("Close", root.transform, -200f, -100f), s_Buttons, "button_up", "", root, "OnPlay");
+			blockable = Art.Button(Art.Node("Blockable", root.transform, -200f, 100f), s_Buttons, "button_up", "button_down", root, "OnPlay");
+			blockable.isBlockable = true;
+		});
+		EngineHost.Frame();
+
+		// Without a down sprite it hides while pressed and shows again once released.
+		Tap(close.gameObject);
+		Assert.True(close.renderer.enabled);
+
+		// A press that closes (deactivates) the button's own object mid-press leaves the blockable buttons free.
+		close.ButtonPressedEvent += sender => sender.gameObject.active = false;
+		Tap(close.gameObject);
+		Assert.False(close.gameObject.active);
+		Tap(blockable.gameObject);
+		Assert.Equal(new[] { close, close, blockable }, receiver.pressed);
+		// Shown again, it answers a press.
+		close.gameObject.active = true;
+		Tap(close.gameObject);
+		Assert.Equal(new[] { close, close, blockable, close }, receiver.pressed);
+		NoExceptions(log);
+	}
+
 	#endregion
 
 	#region W2 Button highlight
@@ -327,6 +359,19 @@ public class WidgetTests
 		Assert.Equal(new[] { "down_image", "down_image", "up_image", "up_image", "up_image" }, PartSprites(slider));
 		Assert.True(changed >= 6);
 		Assert.Equal(1, released);
+
+		// Deactivated mid-drag (its menu closed), it leaves sliders free: shown again, it follows a press.
+		EngineHost.SetMouse(ScreenOf(slider.cachedParts[3].transform.position), true);
+		EngineHost.Frames(3);
+		slider.gameObject.active = false;
+		EngineHost.SetMouse(ScreenOf(slider.cachedParts[3].transform.position), false);
+		EngineHost.Frames(2);
+		slider.gameObject.active = true;
+		EngineHost.SetMouse(ScreenOf(slider.cachedParts[0].transform.position), true);
+		EngineHost.Frames(3);
+		EngineHost.SetMouse(ScreenOf(slider.cachedParts[0].transform.position), false);
+		EngineHost.Frames(3);
+		Assert.Equal(0, slider.selectedNum);
 		NoExceptions(log);
 	}
 
@@ -359,6 +404,14 @@ public class WidgetTests
 		EngineHost.SetMouse(first, false);
 		EngineHost.Frames(2);
 		Assert.Equal(4, slider.selectedNum);
+
+		// A colour animation asked for while one runs takes over: the last asked colour stays.
+		slider.PlayColourAnimation(1f, 0f, 0f, 1f, 0.5f);
+		EngineHost.Frames(3);
+		slider.PlayColourAnimation(0f, 0f, 1f, 1f, 0.1f);
+		EngineHost.Frames(40);
+		Assert.Equal(new Color(0f, 0f, 1f, 1f), slider.color);
+		Assert.False(slider.isAnimatingColour);
 
 		// A fade that hides the slider afterwards fades and hides its parts.
 		slider.PlayColourAnimation(1f, 1f, 1f, 0f, 0.1f, true);
@@ -442,7 +495,7 @@ public class WidgetTests
 		tk2dScrollView view = null;
 		Stage(root =>
 		{
-			GameObject scroller = Art.Node("Scroller", root.transform, -50f, 0f);
+			GameObject scroller = Art.Node("Scroller", root.transform, -50f, 30f);
 			Art.Box(scroller, 600f, 400f, true).center = new Vector3(50f, 0f, -100f);
 			view = scroller.AddComponent<tk2dScrollView>();
 			view.horizontalScroll = true;
@@ -488,6 +541,20 @@ public class WidgetTests
 		EngineHost.Frames(60);
 		Assert.Equal(-500f, view.transform.localPosition.x, 2);
 		Assert.Equal(Direction.Left, view.lastDirection);
+		// It scrolls across only: its height is kept through the drags and flings.
+		Assert.Equal(30f, view.transform.localPosition.y);
+
+		// A trigger distance across only: a shorter drag fires nothing.
+		view.triggerScrollDistance = new Vector2(100f, 0f);
+		fired.Clear();
+		EngineHost.SetMouse(point, true);
+		EngineHost.Frame();
+		for (int i = 1; i <= 5; i++)
+		{
+			EngineHost.SetMouse(point + new Vector3(10f * i, 0f, 0f), true);
+			EngineHost.Frame();
+		}
+		Assert.Empty(fired);
 		NoExceptions(log);
 	}
 
@@ -538,6 +605,9 @@ public class WidgetTests
 		EngineHost.Frames(2);
 		Near(new Vector3(240.1f, -99.9f, 0f), smoke.transform.position);
 		Assert.Equal(1.125f, smoke.cachedSprite.scale.x, 3);
+		// Set in play, the height is a fraction of the camera's too: three quarters up is half way to the top.
+		smoke.RelativePosition = new Vector2(0.25f, 0.75f);
+		Near(new Vector3(240.1f, 160.1f, 0f), smoke.transform.position);
 		NoExceptions(log);
 	}
 
@@ -607,6 +677,15 @@ public class WidgetTests
 		Assert.Equal(new[] { new Vector3(480f, -320f, 0f), new Vector3(-480f, -320f, 0f), new Vector3(480f, 320f, 0f), new Vector3(-480f, 320f, 0f) }, mesh.vertices);
 		Assert.Equal(new[] { gradient.color2, gradient.color2, gradient.color1, gradient.color1 }, mesh.colors);
 		Assert.Equal(new Vector2(480f, 320f), gradient.size);
+		Assert.All(mesh.vertices, v => Assert.True(mesh.bounds.Contains(v)));
+
+		// A colour tween asked for while one runs takes over: the last asked colours stay.
+		gradient.PlayColourAnimation(1f, 1f, 0f, 1f, 0.5f);
+		EngineHost.Frames(3);
+		gradient.PlayColourAnimation(1f, 0f, 0f, 1f, 0f, 0f, 1f, 1f, 0.1f);
+		EngineHost.Frames(40);
+		Assert.Equal(new Color(1f, 0f, 0f, 1f), gradient.color1);
+		Assert.Equal(new Color(0f, 0f, 1f, 1f), gradient.color2);
 
 		gradient.PlayColourAnimation(0f, 1f, 0f, 1f, 1f, 1f, 1f, 0.5f, 0.2f, true);
 		EngineHost.Frames(15);
@@ -806,6 +885,9 @@ public class WidgetTests
 		Assert.False(tk2dUtils.RectIntersectsRect(new Rect(0f, 0f, 10f, 10f), new Rect(20f, 20f, 10f, 10f)));
 		// A rect given with negative width and height is taken by its corners.
 		Assert.True(tk2dUtils.RectIntersectsRect(new Rect(0f, 0f, 10f, 10f), new Rect(15f, 15f, -10f, -10f)));
+		// Crossed like a plus sign, or one over the other, they intersect.
+		Assert.True(tk2dUtils.RectIntersectsRect(new Rect(4f, 0f, 2f, 10f), new Rect(0f, 4f, 10f, 2f)));
+		Assert.True(tk2dUtils.RectIntersectsRect(new Rect(0f, 0f, 10f, 10f), new Rect(0f, 0f, 10f, 10f)));
 
 		float h, s, l;
 		tk2dUtils.RGB2HSL(new Color(0.2f, 0.6f, 0.4f), out h, out s, out l);
@@ -816,6 +898,9 @@ public class WidgetTests
 		Assert.Equal(0.2f, back.r, 3);
 		Assert.Equal(0.6f, back.g, 3);
 		Assert.Equal(0.4f, back.b, 3);
+		// Pure red has the hue 1, which comes back red.
+		tk2dUtils.RGB2HSL(new Color(1f, 0f, 0f), out h, out s, out l);
+		Assert.Equal(new Color(1f, 0f, 0f, 1f), tk2dUtils.HSL2RGB(h, s, l));
 		// Black has no hue or saturation; grey comes back grey.
 		tk2dUtils.RGB2HSL(new Color(0f, 0f, 0f), out h, out s, out l);
 		Assert.Equal(0f, l);
@@ -1230,6 +1315,11 @@ public class WidgetTests
 		Assert.InRange(manager.cachedAudioSource.volume, 0f, 0.05f);
 		EngineHost.Frames(32);
 		Assert.Same(music, manager.cachedAudioSource.clip);
+		Assert.Equal(0.75f, manager.cachedAudioSource.volume, 3);
+		// Faded out, then played again without a cross-fade: heard at its volume.
+		manager.StopMusic(1f);
+		EngineHost.Frames(62);
+		manager.PlayMusic(music, 0f);
 		Assert.Equal(0.75f, manager.cachedAudioSource.volume, 3);
 		manager.StopMusic(0f);
 		Assert.Null(manager.cachedAudioSource.clip);
