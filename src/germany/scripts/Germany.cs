@@ -19,6 +19,7 @@ public partial class Germany : BaseTileMap
         if (gameSceneObjects.Length > 1)
         {
             Object.Destroy(cachedTransform.parent.gameObject);
+            return;
         }
 
         if (cachedCells == null)

@@ -18,6 +18,7 @@ public partial class Netherlands : BaseTileMap {
 		//check if other GameScene is active
 		if(gameSceneholders.Length > 1) {
 			Destroy(this.cachedTransform.parent.gameObject);
+			return;
 		}
 
 		if( this.cachedCells == null) {

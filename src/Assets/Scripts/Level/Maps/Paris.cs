@@ -21,6 +21,7 @@ public partial class Paris : BaseTileMap
         if (gos.Length > 1)
         {
             Destroy(cachedTransform.parent.gameObject);
+            return;
         }
 
         if (cachedCells == null)

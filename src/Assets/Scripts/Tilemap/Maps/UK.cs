@@ -27,7 +27,10 @@ public partial class UK : BaseTileMap {
     {
         GameObject[] objects = GameObject.FindGameObjectsWithTag("GameScene");
         if (objects.Length > 1)
+        {
             Destroy(cachedTransform.parent.gameObject);
+            return;
+        }
 
         if (cachedCells == null)
         {

@@ -21,7 +21,7 @@ public partial class China : BaseTileMap {
 		GameObject[] gameScenes = GameObject.FindGameObjectsWithTag("GameScene");
 		// if gameScenes.Length is greater than 1 then this minimap has been 
 		// duplicated (accidently) and needs to be destroyed =]
-		if(gameScenes.Length > 1) Destroy(cachedTransform.parent.gameObject);
+		if(gameScenes.Length > 1) { Destroy(cachedTransform.parent.gameObject); return; }
 
 		if(cachedCells == null) {
 			SetData();
