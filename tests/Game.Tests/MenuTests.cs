@@ -218,6 +218,25 @@ public class MenuTests
 		NoExceptions();
 	}
 
+	[Fact]
+	public void WorldMapPlayOnSouthAmericaOpensAZoneMap()
+	{
+		StartGame();
+		Save.UnlockLocation(WorldLocation.SouthAmerica);
+		Tap("MainMenuScene/MainMenu/PlayButton");
+		EngineHost.Frames(90);
+		Tap("LevelSelect/RightButton");
+		EngineHost.Frames(40);
+		Tap("LevelSelect/RightButton");
+		EngineHost.Frames(40);
+		Assert.Equal("Zone 3: South America", TextOf("LevelSelect/Info/InfoTitle"));
+		Tap("LevelSelect/PlayButton");
+		EngineHost.Frames(60);
+		Assert.Null(GameObject.Find("LevelSelect"));
+		Assert.True(Shown("LevelSelectZoneEurope/Europe/BG"));
+		NoExceptions();
+	}
+
 	// M4 -------------------------------------------------------------------------------------------------------------
 
 	// The zone map as LevelSelectWorld.coSwapZone opens it.

@@ -528,6 +528,7 @@ public class LevelSelectWorld : MonoBehaviour
         switch(location)
         {
             case WorldLocation.Europe:
+            case WorldLocation.SouthAmerica:
                 yield return Application.LoadLevelAdditiveAsync("LevelSelectZoneEurope");
                 levelSelectZone = GameObject.Find("LevelSelectZoneEurope");
                 break;

@@ -310,6 +310,7 @@ public class LevelSelectZone : MonoBehaviour
     public void AppearAndEnable(WorldLocation location) {
         switch (location) {
             case WorldLocation.Europe:
+            case WorldLocation.SouthAmerica:
             {
                 locationParent = cachedTransform.FindChild("Europe");
                 m_YValMinMax = new Vector2(-700, 700);
