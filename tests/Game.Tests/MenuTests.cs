@@ -118,6 +118,24 @@ public class MenuTests
 		}
 		Assert.Equal(5, count);
 		Assert.True(shown > 0);
+
+		// Off and on again: each flies once more
+		MainMenuBGObjectCreator creator = flying.GetComponent<MainMenuBGObjectCreator>();
+		EngineHost.Frames(540);
+		creator.enabled = false;
+		EngineHost.Frame();
+		creator.enabled = true;
+		bool[] again = new bool[count];
+		for (int frame = 0; frame < 900; ++frame)
+		{
+			EngineHost.Frame();
+			int i = 0;
+			foreach (Transform f in flying)
+			{
+				again[i++] |= f.renderer.enabled;
+			}
+		}
+		Assert.All(again, Assert.True);
 		NoExceptions();
 	}
 

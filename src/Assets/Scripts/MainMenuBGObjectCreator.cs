@@ -165,6 +165,8 @@ public class FlyingObject {
       m_Move.enabled = false;
     }
     cachedSprite.cachedRenderer.enabled = false;
+    becameVisible = false;
+    spawned = false;
   }
 
   private void AnimEnd(CustomAnimation sender) {
