@@ -1767,7 +1767,7 @@ public class Trailer : MonoBehaviour
     {
         yield return new WaitForSeconds(Random.Range(0.0f, 0.6f));
         float startX = appliance.cachedTransform.localPosition.x;
-        while (enabled)
+        while (enabled && !m_StopAppliances)
         {
             Vector3 startPos = new Vector3(startX + (moveRight ? -25f : 25f), appliance.cachedTransform.localPosition.y, appliance.cachedTransform.localPosition.z);
             float t = 0f;
@@ -1867,7 +1867,7 @@ public class Trailer : MonoBehaviour
             }
         }
 
-        StartCoroutine(coFadeWhiteScreen(0f, 1f, 0.25f));
+        yield return StartCoroutine(coFadeWhiteScreen(0f, 1f, 0.25f));
     }
 
     private IEnumerator coP22MoveSprite(tk2dSprite sprite, bool moveRight, int zPos)
