@@ -30,6 +30,8 @@ public class MainMenuEarth : MonoBehaviour
 
     public void Roll(bool toCenter)
     {
+        if (m_ShouldRoll)
+            EndRoll();
         m_RollToCenter = toCenter;
         m_ShouldRoll = true;
         m_OldClockwise = m_Clockwise;
