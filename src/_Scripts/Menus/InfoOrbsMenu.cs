@@ -56,6 +56,7 @@ public class InfoOrbsMenu : MonoBehaviour
 			else
 			{
 				// Enable the box button;
+				orbButton.cachedButton.ButtonPressedEvent -= OrbInfoPressed;
 				orbButton.cachedButton.ButtonPressedEvent += OrbInfoPressed;
 				orbButton.cachedButton.enabled = true;
 			}
@@ -208,7 +209,7 @@ public class InfoOrbsMenu : MonoBehaviour
 			orbButton.cachedRenderer.enabled = false;
 			
 			// Same for the text;
-			orbButton.cachedButton.cachedText.cachedRenderer.enabled = true;
+			orbButton.cachedButton.cachedText.cachedRenderer.enabled = false;
 			
 			if (orbButton.cachedLockSprite.cachedRenderer.enabled)
 			{
