@@ -73,6 +73,10 @@ public class ScoresMenu : MonoBehaviour
     private IEnumerator coShowScores(LeaderboardScore[] scores)
     {
         yield return StartCoroutine(cachedPreviousScoreTexts[4].coColour(cachedPreviousScoreTexts[4].color.r, cachedPreviousScoreTexts[4].color.g, cachedPreviousScoreTexts[4].color.b, 0f, 0.4f));
+        if (!cachedMenuButton.enabled)
+        {
+            yield break;
+        }
         string spaces = "             ";
         for (int i = 0; i < 10 && i < scores.Length; i++)
         {
