@@ -118,6 +118,24 @@ public class MenuTests
 		}
 		Assert.Equal(5, count);
 		Assert.True(shown > 0);
+
+		// Off and on again: each flies once more
+		MainMenuBGObjectCreator creator = flying.GetComponent<MainMenuBGObjectCreator>();
+		EngineHost.Frames(540);
+		creator.enabled = false;
+		EngineHost.Frame();
+		creator.enabled = true;
+		bool[] again = new bool[count];
+		for (int frame = 0; frame < 900; ++frame)
+		{
+			EngineHost.Frame();
+			int i = 0;
+			foreach (Transform f in flying)
+			{
+				again[i++] |= f.renderer.enabled;
+			}
+		}
+		Assert.All(again, Assert.True);
 		NoExceptions();
 	}
 
@@ -215,6 +233,25 @@ public class MenuTests
 		Assert.Null(GameObject.Find("LevelSelect"));
 		Assert.True(Shown("LevelSelectZoneChina/Asia/BG"));
 		Assert.True(Shown("LevelSelectZoneChina/Asia/China/Flag"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void WorldMapPlayOnSouthAmericaOpensAZoneMap()
+	{
+		StartGame();
+		Save.UnlockLocation(WorldLocation.SouthAmerica);
+		Tap("MainMenuScene/MainMenu/PlayButton");
+		EngineHost.Frames(90);
+		Tap("LevelSelect/RightButton");
+		EngineHost.Frames(40);
+		Tap("LevelSelect/RightButton");
+		EngineHost.Frames(40);
+		Assert.Equal("Zone 3: South America", TextOf("LevelSelect/Info/InfoTitle"));
+		Tap("LevelSelect/PlayButton");
+		EngineHost.Frames(60);
+		Assert.Null(GameObject.Find("LevelSelect"));
+		Assert.True(Shown("LevelSelectZoneEurope/Europe/BG"));
 		NoExceptions();
 	}
 
