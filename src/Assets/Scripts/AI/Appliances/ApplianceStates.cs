@@ -66,7 +66,7 @@ public class ApplianceMoveState : BaseApplianceState
 		float t = duration / 2f;
 		float footRightStartX = -45f;
 		float footLeftStartX = 25f;
-		float maxDistance = m_Appliance.usesMinGround ? m_Appliance.columnData[0].width * 2 : 0;
+		float maxDistance = m_Appliance.columnData[0].width * 2;
 		float distanceTravelled = 0;
 		
 		if (m_Appliance.ground == null)
@@ -93,7 +93,7 @@ public class ApplianceMoveState : BaseApplianceState
 				m_Appliance.cachedTransform.localScale = new Vector3 (-m_Appliance.cachedTransform.localScale.x, 1f, 1f);
 			}
 			
-			while (!m_Appliance.atEdge)
+			while (!m_Appliance.atEdge && m_Appliance.currentState == ApplianceState.Move)
 			{
 				while (!m_Appliance.enabled || m_Appliance.isPaused)
 				{
@@ -238,7 +238,7 @@ public class ApplianceMoveState : BaseApplianceState
 
 		if (SoundManager.Current) SoundManager.Current.PlaySound (m_Appliance.cachedGUI.cachedSoundBox.GetSoundForKey ("EnemyJump"));
 		
-		float maxDistance = m_Appliance.usesMinGround ? m_Appliance.columnData[0].width * 2 : 0;
+		float maxDistance = m_Appliance.columnData[0].width * 2;
 		float distanceTravelled = 0;
 			
 			
