@@ -29,7 +29,7 @@ public class BaseCharacterAnimator
 
       animationQueue.Enqueue( animation );
       BaseCharacterQueuedAnimation tmpAnim = animation.nextAnim;
-      while( tmpAnim != null )
+      if( tmpAnim != null )
       {
          m_Character.StartCoroutine( coQueueAnimation( tmpAnim, false, tmpAnim.startDelay ) );
          tmpAnim = tmpAnim.nextAnim;
