@@ -83,7 +83,7 @@ public class TrainBounce : MonoBehaviour
             part.localPosition = new Vector3( part.localPosition.x, tk2dEasing.Ease( EasingType.Quadratic, EasingDirection.In, startY + height, startY, t / duration ), part.localPosition.z );
             if( plat.cachedCharacter != null )
             {
-                plat.cachedCharacter.cachedTransform.localPosition = new Vector3( plat.cachedCharacter.cachedTransform.localPosition.x, tk2dEasing.Ease( EasingType.Quadratic, EasingDirection.Out, plat.charStartY + height, plat.charStartY, t / duration ), plat.cachedCharacter.cachedTransform.localPosition.z );
+                plat.cachedCharacter.cachedTransform.localPosition = new Vector3( plat.cachedCharacter.cachedTransform.localPosition.x, tk2dEasing.Ease( EasingType.Quadratic, EasingDirection.In, plat.charStartY + height, plat.charStartY, t / duration ), plat.cachedCharacter.cachedTransform.localPosition.z );
             }
 
             yield return 0;
