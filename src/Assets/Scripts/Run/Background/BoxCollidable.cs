@@ -78,7 +78,7 @@ public class BoxCollidable : MonoBehaviour
 	{
 		get
 		{
-			return cachedTransform.parent.localPosition.x - cachedTransform.localPosition.x - cachedCollider.center.x - cachedCollider.size.x/2.0f;
+			return cachedTransform.parent.localPosition.x + cachedTransform.localPosition.x + cachedCollider.center.x - cachedCollider.size.x/2.0f;
 		}
 	}
 
@@ -126,7 +126,7 @@ public class BoxCollidable : MonoBehaviour
 	{
 		get
 		{
-			return cachedTransform.localPosition.y - cachedCollider.center.y - cachedCollider.size.y/2.0f;
+			return cachedTransform.parent.localPosition.y + cachedTransform.localPosition.y + cachedCollider.center.y - cachedCollider.size.y/2.0f;
 		}
 	}
 
@@ -134,7 +134,7 @@ public class BoxCollidable : MonoBehaviour
 	{
 		get
 		{
-			return cachedTransform.position.y - cachedCollider.center.y - cachedCollider.size.y /2.0f;
+			return cachedTransform.position.y + cachedCollider.center.y - cachedCollider.size.y /2.0f;
 		}
 	}
 	
