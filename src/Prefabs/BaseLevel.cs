@@ -85,8 +85,10 @@ public abstract class BaseLevel : MonoBehaviour
     // Reload the Level - This SubLevel has been setup before.
     virtual public void Build()
     {
-        m_MinX = m_MinX + m_BottomLeftCorner.x;
-        m_MaxX = m_MaxX + m_BottomLeftCorner.x;
+        // The corner added by the last Build is taken off first, so that each enable does not add it again.
+        m_MinX = m_MinX - m_OldPosition.x + m_BottomLeftCorner.x;
+        m_MaxX = m_MaxX - m_OldPosition.x + m_BottomLeftCorner.x;
+        m_OldPosition = m_BottomLeftCorner;
     }
     #endregion
 
@@ -208,7 +210,7 @@ public abstract class BaseLevel : MonoBehaviour
         {
             if (!s_ScreenRectSetup)
             {
-                s_ScreenRectSetup = true;
+                s_ScreenRectSetup = cachedCamera != null;
                 s_ScreenRect = new Rect(-cachedScreenWidth - 75, -cachedScreenHeight - 75, cachedScreenWidth * 2 + 150, cachedScreenHeight * 2 + 150);
             }
             return s_ScreenRect;
@@ -221,7 +223,7 @@ public abstract class BaseLevel : MonoBehaviour
         {
             if (!s_ScreenRectXSetup)
             {
-                s_ScreenRectXSetup = true;
+                s_ScreenRectXSetup = cachedCamera != null;
                 s_ScreenRectX = new Rect(-cachedScreenWidth - 75, -cachedScreenHeight * 10, cachedScreenWidth * 2 + 150, cachedScreenHeight * 20);
             }
             return s_ScreenRectX;
@@ -236,7 +238,7 @@ public abstract class BaseLevel : MonoBehaviour
                 s_ScreenWidth = cachedCamera.orthographicSize * cachedCamera.aspect;
             return s_ScreenWidth;
         }
-        set { s_ScreenWidth = -1; }
+        set { s_ScreenWidth = -1; s_ScreenRectSetup = s_ScreenRectXSetup = false; }
     }
 
     public float cachedScreenHeight
@@ -247,7 +249,7 @@ public abstract class BaseLevel : MonoBehaviour
                 s_ScreenHeight = cachedCamera.orthographicSize;
             return s_ScreenHeight;
         }
-        set { s_ScreenHeight = -1; }
+        set { s_ScreenHeight = -1; s_ScreenRectSetup = s_ScreenRectXSetup = false; }
     }
 
     public CustomGUI cachedGUI
@@ -286,19 +288,19 @@ public abstract class BaseLevel : MonoBehaviour
     public float groundY
     {
         get { return m_GroundY; }
-        set { m_GroundY = value * 2; }
+        set { m_GroundY = value; }
     }
 
     public float minX
     {
         get { return m_MinX; }
-        set { m_MinX = value * 2; }
+        set { m_MinX = value; }
     }
 
     public float maxX
     {
         get { return m_MaxX; }
-        set { m_MaxX = value * 2; }
+        set { m_MaxX = value; }
     }
     #endregion
 }
