@@ -76,7 +76,8 @@ public class ApplianceDieState : BaseApplianceState
                 m_Appliance.currYVel -= m_Appliance.fallVelocity / (1f/Time.deltaTime);
             }
             m_Appliance.cachedTransform.localPosition += new Vector3(0, m_Appliance.currYVel / (1f/Time.deltaTime), 0);
-            m_Appliance.cachedTransform.rotation = Quaternion.Lerp(m_Appliance.cachedTransform.rotation, Quaternion.Euler(0, 0, rotation + (spinSpeed / (1f/Time.deltaTime))), 1f);
+            rotation += spinSpeed / (1f/Time.deltaTime);
+            m_Appliance.cachedTransform.rotation = Quaternion.Lerp(m_Appliance.cachedTransform.rotation, Quaternion.Euler(0, 0, rotation), 1f);
             yield return 0;
         }
         if (m_Appliance.columnData != null && m_Appliance.currentIndex != -1)

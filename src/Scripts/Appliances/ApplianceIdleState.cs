@@ -67,7 +67,7 @@ public class ApplianceIdleState : BaseApplianceState
             if (m_Appliance.target == null)
             {
                 GameObject.Destroy(m_Appliance.gameObject);
-                break;
+                yield break;
             }
 
             float xDist = m_Appliance.cachedTransform.position.x - m_Appliance.target.position.x;

@@ -22,6 +22,7 @@ using Object = UnityEngine.Object;
 		
 		private void OnEnable()
 		{
+			StopAllCoroutines();
 			StartCoroutine(coSparkRandomly());
 		}
 		
@@ -42,6 +43,7 @@ using Object = UnityEngine.Object;
 				
 				if (!enabled)
 				{
+					cachedSprite.cachedRenderer.enabled = false;
 					break;	
 				}
 				
