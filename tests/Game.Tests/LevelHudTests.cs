@@ -278,14 +278,20 @@ public class LevelHudTests
 		List<string> movedToEnd = new List<string>();
 		trams.TileMovedToEnd += delegate(MoveAndTile sender, Tile tile, Direction side) { movedToEnd.Add(tile.name + " " + side); };
 
-		// Richie lands on the first tram; it bounces and he goes up and down with it
-		float highest = 0f, highestRichie = -20f;
+		// Richie lands on the first tram; it bounces and he goes up and down with it, on it all the way
+		float highest = 0f, highestRichie = -20f, gapLow = float.MaxValue, gapHigh = float.MinValue;
 		for (int i = 0; i < 30; i++)
 		{
 			EngineHost.Frame();
 			highest = Mathf.Max(highest, tram1.cachedTransform.localPosition.y);
 			highestRichie = Mathf.Max(highestRichie, richie.localPosition.y);
+			if (tram1.cachedCharacter != null)
+			{
+				gapLow = Mathf.Min(gapLow, richie.localPosition.y - tram1.cachedTransform.localPosition.y);
+				gapHigh = Mathf.Max(gapHigh, richie.localPosition.y - tram1.cachedTransform.localPosition.y);
+			}
 		}
+		Assert.Equal(gapLow, gapHigh, 1);
 		Assert.True(tram1.cachedCharacter == richie.GetComponent<Richie>());
 		Assert.InRange(highest, 1f, 20f);
 		Assert.Equal(-20f + highest, highestRichie, 1);

@@ -391,6 +391,14 @@ public class LevelTests
 			EngineHost.Frames(5);
 		}
 		Assert.False(GameOverShown);
+
+		// Germany's ground is hidden platforms: a walker on one keeps to the columns it walks through
+		Load(Level.Germany);
+		Transform hidden = Column(8).GetComponentsInChildren<Transform>().First(t => t.name == "Platform" && !t.renderer.enabled);
+		BaseAppliance walker = SpawnOnGround(Appliance.Fridge, hidden.position.x + 64f, hidden);
+		EngineHost.Frames(120);
+		Assert.Equal(ApplianceState.Move, walker.currentState);
+		Assert.InRange(walker.currentIndex, 8 - 3, 8 + 3);
 		NoExceptions();
 	}
 
@@ -438,6 +446,13 @@ public class LevelTests
 				played.Add(Richie.currentAnimation);
 		}
 		Assert.Equal(new[] { 2, 3, 8, 5 }, played.SkipWhile(a => a == 5));
+
+		// A chain of animations plays each once: tip the hat, jump, then land (its completion counted)
+		int landed = 0;
+		richie.PlayAnimation((int)RichieAnimation.TipHat, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0,
+			new BaseCharacterQueuedAnimation((int)RichieAnimation.Land, delegate { landed++; }, 0f, 0.1f, 0)));
+		EngineHost.Frames(300);
+		Assert.Equal(1, landed);
 
 		// A prop's default pose (set up by its Build, which BaseCharacter.Start runs for a prop without parts) has a pose per part
 		Toaster toaster = SpawnOnGround(Appliance.Toaster, 900f).GetComponent<Toaster>();
