@@ -1211,7 +1211,7 @@ public class RichieController : BaseCharacterController
             }
             else if (m_NeedsToCheckGround == 4)
             {
-                if (m_Ground != null)
+                if (m_Ground == null && m_GroundTrans != null)
                 {
 
 					//Walked off a edge
