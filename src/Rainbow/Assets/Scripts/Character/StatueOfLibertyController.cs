@@ -823,7 +823,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		}
 		else if (m_NeedsToCheckGround == 4)
 		{
-			if (m_Ground != null)
+			if (m_Ground == null && m_GroundTrans != null)
 			{
 				m_BounceDistX = ((!(m_GroundTrans.position.x > cachedTransform.position.x + m_CharWidth / 5f)) ? (m_GroundTrans.position.x + m_GroundSize.x + m_CharWidth / 2f) : (m_GroundTrans.position.x - m_CharWidth / 2f));
 				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x + m_BounceDistX, transformToMove.localPosition.y, transformToMove.localPosition.z);
