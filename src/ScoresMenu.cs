@@ -114,6 +114,7 @@ public class ScoresMenu : MonoBehaviour
     {
         yield return StartCoroutine(cachedPreviousScoreTexts[4].coColour(cachedPreviousScoreTexts[4].color.r, cachedPreviousScoreTexts[4].color.g, cachedPreviousScoreTexts[4].color.b, 0f, 0.4f));
         cachedPreviousScoreTexts[4].text = error;
+        cachedPreviousScoreTexts[4].Commit();
         yield return StartCoroutine(cachedPreviousScoreTexts[4].coColour(cachedPreviousScoreTexts[4].color.r, cachedPreviousScoreTexts[4].color.g, cachedPreviousScoreTexts[4].color.b, 1f, 0.4f));
     }
 
