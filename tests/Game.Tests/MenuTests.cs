@@ -104,12 +104,23 @@ public class MenuTests
 		Assert.Null(GameObject.Find("MainMenuScene/DefaultCamera"));
 		Assert.True(Find<Camera>("MainMenuScene/Main Camera").enabled);
 
+		// Those spawned at once fly on along their paths: not sent back to a spawn point while still shown (find 9)
+		Transform flying = GameObject.Find(menu + "/BGObjectCreator").transform;
+		List<Transform> atOnce = flying.Cast<Transform>().Where(f => f.renderer.enabled).ToList();
+		Assert.NotEmpty(atOnce);
+		for (int frame = 0; frame < 400; ++frame)
+		{
+			Dictionary<Transform, Vector3> was = atOnce.ToDictionary(f => f, f => f.localPosition);
+			EngineHost.Frame();
+			atOnce.RemoveAll(f => !f.renderer.enabled);
+			Assert.All(atOnce, f => Assert.True(Mathf.Abs(f.localPosition.x - was[f].x) + Mathf.Abs(f.localPosition.y - was[f].y) < 150f, f.name));
+		}
+
 		Quaternion earth = GameObject.Find(menu + "/MainMenuEarth/Earth").transform.rotation;
 		Vector3 planet = GameObject.Find(menu + "/GreenPlanet").transform.localRotation.eulerAngles;
 		EngineHost.Frames(60);
 		Assert.NotEqual(earth, GameObject.Find(menu + "/MainMenuEarth/Earth").transform.rotation);
 		Assert.NotEqual(planet, GameObject.Find(menu + "/GreenPlanet").transform.localRotation.eulerAngles);
-		Transform flying = GameObject.Find(menu + "/BGObjectCreator").transform;
 		int count = 0, shown = 0;
 		foreach (Transform f in flying)
 		{

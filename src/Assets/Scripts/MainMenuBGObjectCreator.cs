@@ -105,6 +105,7 @@ public class FlyingObject {
       m_Sprite.cachedRenderer.enabled = true;
       m_Move.percentageComplete = UnityEngine.Random.Range(0.0f, 1.0f);
       m_Move.enabled = true;
+      spawned = true;
       if (m_Move.percentageComplete < 0.0f || m_Move.percentageComplete > 1.0f) { m_Move.percentageComplete = 0.0f; }
     }
     m_Move.CustomCreate();
