@@ -104,7 +104,7 @@ public class MenuTests
 		Assert.Null(GameObject.Find("MainMenuScene/DefaultCamera"));
 		Assert.True(Find<Camera>("MainMenuScene/Main Camera").enabled);
 
-		// Those spawned at once fly on along their paths: not sent back to a spawn point while still shown (find 9)
+		// Those spawned at once fly on along their paths: not sent back to a spawn point while still shown
 		Transform flying = GameObject.Find(menu + "/BGObjectCreator").transform;
 		List<Transform> atOnce = flying.Cast<Transform>().Where(f => f.renderer.enabled).ToList();
 		Assert.NotEmpty(atOnce);
