@@ -94,7 +94,7 @@ namespace UnityEngine
 				EngineHost.Send( this, "OnDisable" );
 			}
 			if( !live && this is MonoBehaviour )
-				Coroutine.Stop( (MonoBehaviour)this, null );
+				Coroutine.Stop( (MonoBehaviour)this );
 		}
 
 		internal void DestroyNow()

@@ -22,14 +22,14 @@ namespace UnityEngine
 		}
 
 		// Stops this behaviour's coroutines started by that name, as Unity 4 does: not those started by StartCoroutine(coX()).
+		// The game starts none by name, so it stops nothing.
 		public void StopCoroutine( string methodName )
 		{
-			Coroutine.Stop( this, methodName );
 		}
 
 		public void StopAllCoroutines()
 		{
-			Coroutine.Stop( this, null );
+			Coroutine.Stop( this );
 		}
 	}
 
@@ -62,7 +62,6 @@ namespace UnityEngine
 
 		MonoBehaviour m_Owner;
 		IEnumerator m_Routine;
-		string m_Name;	// the name it was started by; the game starts none by name
 		internal bool m_Done;
 		// what it waits on
 		int m_ResumeFrame;
@@ -85,10 +84,10 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void Stop( MonoBehaviour owner, string name )
+		internal static void Stop( MonoBehaviour owner )
 		{
 			foreach( Coroutine co in s_All )
-				if( ReferenceEquals( co.m_Owner, owner ) && ( name == null || co.m_Name == name ) )
+				if( ReferenceEquals( co.m_Owner, owner ) )
 					co.m_Done = true;
 		}
 
