@@ -10,10 +10,10 @@ public class tk2dAnimScale : tk2dAnimation
 	if (other.GetType() != this.GetType()) return;
 		base.CopyState(parent, other);
 	
-		tk2dAnimScale move = (tk2dAnimScale) other;
-		this.m_FromScale = move.m_FromScale;
-		this.m_ToScale = move.m_ToScale;
-		this.m_CachedTransform.localScale = move.m_CachedTransform.localScale;
+		tk2dAnimScale scale = (tk2dAnimScale) other;
+		this.m_FromScale = scale.m_FromScale;
+		this.m_ToScale = scale.m_ToScale;
+		this.m_CachedTransform.localScale = scale.m_CachedTransform.localScale;
 	}
 
 	public override void Reset ()
