@@ -258,12 +258,12 @@ public class tk2dSpriteBiCurve : MonoBehaviour
         currentOffset = 0;
         lastPoint = numPoints;
         Vector3[] points = new Vector3[numPoints];
-        Vector3[] inhPts = new Vector3[numPoints];
+        Vector3[] lowerPoints = new Vector3[numPoints];
         float first = cachedTransform.localPosition.x;
         float last = numPoints * _xIncrement + cachedTransform.localPosition.x;
         for (int i = 0; i < numPoints; i++) {
             // create the inferior points of each steps
-            inhPts[i] = new Vector3(i * _xIncrement + cachedTransform.localPosition.x, cachedTransform.localPosition.y, cachedTransform.localPosition.z);
+            lowerPoints[i] = new Vector3(i * _xIncrement + cachedTransform.localPosition.x, cachedTransform.localPosition.y, cachedTransform.localPosition.z);
             // create higher points of each step
             points[i] = new Vector3(i * _xIncrement + cachedTransform.localPosition.x,
                                     _curveHeight + Mathf.Sin(i * randomWidth * Mathf.PI / numPoints) * randomDepth + cachedTransform.localPosition.y,
@@ -275,7 +275,7 @@ public class tk2dSpriteBiCurve : MonoBehaviour
         List<Vector3> oldVert = new List<Vector3>();
         // for each bucle element, create steps on the screen
         for (int i = 0; i < numPoints; i++) {
-            Vector3 distVector = new Vector3(points[i].x * scale.x - inhPts[i].x * scale.x, points[i].y * scale.y - inhPts[i].y * scale.y, points[i].z * scale.z - inhPts[i].z * scale.z);
+            Vector3 distVector = new Vector3(points[i].x * scale.x - lowerPoints[i].x * scale.x, points[i].y * scale.y - lowerPoints[i].y * scale.y, points[i].z * scale.z - lowerPoints[i].z * scale.z);
             if (i > 1) {
                 oldVert = new List<Vector3>();
                 tempVert = new List<Vector3>();
@@ -288,12 +288,12 @@ public class tk2dSpriteBiCurve : MonoBehaviour
             // create points of the triangle strip
             for (int j = 0; j < _numBands * 2; j++) {
                 if (i == 0) {
-                    oldVert.Add(new Vector3(inhPts[i].x * scale.x + j * distVector.x / (_numBands * 2), inhPts[i].y * scale.y + j * distVector.y / (_numBands * 2), inhPts[i].z * scale.z + j * distVector.z / (_numBands * 2)));
-                    oldVert.Add(new Vector3(inhPts[i].x * scale.x + j * distVector.x / (_numBands * 2), inhPts[i].y * scale.y + (j + 1) * distVector.y / (_numBands * 2), inhPts[i].z * scale.z + (j + 1) * distVector.z / (_numBands * 2)));
+                    oldVert.Add(new Vector3(lowerPoints[i].x * scale.x + j * distVector.x / (_numBands * 2), lowerPoints[i].y * scale.y + j * distVector.y / (_numBands * 2), lowerPoints[i].z * scale.z + j * distVector.z / (_numBands * 2)));
+                    oldVert.Add(new Vector3(lowerPoints[i].x * scale.x + j * distVector.x / (_numBands * 2), lowerPoints[i].y * scale.y + (j + 1) * distVector.y / (_numBands * 2), lowerPoints[i].z * scale.z + (j + 1) * distVector.z / (_numBands * 2)));
                 } 
                 else {
-                    newVert.Add(new Vector3(inhPts[i].x * scale.x + j * distVector.x / (_numBands * 2), inhPts[i].y * scale.y + j * distVector.y / (_numBands * 2), inhPts[i].z * scale.z + j * distVector.z / (_numBands * 2)));
-                    newVert.Add(new Vector3(inhPts[i].x * scale.x + j * distVector.x / (_numBands * 2), inhPts[i].y * scale.y + (j + 1) * distVector.y / (_numBands * 2), inhPts[i].z * scale.z + (j + 1) * distVector.z / (_numBands * 2)));
+                    newVert.Add(new Vector3(lowerPoints[i].x * scale.x + j * distVector.x / (_numBands * 2), lowerPoints[i].y * scale.y + j * distVector.y / (_numBands * 2), lowerPoints[i].z * scale.z + j * distVector.z / (_numBands * 2)));
+                    newVert.Add(new Vector3(lowerPoints[i].x * scale.x + j * distVector.x / (_numBands * 2), lowerPoints[i].y * scale.y + (j + 1) * distVector.y / (_numBands * 2), lowerPoints[i].z * scale.z + (j + 1) * distVector.z / (_numBands * 2)));
                     tempVert.Add(oldVert[j * 2]);
                     tempVert.Add(oldVert[j * 2 + 1]);
                     tempVert.Add(newVert[j * 2]);
