@@ -230,15 +230,15 @@ public class RichieController : BaseCharacterController
     private Rigidbody rigidBodyToMove;
 
 
-    private CostumeData[] m_CostumeData = new CostumeData[18];
+    private CostumeData[] m_CostumeData = new CostumeData[(int)Costume.Count];
 
-    private const int RunAnimation = 1;
-    private const int JumpAnimation = 2;
-    private const int FallAnimation = 3;
-    private const int IdleAnimation = 5;
-    private const int TrickJumpAnimation = 6;
-    private const int LandAnimation = 8;
-    private const int HurtAnimation = 9;
+    private const int RunAnimation = (int)RichieAnimation.Run;
+    private const int JumpAnimation = (int)RichieAnimation.Jump;
+    private const int FallAnimation = (int)RichieAnimation.Fall;
+    private const int IdleAnimation = (int)RichieAnimation.Idle;
+    private const int TrickJumpAnimation = (int)RichieAnimation.JumpFlip;
+    private const int LandAnimation = (int)RichieAnimation.Land;
+    private const int HurtAnimation = (int)RichieAnimation.GetHurt;
 
 
     private Vector3 m_StoredVelocity = Vector3.zero;
@@ -1269,8 +1269,8 @@ public class RichieController : BaseCharacterController
     }
     public void SetCostume(Costume costume){
         if(costume == Costume.None){
-            cachedCharacter.cachedParts[10].cachedRenderer.enabled = false; //shirt (body)
-            cachedCharacter.cachedParts[4].cachedRenderer.enabled = false; //hat
+            cachedCharacter.cachedParts[(int)RichiePart.Shirt].cachedRenderer.enabled = false; //shirt (body)
+            cachedCharacter.cachedParts[(int)RichiePart.Hat].cachedRenderer.enabled = false; //hat
         } else {
             if(m_CostumeData[(int)costume] == null){
                 string nameString = string.Empty; 
@@ -1330,12 +1330,12 @@ public class RichieController : BaseCharacterController
                         nameString = "USA";
                         break;
                 }
-                m_CostumeData[(int)costume] = new CostumeData(cachedCharacter.cachedParts[10].cachedSprite.GetSpriteIdByName(nameString + "-BODY"), cachedCharacter.cachedParts[4].cachedSprite.GetSpriteIdByName(nameString + "-HAT"));
+                m_CostumeData[(int)costume] = new CostumeData(cachedCharacter.cachedParts[(int)RichiePart.Shirt].cachedSprite.GetSpriteIdByName(nameString + "-BODY"), cachedCharacter.cachedParts[(int)RichiePart.Hat].cachedSprite.GetSpriteIdByName(nameString + "-HAT"));
             }
-            cachedCharacter.cachedParts[10].cachedSprite.spriteId = m_CostumeData[(int)costume].shirtID;
-            cachedCharacter.cachedParts[10].cachedRenderer.enabled = true;
-            cachedCharacter.cachedParts[4].cachedSprite.spriteId = m_CostumeData[(int)costume].hatID;
-            cachedCharacter.cachedParts[4].cachedRenderer.enabled = true;
+            cachedCharacter.cachedParts[(int)RichiePart.Shirt].cachedSprite.spriteId = m_CostumeData[(int)costume].shirtID;
+            cachedCharacter.cachedParts[(int)RichiePart.Shirt].cachedRenderer.enabled = true;
+            cachedCharacter.cachedParts[(int)RichiePart.Hat].cachedSprite.spriteId = m_CostumeData[(int)costume].hatID;
+            cachedCharacter.cachedParts[(int)RichiePart.Hat].cachedRenderer.enabled = true;
         }
     }
 }
