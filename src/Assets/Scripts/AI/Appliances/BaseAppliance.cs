@@ -347,23 +347,23 @@ public class BaseAppliance : MonoBehaviour
 		{
 			if (m_GUI == null)
 			{
-				CustomGUI tmp = null;
+				CustomGUI gui = null;
 				Transform currentRoot = cachedTransform.parent;
 
-				while (tmp == null && currentRoot != null)
+				while (gui == null && currentRoot != null)
 				{
-					Transform tmpGui = currentRoot.FindChild("GUI");
-					tmp = tmpGui != null ? tmpGui.GetComponent<CustomGUI>() : null;
+					Transform guiTransform = currentRoot.FindChild("GUI");
+					gui = guiTransform != null ? guiTransform.GetComponent<CustomGUI>() : null;
 
-					if (tmp == null)
+					if (gui == null)
 					{
 						currentRoot = currentRoot.parent;
 					}
 				}
 
-				if (tmp != null)
+				if (gui != null)
 				{
-					m_GUI = tmp;
+					m_GUI = gui;
 				}
 				else
 				{
