@@ -28,11 +28,11 @@ public class BaseCharacterAnimator
       }
 
       animationQueue.Enqueue( animation );
-      BaseCharacterQueuedAnimation tmpAnim = animation.nextAnim;
-      if( tmpAnim != null )
+      BaseCharacterQueuedAnimation nextAnim = animation.nextAnim;
+      if( nextAnim != null )
       {
-         m_Character.StartCoroutine( coQueueAnimation( tmpAnim, false, tmpAnim.startDelay ) );
-         tmpAnim = tmpAnim.nextAnim;
+         m_Character.StartCoroutine( coQueueAnimation( nextAnim, false, nextAnim.startDelay ) );
+         nextAnim = nextAnim.nextAnim;
       }
 
       if( secondsDelay > 0 )
