@@ -18,14 +18,14 @@ public class MessageBox : MonoBehaviour {
 	public GameObject closeButton;
 	
 	private void Awake(){
-		float creenWidth = cachedGUI.sceneCamera.orthographicSize*cachedGUI.sceneCamera.aspect;
-		cachedBG.scale = new Vector3(creenWidth/2,cachedBG.scale.y,cachedBG.scale.z);
-		cachedTopLine.scale = new Vector3(creenWidth/2,cachedTopLine.scale.y,cachedTopLine.scale.z);
-		cachedBotLine.scale = new Vector3(creenWidth/2,cachedBotLine.scale.y,cachedBotLine.scale.z);
-		cachedLeftLine.cachedTransform.localPosition = new Vector3(-creenWidth,cachedLeftLine.cachedTransform.localPosition.y,cachedLeftLine.cachedTransform.localPosition.z);
-		cachedRightLine.cachedTransform.localPosition = new Vector3(creenWidth,cachedRightLine.cachedTransform.localPosition.y,cachedRightLine.cachedTransform.localPosition.z);
-		cachedMarqueeText.cachedTransform.localPosition = new Vector3(creenWidth+padding,cachedMarqueeText.cachedTransform.localPosition.y,cachedMarqueeText.cachedTransform.localPosition.z);
-		cachedMarqueeText.xBounds = Mathf.FloorToInt(creenWidth)+padding;
+		float screenWidth = cachedGUI.sceneCamera.orthographicSize*cachedGUI.sceneCamera.aspect;
+		cachedBG.scale = new Vector3(screenWidth/2,cachedBG.scale.y,cachedBG.scale.z);
+		cachedTopLine.scale = new Vector3(screenWidth/2,cachedTopLine.scale.y,cachedTopLine.scale.z);
+		cachedBotLine.scale = new Vector3(screenWidth/2,cachedBotLine.scale.y,cachedBotLine.scale.z);
+		cachedLeftLine.cachedTransform.localPosition = new Vector3(-screenWidth,cachedLeftLine.cachedTransform.localPosition.y,cachedLeftLine.cachedTransform.localPosition.z);
+		cachedRightLine.cachedTransform.localPosition = new Vector3(screenWidth,cachedRightLine.cachedTransform.localPosition.y,cachedRightLine.cachedTransform.localPosition.z);
+		cachedMarqueeText.cachedTransform.localPosition = new Vector3(screenWidth+padding,cachedMarqueeText.cachedTransform.localPosition.y,cachedMarqueeText.cachedTransform.localPosition.z);
+		cachedMarqueeText.xBounds = Mathf.FloorToInt(screenWidth)+padding;
 		m_Alphas = new float[]{cachedBG.color.a,cachedTopLine.color.a,cachedBotLine.color.a,cachedLeftLine.color.a,cachedRightLine.color.a,cachedMarqueeText.cachedText.color.a};
 		cachedMarqueeText.sceneGUI = cachedGUI;
 		cachedMarqueeText.DidComplete += MarqueeDidComplete;
@@ -33,7 +33,7 @@ public class MessageBox : MonoBehaviour {
 			for(int i = 0;i < cachedSprites.Length;i++){
 				cachedSprites[i].color = new Color(cachedSprites[i].color.r,cachedSprites[i].color.g,cachedSprites[i].color.b,0);
 			}
-			(cachedMarqueeText as MonoBehaviour).enabled = false;
+			cachedMarqueeText.enabled = false;
 			cachedMarqueeText.cachedText.color = new Color(cachedMarqueeText.cachedText.color.r,cachedMarqueeText.cachedText.color.g,cachedMarqueeText.cachedText.color.b,0);
 			cachedMarqueeText.cachedText.Commit();
 		}
@@ -81,7 +81,7 @@ public class MessageBox : MonoBehaviour {
 			yield return 0;	
 		}
 		
-		(cachedMarqueeText as MonoBehaviour).enabled = true;
+		cachedMarqueeText.enabled = true;
 		
 		m_IsAnimating = true;
 		float startY = cachedTransform.localPosition.y;
