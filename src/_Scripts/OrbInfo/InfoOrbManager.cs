@@ -60,7 +60,7 @@ public class InfoOrbManager : MonoBehaviour {
 		}
 		float orbWidth = m_DefaultOrb.size.x;
 		float initialX = (numOrbs*orbWidth/2) + (numOrbs-1)*m_OrbPadding/2 ;
-		float initiaXlow = (numOrbs*orbWidth/2) + (numOrbs-1)*m_OrbPadding/2 ;
+		float initialXLow = (numOrbs*orbWidth/2) + (numOrbs-1)*m_OrbPadding/2 ;
 		float orbScale = 1f;
 		if (numOrbs <= 8) {
 			// should fit into one row, scale down as necessary
@@ -73,7 +73,7 @@ public class InfoOrbManager : MonoBehaviour {
 			orbScale = 0.5f;
 			orbWidth = orbWidth * orbScale;
 			initialX = (Mathf.CeilToInt(numOrbs/2f) * orbWidth/2) + (Mathf.CeilToInt(numOrbs/2f)-1) * (m_OrbPadding*orbScale)/2 ;
-			initiaXlow = (Mathf.FloorToInt(numOrbs/2f) * orbWidth/2) + (Mathf.FloorToInt(numOrbs/2f)-1) * (m_OrbPadding*orbScale)/2 ;
+			initialXLow = (Mathf.FloorToInt(numOrbs/2f) * orbWidth/2) + (Mathf.FloorToInt(numOrbs/2f)-1) * (m_OrbPadding*orbScale)/2 ;
 		}
 		for (int i = 0; i < m_Orbs.Length; i++) {
 			// copy orb
@@ -95,7 +95,7 @@ public class InfoOrbManager : MonoBehaviour {
 				newOrb.cachedTransform.localScale = new Vector3(orbScale, orbScale, orbScale);
 				// position
 				int xIndex = (i+1 <= Mathf.CeilToInt(numOrbs/2f)) ? i : i - Mathf.CeilToInt (numOrbs/2f);
-				newOrb.cachedTransform.localPosition = new Vector3(xIndex*orbWidth + orbWidth/2 + (xIndex)*(m_OrbPadding*orbScale) - ((i+1 <= Mathf.CeilToInt(numOrbs/2f)) ? initialX : initiaXlow),
+				newOrb.cachedTransform.localPosition = new Vector3(xIndex*orbWidth + orbWidth/2 + (xIndex)*(m_OrbPadding*orbScale) - ((i+1 <= Mathf.CeilToInt(numOrbs/2f)) ? initialX : initialXLow),
 				                                                   m_DefaultOrb.cachedTransform.localPosition.y + ((i+1 <= Mathf.CeilToInt(numOrbs/2f)) ? (orbWidth + m_OrbPadding) * orbScale: -(orbWidth + m_OrbPadding) * orbScale),
 				                                                   m_DefaultOrb.cachedTransform.localPosition.z);
 			}else{
