@@ -25,21 +25,16 @@ public class TileMapColumn
 
 		while (data.Length > 0)
 		{
-			char newLine = '\n';
-			string[] lines = data.Split(newLine);
-			string[] dem = lines[0].Split(new string[] { "new " }, System.StringSplitOptions.None);
-			if (dem.Length > 1)
+			string[] lines = data.Split('\n');
+			string[] newSplit = lines[0].Split(new string[] { "new " }, System.StringSplitOptions.None);
+			if (newSplit.Length > 1)
 			{
-				if (dem[1].StartsWith("TileMapColumn"))
+				if (newSplit[1].StartsWith("TileMapColumn"))
 				{
-					char s1 = '(';
-					string[] split = dem[1].Split(s1);
-					char s2 = ',';
-					string[] split2 = split[1].Split(s2);
-					string sWidth = split2[0];
+					string sWidth = newSplit[1].Split('(')[1].Split(',')[0];
 					int.TryParse(sWidth, out width);
 				}
-				else if (dem[1].StartsWith("TileMapRow"))
+				else if (newSplit[1].StartsWith("TileMapRow"))
 				{
 					TileMapCell cell = new TileMapCell();
 					TileMapRow.ParseRowData(ref cell, ref data);
