@@ -117,8 +117,8 @@ public class TileMapRow
 							}
 							else
 							{
-								int collectionIndex = 0;
-								int.TryParse(args[1].Substring(1), out collectionIndex);
+								int platformWidth = 0;
+								int.TryParse(args[1].Substring(1), out platformWidth);
 								
 								bool isVis = true;
 								float x = 0, y = 0, depth = 0;
@@ -151,7 +151,7 @@ public class TileMapRow
 								t.isPlatform = true;
 								t.isVisible = isVis;
 								
-								t.width = collectionIndex;
+								t.width = platformWidth;
 								if (spriteAnchor == TileAnchor.Custom)
 									t.anchorPercent = new Vector2(x, y);
 								
