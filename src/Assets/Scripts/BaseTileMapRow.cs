@@ -143,12 +143,12 @@ public class BaseTileMapRow : MonoBehaviour
 			}
 		}
 
-		int collectableOrbs = 0;
+		int tileIndex = 0;
 		foreach (TileInfo tileInfo in row.tiles)
 		{
 			if (tileInfo.isNull)
 			{
-				collectableOrbs++;
+				tileIndex++;
 				continue;
 			}
 			else if (tileInfo.tileType == TileInfo.Type.Tile)
@@ -233,7 +233,7 @@ public class BaseTileMapRow : MonoBehaviour
 					{
 						m_Orb.cachedSprite.spriteId = m_Orb.cachedSprite.GetSpriteIdByName("Green-orb");
 					}
-					m_Orb.orbIndex = collectableOrbs;
+					m_Orb.orbIndex = tileIndex;
 					m_Orb.OrbCollectedEvent += OrbCollected;
 				}
 			}
@@ -257,7 +257,7 @@ public class BaseTileMapRow : MonoBehaviour
 					m_Portal.cachedTransform.localPosition = new Vector3(m_Portal.cachedTransform.localPosition.x, m_Portal.cachedTransform.localPosition.y, -3);
 				}
 			}
-			collectableOrbs++;
+			tileIndex++;
 		}
 
 		for (int i = 0; i < m_Tiles.Length; i++)
