@@ -50,7 +50,7 @@ public class TileMapTile
 
 	public static void UpdateDrawPointForTile(TileMapTile tile, float zoom)
 	{
-		tile.drawPoint = new Vector2((float)tile.parentCell.bounds.x, (float)tile.parentCell.bounds.y);
+		tile.drawPoint = new Vector2(tile.parentCell.bounds.x, tile.parentCell.bounds.y);
 		tile.drawPoint += CalculateCellAnchor(tile.cellAnchor, tile.parentCell.intWidth, tile.parentCell.intHeight, zoom);
 		tile.drawPoint += CalculateTextureAnchor(tile.spriteAnchor, (!tile.isPlatform) ? ((!tile.stretchWidth) ? tile.texture.width : tile.parentCell.intWidth) : tile.width, (!tile.stretchHeight) ? tile.texture.height : tile.parentCell.intHeight, zoom, tile.anchorPercent);
 	}
