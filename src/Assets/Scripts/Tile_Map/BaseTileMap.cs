@@ -206,8 +206,8 @@ public abstract class BaseTileMap : MonoBehaviour
 		m_ColumnWidth = columns[0].width;
 		m_ColumnHeight = columns[0].rows[columns[0].rows.Length - 1].height;
 		
-		m_ScreenWidth = (int)Mathf.FloorToInt(cachedCamera.orthographicSize * cachedCamera.aspect);
-		m_ScreenHeight = (int)Mathf.FloorToInt(cachedCamera.orthographicSize);
+		m_ScreenWidth = Mathf.FloorToInt(cachedCamera.orthographicSize * cachedCamera.aspect);
+		m_ScreenHeight = Mathf.FloorToInt(cachedCamera.orthographicSize);
 
 		// Initialize Orbs
 		foreach (TileMapColumn column in columns)
@@ -543,8 +543,8 @@ public abstract class BaseTileMap : MonoBehaviour
 		m_ColumnWidth = m_TileMapData[0].width;
 		m_ColumnHeight = m_TileMapData[0].rows[m_TileMapData[0].rows.Length - 1].height;
 		
-		m_ScreenWidth = (int)Mathf.FloorToInt(cachedCamera.orthographicSize * cachedCamera.aspect);
-		m_ScreenHeight = (int)Mathf.FloorToInt(cachedCamera.orthographicSize);
+		m_ScreenWidth = Mathf.FloorToInt(cachedCamera.orthographicSize * cachedCamera.aspect);
+		m_ScreenHeight = Mathf.FloorToInt(cachedCamera.orthographicSize);
 		
 		// Initialize Orbs
 		foreach (TileMapColumn column in m_TileMapData)
@@ -597,8 +597,8 @@ public abstract class BaseTileMap : MonoBehaviour
 		m_AppliancesTrans = GameObject.Find("Appliances").transform;
 		m_AppliancesTrans.parent = m_Cells.transform;
 		
-		BaseAppliance[] tmpAppliaces = m_AppliancesTrans.GetComponentsInChildren<BaseAppliance>();
-		foreach (BaseAppliance appliance in tmpAppliaces)
+		BaseAppliance[] tmpAppliances = m_AppliancesTrans.GetComponentsInChildren<BaseAppliance>();
+		foreach (BaseAppliance appliance in tmpAppliances)
 		{
 			m_Appliances.Add(appliance);
 			appliance.columnData = m_TileMapData;
