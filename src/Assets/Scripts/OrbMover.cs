@@ -153,9 +153,9 @@ public class OrbMover : MonoBehaviour
 		if (sender.isFinalOrb)
 		{
 			characterController.Pause();
-			foreach(ObjectRepeator allRepeator in allRepeators)
+			foreach(ObjectRepeator repeator in allRepeators)
 			{
-				allRepeator.Pause();
+				repeator.Pause();
 			}
 		}
 	}
@@ -169,9 +169,9 @@ public class OrbMover : MonoBehaviour
 		if (sender.isFinalOrb)
 		{
 			characterController.Pause();
-			foreach(ObjectRepeator allRepeator in allRepeators)
+			foreach(ObjectRepeator repeator in allRepeators)
 			{
-				allRepeator.Pause();
+				repeator.Pause();
 			}
 		}
 	}
