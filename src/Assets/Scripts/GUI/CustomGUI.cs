@@ -2672,7 +2672,7 @@ public class CustomGUI : MonoBehaviour
 		set
 		{
 			m_BatteryPercentage = value;
-			cachedBatteryGradient.cachedTransform.localScale = new Vector3(cachedBatteryGradient.cachedTransform.localScale.x, m_BatteryPercentage * 90, cachedBatteryGradient.cachedTransform.localScale.z);
+			cachedBatteryGradient.cachedTransform.localScale = new Vector3(cachedBatteryGradient.cachedTransform.localScale.x, m_BatteryPercentage * s_MaxBatteryGradientYScale, cachedBatteryGradient.cachedTransform.localScale.z);
 			
 		}
 	}
