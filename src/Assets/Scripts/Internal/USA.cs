@@ -31,8 +31,8 @@ public partial class USA : BaseTileMap
 	public override void CustomBuild()
 	{
 		// Get reference to GameScene tag - make sure we don't have two
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("GameScene");
-		if (temp.Length > 1)
+		GameObject[] gameScenes = GameObject.FindGameObjectsWithTag("GameScene");
+		if (gameScenes.Length > 1)
 		{
 			// More than one scene is present, delete this one
 			Destroy(cachedTransform.parent.gameObject);
