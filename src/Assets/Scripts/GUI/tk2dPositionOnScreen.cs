@@ -306,16 +306,16 @@ public class tk2dPositionOnScreen : MonoBehaviour
 	
 	private void Reposition()
 	{
-		Vector2 PosToadd = CalcScreenAnchor();
-		Vector2 PosToRemove = lockTransformOnly == false ? CalcSpriteAnchor() : Vector2.zero;
+		Vector2 posToAdd = CalcScreenAnchor();
+		Vector2 posToRemove = lockTransformOnly == false ? CalcSpriteAnchor() : Vector2.zero;
 		
 		if(logInfo)
 		{
-			Debug.Log(new Vector3(PosToadd.x - PosToRemove.x, PosToadd.y - PosToRemove.y, cachedTransform.position.z) + ", " + PosToRemove);
+			Debug.Log(new Vector3(posToAdd.x - posToRemove.x, posToAdd.y - posToRemove.y, cachedTransform.position.z) + ", " + posToRemove);
 			logInfo = false;
 		}
 		
-		cachedTransform.position = new Vector3(PosToadd.x - PosToRemove.x, PosToadd.y - PosToRemove.y, cachedTransform.position.z);
+		cachedTransform.position = new Vector3(posToAdd.x - posToRemove.x, posToAdd.y - posToRemove.y, cachedTransform.position.z);
 	}
 	
 	public Transform cachedTransform
@@ -348,7 +348,7 @@ public class tk2dPositionOnScreen : MonoBehaviour
 	{
 		get
 		{
-			if(m_Camera == null && m_Camera == null)
+			if(m_Camera == null)
 			{
 				m_Camera = Camera.mainCamera;
 			}
