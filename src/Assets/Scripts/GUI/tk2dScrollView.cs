@@ -335,29 +335,29 @@ public class tk2dScrollView : tk2dGuiElement
 	
 	Vector2 CalculateFinalPositionFromVelocity(Vector2 currentVelocity, float deceleration, Vector2 initialPos, out float timeSeconds)
 	{
-		float seconds = Mathf.Abs(currentVelocity.x) / (deceleration / (deceleration / m_Deceleration));
-		float seconds2 = Mathf.Abs(currentVelocity.y) / (deceleration / (deceleration / m_Deceleration));
+		float secondsX = Mathf.Abs(currentVelocity.x) / (deceleration / (deceleration / m_Deceleration));
+		float secondsY = Mathf.Abs(currentVelocity.y) / (deceleration / (deceleration / m_Deceleration));
 		
-		timeSeconds = Mathf.Max(seconds, seconds2);
+		timeSeconds = Mathf.Max(secondsX, secondsY);
 		
-		float x = (currentVelocity.x * seconds) - (0.5f * (deceleration / (deceleration / m_Deceleration) ) * (seconds * seconds)) * (currentVelocity.x < 0 ? -1 : 1);
+		float x = (currentVelocity.x * secondsX) - (0.5f * (deceleration / (deceleration / m_Deceleration) ) * (secondsX * secondsX)) * (currentVelocity.x < 0 ? -1 : 1);
 		float newX = 0.0f;
 		if(pagingVals.x == 0)
 		{
 			newX = (float)Mathf.RoundToInt(initialPos.x + x);
 		}else
 		{
-			newX = (float)Mathf.RoundToInt((initialPos.x + x) / (float)pagingVals.x) * (float)pagingVals.x;
+			newX = (float)Mathf.RoundToInt((initialPos.x + x) / pagingVals.x) * pagingVals.x;
 		}
 		
-		float y = (currentVelocity.y * seconds2) - (0.5f * (deceleration / (deceleration / m_Deceleration) ) * (seconds2 * seconds2)) * (currentVelocity.y < 0 ? -1 : 1);
+		float y = (currentVelocity.y * secondsY) - (0.5f * (deceleration / (deceleration / m_Deceleration) ) * (secondsY * secondsY)) * (currentVelocity.y < 0 ? -1 : 1);
 		float newY = 0.0f;
 		if(pagingVals.y == 0)
 		{
 			newY = (float)Mathf.RoundToInt(initialPos.y + y);
 		}else
 		{
-			newY = (float)Mathf.RoundToInt((initialPos.y + y) / (float)pagingVals.y) * (float)pagingVals.y;
+			newY = (float)Mathf.RoundToInt((initialPos.y + y) / pagingVals.y) * pagingVals.y;
 		}
 		return new Vector2(!horizontalScroll ? initialPos.x : ignoreScrollBounds ? newX : newX < minScrollVals.x ? minScrollVals.x : newX > maxScrollVals.x ? maxScrollVals.x : newX, !verticalScroll ? initialPos.y : ignoreScrollBounds ? newY : newY < minScrollVals.y ? minScrollVals.y : newY > maxScrollVals.y ? maxScrollVals.y : newY);
 	}
