@@ -30,17 +30,17 @@ public class CheeseMazeCharController : MonoBehaviour {
 		}
 	}
 
-	private Transform m_CheeseTransform2;
+	private Transform m_MovableObjects;
 
-	public Transform cachedCheeseTransform2
+	public Transform cachedMovableObjects
 	{
 		get
 		{
-			if(m_CheeseTransform2 == null)
+			if(m_MovableObjects == null)
 			{
-				m_CheeseTransform2 = cachedTransform.parent;
+				m_MovableObjects = cachedTransform.parent;
 			}
-			return m_CheeseTransform2;
+			return m_MovableObjects;
 		}
 	}
 
@@ -107,7 +107,7 @@ public class CheeseMazeCharController : MonoBehaviour {
 
 	void FixedUpdate()
 	{
-		cachedCheeseTransform2.localPosition += cachedTransform.localPosition;
+		cachedMovableObjects.localPosition += cachedTransform.localPosition;
 		cachedTransform.localPosition = Vector3.zero;
 	}
 }
