@@ -148,10 +148,10 @@ public class MiniGameLoader : MonoBehaviour {
 		}
 
 		//enable game script
-		MiniGameMaster miniGameMaaster = dataManager.GetComponent<MiniGameMaster>();
-		if(miniGameMaaster)
+		MiniGameMaster miniGameMaster = dataManager.GetComponent<MiniGameMaster>();
+		if(miniGameMaster)
 		{
-			miniGameMaaster.enabled = true;
+			miniGameMaster.enabled = true;
 		}
 		
 		Destroy(gameObject);
