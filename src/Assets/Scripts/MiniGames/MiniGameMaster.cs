@@ -26,7 +26,6 @@ public class MiniGameMaster : MonoBehaviour {
 			if(m_GUI == null)
 			{
 				CustomGUI foundGUI = null;
-				Transform currParent = cachedTransform.parent;
 				Transform child = cachedTransform.FindChild("GUI");
 				if(!child)
 				{
