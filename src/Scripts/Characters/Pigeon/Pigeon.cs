@@ -34,8 +34,6 @@ public class Pigeon : BaseCharacter
         {
             currentAnimation.isCancelled = cancelCurrent;
         }
-
-		PigeonAnimation anim = (PigeonAnimation)animation;
 	}
 	
 	public override void AnimationComplete(BaseCharacterQueuedAnimation animation)
