@@ -419,7 +419,7 @@ public class UndergroundController : BaseCharacterController
 		m_GroundTrans = null;
 		m_GroundSize = Vector2.zero;
 		m_LandYPos = -m_AbsoluteGround;
-		m_CurrYVel = isBounce ? m_JumpVelocity * (0.75f - ((float)m_BounceCount / 10f)) : m_JumpVelocity;
+		m_CurrYVel = isBounce ? m_JumpVelocity * (0.75f - (m_BounceCount / 10f)) : m_JumpVelocity;
 		m_CurrYVel = m_CurrYVel < 0 ? 0f : m_CurrYVel;
 		cachedRigidbody.velocity = new Vector3(cachedRigidbody.velocity.x, -m_CurrYVel * (invertY ? -1 : 1), cachedRigidbody.velocity.z);
 		
