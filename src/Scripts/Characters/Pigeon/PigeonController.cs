@@ -246,27 +246,27 @@ public class PigeonController : MonoBehaviour
 		Transform oldParent = orb.cachedTransform.parent;
 		orb.cachedTransform.parent = cachedTransform;
 
-		List<Transform> tmpTransforms = new List<Transform>();
+		List<Transform> candidatePlatforms = new List<Transform>();
 		for (int i = 0; i < platforms.Length; i++)
 		{
 			if (anyTarget)
 			{
-				tmpTransforms.Add(platforms[i]);
+				candidatePlatforms.Add(platforms[i]);
 			}
 			else
 			{
 				if (cachedTransform.localScale.x > 0 && platforms[i].localPosition.x < cachedTransform.position.x)
 				{
-					tmpTransforms.Add(platforms[i]);
+					candidatePlatforms.Add(platforms[i]);
 				}
 				else if (cachedTransform.localScale.x < 0 && platforms[i].localPosition.x > cachedTransform.position.x)
 				{
-					tmpTransforms.Add(platforms[i]);
+					candidatePlatforms.Add(platforms[i]);
 				}
 			}
 		}
-		if (tmpTransforms.Count == 0) { tmpTransforms.AddRange(platforms); } // none ahead: any platform will do
-		Transform targetPlat = tmpTransforms[Random.Range(0, tmpTransforms.Count)]; // Choose a random Platform ahead of the pigeon
+		if (candidatePlatforms.Count == 0) { candidatePlatforms.AddRange(platforms); } // none ahead: any platform will do
+		Transform targetPlat = candidatePlatforms[Random.Range(0, candidatePlatforms.Count)]; // Choose a random Platform ahead of the pigeon
 		Vector3 pointToCarryTo = new Vector3(targetPlat.localPosition.x , targetPlat.localPosition.y + 200, cachedTransform.localPosition.z);										
 		yield return StartCoroutine(coFlyToPoint(pointToCarryTo));
 
