@@ -277,9 +277,9 @@ public class PigeonController : MonoBehaviour
 
 		// Add a vector on just to push him slightly off-screen
 		Vector3 endPoint = pointToCarryTo.normalized;
-		bool xLarger = ((float)4000/Mathf.Abs(endPoint.y)) < ((float)4000/Mathf.Abs(endPoint.x));
+		bool xLarger = (4000f/Mathf.Abs(endPoint.y)) < (4000f/Mathf.Abs(endPoint.x));
 
-		float val = xLarger ? ((float)4000/Mathf.Abs(endPoint.y)) : ((float)4000/Mathf.Abs(endPoint.x)) ;
+		float val = xLarger ? (4000f/Mathf.Abs(endPoint.y)) : (4000f/Mathf.Abs(endPoint.x)) ;
 		
 		Vector3 pos = new Vector3((endPoint.x) * val, (endPoint.y) * val, cachedTransform.localPosition.z);
 		yield return StartCoroutine(coFlyToPoint(pos));
@@ -337,7 +337,7 @@ public class PigeonController : MonoBehaviour
 		Vector3 startPos = cachedTransform.localPosition;
 		float xDist = Mathf.Max(cachedTransform.localPosition.x, point.x) - Mathf.Min(cachedTransform.localPosition.x, point.x);
 		float yDist = Mathf.Max(cachedTransform.localPosition.y, point.y) - Mathf.Min(cachedTransform.localPosition.y, point.y);
-		int flapsTaken = Mathf.CeilToInt((float)(yDist / (m_FlapGainY - m_FlapLoseY))) + 1;
+		int flapsTaken = Mathf.CeilToInt(yDist / (m_FlapGainY - m_FlapLoseY)) + 1;
 		float yDuration = flapsTaken * m_FlapDuration;
 		float t = 0;
 		float duration = Mathf.Abs(xDist / m_MoveSpeed);
