@@ -12,7 +12,7 @@ public class StatueOfLibertyController : BaseCharacterController
 
 	private CapsuleCollider m_Collider;
 
-	private float m_ScreenWidth = 3.40282347E+38f;
+	private float m_ScreenWidth = float.MaxValue;
 
 	private CustomGUI m_GUI;
 
@@ -161,11 +161,11 @@ public class StatueOfLibertyController : BaseCharacterController
 			if (m_Camera == null)
 			{
 				Transform parent = cachedTransform;
-				while ((bool)parent && parent.camera == null)
+				while (parent && parent.camera == null)
 				{
 					parent = parent.parent;
 				}
-				if ((bool)parent && parent.camera != null)
+				if (parent && parent.camera != null)
 				{
 					m_Camera = parent.camera;
 				}
@@ -234,8 +234,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		cachedGUI.cachedLeftButton.ButtonUpEvent += LeftUp;
 		cachedGUI.cachedRightButton.ButtonDownEvent += RightDown;
 		cachedGUI.cachedRightButton.ButtonUpEvent += RightUp;
-		BaseCharacterPart[] cachedParts = cachedCharacter.cachedParts;
-		foreach (BaseCharacterPart baseCharacterPart in cachedParts)
+		foreach (BaseCharacterPart baseCharacterPart in cachedCharacter.cachedParts)
 		{
 			baseCharacterPart.parentController = this;
 		}
@@ -341,7 +340,7 @@ public class StatueOfLibertyController : BaseCharacterController
 			m_IsJumping = false;
 			m_IsFalling = false;
 		}
-		else if ((bool)m_GroundSprite && !m_GroundSprite.cachedRenderer.enabled && (x > num || num3 < num2))
+		else if (m_GroundSprite && !m_GroundSprite.cachedRenderer.enabled && (x > num || num3 < num2))
 		{
 			m_NeedsToCheckGround = 3;
 		}
@@ -383,12 +382,12 @@ public class StatueOfLibertyController : BaseCharacterController
 		enemy.pauseTime = 0.75f;
 		if (UnityEngine.Random.Range(0, 10) >= 8)
 		{
-			if ((bool)SoundManager.Current)
+			if (SoundManager.Current)
 			{
 				SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieInjured1"));
 			}
 		}
-		else if ((bool)SoundManager.Current)
+		else if (SoundManager.Current)
 		{
 			SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieInjured2"));
 		}
@@ -510,7 +509,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				{
 					m_IsIdle = false;
 					cachedCharacter.PlayAnimation(6, null, 0f, 0.1f, 0, null);
-					if ((bool)SoundManager.Current)
+					if (SoundManager.Current)
 					{
 						SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump2"));
 					}
@@ -519,7 +518,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				{
 					m_IsIdle = false;
 					cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
-					if ((bool)SoundManager.Current)
+					if (SoundManager.Current)
 					{
 						SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump1"));
 					}
@@ -529,7 +528,7 @@ public class StatueOfLibertyController : BaseCharacterController
 			{
 				m_IsIdle = false;
 				cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
-				if ((bool)SoundManager.Current)
+				if (SoundManager.Current)
 				{
 					SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump1"));
 				}
@@ -550,7 +549,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (isBounce)
 		{
 			m_BounceCount++;
-			if ((bool)SoundManager.Current)
+			if (SoundManager.Current)
 			{
 				SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump1"));
 			}
@@ -560,7 +559,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		m_GroundTrans = null;
 		m_GroundSize = Vector2.zero;
 		m_LandYPos = 0f - m_AbsoluteGround;
-		m_CurrYVel = ((!isBounce) ? m_JumpVelocity : (m_JumpVelocity * (0.75f - (float)m_BounceCount / 10f)));
+		m_CurrYVel = ((!isBounce) ? m_JumpVelocity : (m_JumpVelocity * (0.75f - m_BounceCount / 10f)));
 		m_CurrYVel = ((!(m_CurrYVel < 0f)) ? m_CurrYVel : 0f);
 		rigidBodyToMove.velocity = new Vector3(rigidBodyToMove.velocity.x, (0f - m_CurrYVel) * ((!invertY) ? 1f : (-1f)), rigidBodyToMove.velocity.z);
 		while (m_CurrYVel > 0f)
@@ -663,7 +662,7 @@ public class StatueOfLibertyController : BaseCharacterController
 					}
 					cachedGUI.ShowGameOverMiniGame();
 					base.enabled = false;
-					if ((bool)SoundManager.Current)
+					if (SoundManager.Current)
 					{
 						SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieDead"));
 					}
