@@ -88,7 +88,7 @@ public class StatueOfLibertyController : BaseCharacterController
 
 	private float m_TimeSinceLastPress;
 
-	private float m_AutoRunTimout = 0.5f;
+	private float m_AutoRunTimeout = 0.5f;
 
 	private bool m_RichieFalling;
 
@@ -300,19 +300,19 @@ public class StatueOfLibertyController : BaseCharacterController
 		m_GroundTrans = boxCollider.transform;
 		m_GroundSize = boxCollider.size;
 		m_LandYPos = (0f - m_GroundTrans.localPosition.y - boxCollider.size.y / 2f + transformOffset) * ((!invertY) ? 1f : (-1f));
-		float num = cachedTransform.position.x - m_CharWidth / 2f * ((!invertX) ? 1f : (-1f));
-		float num2 = cachedTransform.position.x - m_CharWidth / 2f;
-		float x = m_GroundTrans.position.x - m_GroundSize.x / 2f;
-		float num3 = m_GroundTrans.position.x + m_GroundSize.x / 2f;
+		float charEdge = cachedTransform.position.x - m_CharWidth / 2f * ((!invertX) ? 1f : (-1f));
+		float charLeft = cachedTransform.position.x - m_CharWidth / 2f;
+		float groundLeft = m_GroundTrans.position.x - m_GroundSize.x / 2f;
+		float groundRight = m_GroundTrans.position.x + m_GroundSize.x / 2f;
 		if (m_IsJumping || m_IsFalling)
 		{
-			bool flag = m_IsRunning && m_MoveSpeed > 0f;
-			bool flag2 = m_IsRunning && m_MoveSpeed < 0f;
-			float num4 = m_CharWidth / 5f;
-			float num5 = m_CharWidth / 5f;
-			if ((flag2 && x > num) || (flag && num3 < num2))
+			bool runningRight = m_IsRunning && m_MoveSpeed > 0f;
+			bool runningLeft = m_IsRunning && m_MoveSpeed < 0f;
+			float leftMargin = m_CharWidth / 5f;
+			float rightMargin = m_CharWidth / 5f;
+			if ((runningLeft && groundLeft > charEdge) || (runningRight && groundRight < charLeft))
 			{
-				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x + ((!flag) ? num : num2), transformToMove.localPosition.y, transformToMove.localPosition.z);
+				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x + ((!runningRight) ? charEdge : charLeft), transformToMove.localPosition.y, transformToMove.localPosition.z);
 				m_LandYPos = 0f - m_AbsoluteGround;
 				m_Ground = null;
 				m_GroundTrans = null;
@@ -321,9 +321,9 @@ public class StatueOfLibertyController : BaseCharacterController
 				StartCoroutine(coPerformFall());
 				return;
 			}
-			if (!m_IsRunning && (x > num4 || num3 < num5) || (flag && x > num4) || (flag2 && num3 < num5))
+			if (!m_IsRunning && (groundLeft > leftMargin || groundRight < rightMargin) || (runningRight && groundLeft > leftMargin) || (runningLeft && groundRight < rightMargin))
 			{
-				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x - ((!flag) ? num5 : num4), m_LandYPos, transformToMove.localPosition.z);
+				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x - ((!runningRight) ? rightMargin : leftMargin), m_LandYPos, transformToMove.localPosition.z);
 				m_CurrYVel = 0f;
 				rigidBodyToMove.velocity = new Vector3(rigidBodyToMove.velocity.x, 0f, rigidBodyToMove.velocity.z);
 				m_IsIdle = false;
@@ -340,7 +340,7 @@ public class StatueOfLibertyController : BaseCharacterController
 			m_IsJumping = false;
 			m_IsFalling = false;
 		}
-		else if (m_GroundSprite && !m_GroundSprite.cachedRenderer.enabled && (x > num || num3 < num2))
+		else if (m_GroundSprite && !m_GroundSprite.cachedRenderer.enabled && (groundLeft > charEdge || groundRight < charLeft))
 		{
 			m_NeedsToCheckGround = 3;
 		}
@@ -418,8 +418,8 @@ public class StatueOfLibertyController : BaseCharacterController
 			{
 				m_CurrYVel -= m_FallVelocity / (1f / Time.deltaTime);
 			}
-			float num = Mathf.Abs(m_MoveSpeed) * direction / 2f;
-			rigidBodyToMove.velocity = new Vector3(0f - num, 0f - m_CurrYVel, rigidBodyToMove.velocity.z);
+			float knockbackSpeed = Mathf.Abs(m_MoveSpeed) * direction / 2f;
+			rigidBodyToMove.velocity = new Vector3(0f - knockbackSpeed, 0f - m_CurrYVel, rigidBodyToMove.velocity.z);
 			yield return 0;
 		}
 		m_LandYPos = 0f - m_AbsoluteGround;
@@ -749,9 +749,9 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (m_ButtonJustPressed)
 		{
 			m_TimeSinceLastPress += Time.deltaTime;
-			if (m_TimeSinceLastPress > m_AutoRunTimout)
+			if (m_TimeSinceLastPress > m_AutoRunTimeout)
 			{
-				m_TimeSinceLastPress = m_AutoRunTimout;
+				m_TimeSinceLastPress = m_AutoRunTimeout;
 				m_ButtonJustPressed = false;
 			}
 		}
@@ -766,11 +766,11 @@ public class StatueOfLibertyController : BaseCharacterController
 		}
 		if (m_Ground == null && m_IsFalling)
 		{
-			Vector3 vector = ((!m_RichieFalling) ? rigidBodyToMove.position : cachedRigidbody.position) - m_PreviousPos;
-			float num = vector.sqrMagnitude;
-			if (num >= m_FallVelocity)
+			Vector3 moved = ((!m_RichieFalling) ? rigidBodyToMove.position : cachedRigidbody.position) - m_PreviousPos;
+			float sqrDistance = moved.sqrMagnitude;
+			if (sqrDistance >= m_FallVelocity)
 			{
-				float distance = Mathf.Sqrt(num);
+				float distance = Mathf.Sqrt(sqrDistance);
 				RaycastHit hitInfo;
 				if (Physics.Raycast(new Vector3(cachedTransform.position.x, cachedTransform.position.y, 0f), new Vector3(0f, -1f, 0f), out hitInfo, distance * 2f, m_LayerMask))
 				{
@@ -798,19 +798,19 @@ public class StatueOfLibertyController : BaseCharacterController
 			}
 			else
 			{
-				float num2 = m_GroundTrans.position.x - m_GroundSize.x / 2f;
-				float num3 = m_GroundTrans.position.x + m_GroundSize.x / 2f;
-				float num4 = cachedTransform.position.x + m_CharWidth / 2f;
-				float num5 = cachedTransform.position.x - m_CharWidth / 2f;
-				if ((num2 > num4 && !m_NextDirIsRight) || (num3 < num5 && m_NextDirIsRight))
+				float groundLeft = m_GroundTrans.position.x - m_GroundSize.x / 2f;
+				float groundRight = m_GroundTrans.position.x + m_GroundSize.x / 2f;
+				float charRight = cachedTransform.position.x + m_CharWidth / 2f;
+				float charLeft = cachedTransform.position.x - m_CharWidth / 2f;
+				if ((groundLeft > charRight && !m_NextDirIsRight) || (groundRight < charLeft && m_NextDirIsRight))
 				{
-					bool flag = m_GroundSprite == null || m_GroundSprite.cachedRenderer.enabled;
+					bool groundIsVisible = m_GroundSprite == null || m_GroundSprite.cachedRenderer.enabled;
 					m_Ground = null;
 					m_GroundSprite = null;
 					m_GroundTrans = null;
 					m_GroundSize = Vector2.zero;
 					m_LandYPos = 0f - m_AbsoluteGround;
-					if (flag)
+					if (groundIsVisible)
 					{
 						m_IsIdle = false;
 						cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
