@@ -317,7 +317,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				m_Ground = null;
 				m_GroundTrans = null;
 				m_GroundSize = Vector2.zero;
-				cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(3, null, 0f, 0.1f, 0));
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0));
 				StartCoroutine(coPerformFall());
 				return;
 			}
@@ -327,7 +327,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				m_CurrYVel = 0f;
 				rigidBodyToMove.velocity = new Vector3(rigidBodyToMove.velocity.x, 0f, rigidBodyToMove.velocity.z);
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(8, AnimationComplete);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Land, AnimationComplete);
 				m_IsJumping = false;
 				m_IsFalling = false;
 				return;
@@ -336,7 +336,7 @@ public class StatueOfLibertyController : BaseCharacterController
 			rigidBodyToMove.velocity = new Vector3(rigidBodyToMove.velocity.x, 0f, rigidBodyToMove.velocity.z);
 			transformToMove.localPosition = new Vector3(transformToMove.localPosition.x, m_LandYPos, transformToMove.localPosition.z);
 			m_IsIdle = false;
-			cachedCharacter.PlayAnimation(8, AnimationComplete);
+			cachedCharacter.PlayAnimation((int)RichieAnimation.Land, AnimationComplete);
 			m_IsJumping = false;
 			m_IsFalling = false;
 		}
@@ -359,18 +359,18 @@ public class StatueOfLibertyController : BaseCharacterController
 				if (UnityEngine.Random.Range(0, 10) >= 8)
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(6, null, 0f, 0.1f, 0, null);
+					cachedCharacter.PlayAnimation((int)RichieAnimation.JumpFlip, null, 0f, 0.1f, 0, null);
 				}
 				else
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
+					cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0, null);
 				}
 			}
 			else
 			{
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0, null);
 			}
 			StartCoroutine(coJump(true));
 			enemy.SetState(ApplianceState.Die);
@@ -403,7 +403,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		m_IsHurt = true;
 		cachedFacialAnimations.SetToHurt();
 		m_IsIdle = false;
-		cachedCharacter.PlayAnimation(9, null, 0f, 0.1f, 0, null);
+		cachedCharacter.PlayAnimation((int)RichieAnimation.GetHurt, null, 0f, 0.1f, 0, null);
 		while (m_CurrYVel > 0f)
 		{
 			while (m_IsPaused)
@@ -440,12 +440,12 @@ public class StatueOfLibertyController : BaseCharacterController
 
 	public void AnimationComplete(BaseCharacterQueuedAnimation animation)
 	{
-		if (animation.animation == 8 && !m_IsJumping && !m_IsFalling)
+		if (animation.animation == (int)RichieAnimation.Land && !m_IsJumping && !m_IsFalling)
 		{
 			if (m_IsRunning)
 			{
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(1, null, 0f, 0.1f, -1, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1, null);
 			}
 			else
 			{
@@ -459,7 +459,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (!m_IsJumping && !m_IsFalling && !m_IsIdle)
 		{
 			m_IsIdle = true;
-			cachedCharacter.PlayAnimation(5, null, 0f, 0.1f, -1, null);
+			cachedCharacter.PlayAnimation((int)RichieAnimation.Idle, null, 0f, 0.1f, -1, null);
 		}
 	}
 
@@ -488,7 +488,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (!m_IsJumping && !m_IsFalling && (cachedCharacter.currentAnimation == null || (cachedCharacter.currentAnimation != null && cachedCharacter.currentAnimation.GetType() != typeof(RichieRunAnimation))))
 		{
 			m_IsIdle = false;
-			cachedCharacter.PlayAnimation(1, null, 0f, 0.1f, -1, null);
+			cachedCharacter.PlayAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1, null);
 		}
 		m_IsRunning = true;
 		m_MoveSpeed = ((!m_NextDirIsRight) ? (0f - Mathf.Abs(m_MoveSpeed)) : Mathf.Abs(m_MoveSpeed));
@@ -508,7 +508,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				if (UnityEngine.Random.Range(0, 10) >= 8)
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(6, null, 0f, 0.1f, 0, null);
+					cachedCharacter.PlayAnimation((int)RichieAnimation.JumpFlip, null, 0f, 0.1f, 0, null);
 					if (SoundManager.Current)
 					{
 						SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump2"));
@@ -517,7 +517,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				else
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
+					cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0, null);
 					if (SoundManager.Current)
 					{
 						SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump1"));
@@ -527,7 +527,7 @@ public class StatueOfLibertyController : BaseCharacterController
 			else
 			{
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0, null);
 				if (SoundManager.Current)
 				{
 					SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump1"));
@@ -586,7 +586,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (m_IsJumping)
 		{
 			m_IsIdle = false;
-			cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
+			cachedCharacter.PlayAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0, null);
 			StartCoroutine(coPerformFall());
 		}
 	}
@@ -681,12 +681,12 @@ public class StatueOfLibertyController : BaseCharacterController
 				{
 					m_IdleOnLand = false;
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(5, null, 0f, 0.1f, -1));
+					cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Idle, null, 0f, 0.1f, -1));
 				}
 				else
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(8, AnimationComplete);
+					cachedCharacter.PlayAnimation((int)RichieAnimation.Land, AnimationComplete);
 				}
 				m_IsJumping = false;
 				m_IsFalling = false;
@@ -793,7 +793,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				m_GroundSize = Vector2.zero;
 				m_LandYPos = 0f - m_AbsoluteGround;
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0, null);
 				StartCoroutine(coPerformFall());
 			}
 			else
@@ -813,7 +813,7 @@ public class StatueOfLibertyController : BaseCharacterController
 					if (groundIsVisible)
 					{
 						m_IsIdle = false;
-						cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
+						cachedCharacter.PlayAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0, null);
 						StartCoroutine(coPerformFall());
 					}
 				}
@@ -831,7 +831,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				m_GroundTrans = null;
 				m_GroundSize = Vector2.zero;
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0, null);
 				StartCoroutine(coPerformFall());
 			}
 			m_NeedsToCheckGround = 0;
