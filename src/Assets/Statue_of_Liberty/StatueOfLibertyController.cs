@@ -12,7 +12,7 @@ public class StatueOfLibertyController : BaseCharacterController
 
 	private CapsuleCollider m_Collider;
 
-	private float m_ScreenWidth = 3.40282347E+38f;
+	private float m_ScreenWidth = float.MaxValue;
 
 	private CustomGUI m_GUI;
 
@@ -88,7 +88,7 @@ public class StatueOfLibertyController : BaseCharacterController
 
 	private float m_TimeSinceLastPress;
 
-	private float m_AutoRunTimout = 0.5f;
+	private float m_AutoRunTimeout = 0.5f;
 
 	private bool m_RichieFalling;
 
@@ -161,11 +161,11 @@ public class StatueOfLibertyController : BaseCharacterController
 			if (m_Camera == null)
 			{
 				Transform parent = cachedTransform;
-				while ((bool)parent && parent.camera == null)
+				while (parent && parent.camera == null)
 				{
 					parent = parent.parent;
 				}
-				if ((bool)parent && parent.camera != null)
+				if (parent && parent.camera != null)
 				{
 					m_Camera = parent.camera;
 				}
@@ -234,8 +234,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		cachedGUI.cachedLeftButton.ButtonUpEvent += LeftUp;
 		cachedGUI.cachedRightButton.ButtonDownEvent += RightDown;
 		cachedGUI.cachedRightButton.ButtonUpEvent += RightUp;
-		BaseCharacterPart[] cachedParts = cachedCharacter.cachedParts;
-		foreach (BaseCharacterPart baseCharacterPart in cachedParts)
+		foreach (BaseCharacterPart baseCharacterPart in cachedCharacter.cachedParts)
 		{
 			baseCharacterPart.parentController = this;
 		}
@@ -301,34 +300,34 @@ public class StatueOfLibertyController : BaseCharacterController
 		m_GroundTrans = boxCollider.transform;
 		m_GroundSize = boxCollider.size;
 		m_LandYPos = (0f - m_GroundTrans.localPosition.y - boxCollider.size.y / 2f + transformOffset) * ((!invertY) ? 1f : (-1f));
-		float num = cachedTransform.position.x - m_CharWidth / 2f * ((!invertX) ? 1f : (-1f));
-		float num2 = cachedTransform.position.x - m_CharWidth / 2f;
-		float x = m_GroundTrans.position.x - m_GroundSize.x / 2f;
-		float num3 = m_GroundTrans.position.x + m_GroundSize.x / 2f;
+		float charEdge = cachedTransform.position.x - m_CharWidth / 2f * ((!invertX) ? 1f : (-1f));
+		float charLeft = cachedTransform.position.x - m_CharWidth / 2f;
+		float groundLeft = m_GroundTrans.position.x - m_GroundSize.x / 2f;
+		float groundRight = m_GroundTrans.position.x + m_GroundSize.x / 2f;
 		if (m_IsJumping || m_IsFalling)
 		{
-			bool flag = m_IsRunning && m_MoveSpeed > 0f;
-			bool flag2 = m_IsRunning && m_MoveSpeed < 0f;
-			float num4 = m_CharWidth / 5f;
-			float num5 = m_CharWidth / 5f;
-			if ((flag2 && x > num) || (flag && num3 < num2))
+			bool runningRight = m_IsRunning && m_MoveSpeed > 0f;
+			bool runningLeft = m_IsRunning && m_MoveSpeed < 0f;
+			float leftMargin = m_CharWidth / 5f;
+			float rightMargin = m_CharWidth / 5f;
+			if ((runningLeft && groundLeft > charEdge) || (runningRight && groundRight < charLeft))
 			{
-				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x + ((!flag) ? num : num2), transformToMove.localPosition.y, transformToMove.localPosition.z);
+				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x + ((!runningRight) ? charEdge : charLeft), transformToMove.localPosition.y, transformToMove.localPosition.z);
 				m_LandYPos = 0f - m_AbsoluteGround;
 				m_Ground = null;
 				m_GroundTrans = null;
 				m_GroundSize = Vector2.zero;
-				cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(3, null, 0f, 0.1f, 0));
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0));
 				StartCoroutine(coPerformFall());
 				return;
 			}
-			if (!m_IsRunning && (x > num4 || num3 < num5) || (flag && x > num4) || (flag2 && num3 < num5))
+			if (!m_IsRunning && (groundLeft > leftMargin || groundRight < rightMargin) || (runningRight && groundLeft > leftMargin) || (runningLeft && groundRight < rightMargin))
 			{
-				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x - ((!flag) ? num5 : num4), m_LandYPos, transformToMove.localPosition.z);
+				transformToMove.localPosition = new Vector3(transformToMove.localPosition.x - ((!runningRight) ? rightMargin : leftMargin), m_LandYPos, transformToMove.localPosition.z);
 				m_CurrYVel = 0f;
 				rigidBodyToMove.velocity = new Vector3(rigidBodyToMove.velocity.x, 0f, rigidBodyToMove.velocity.z);
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(8, AnimationComplete);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Land, AnimationComplete);
 				m_IsJumping = false;
 				m_IsFalling = false;
 				return;
@@ -337,11 +336,11 @@ public class StatueOfLibertyController : BaseCharacterController
 			rigidBodyToMove.velocity = new Vector3(rigidBodyToMove.velocity.x, 0f, rigidBodyToMove.velocity.z);
 			transformToMove.localPosition = new Vector3(transformToMove.localPosition.x, m_LandYPos, transformToMove.localPosition.z);
 			m_IsIdle = false;
-			cachedCharacter.PlayAnimation(8, AnimationComplete);
+			cachedCharacter.PlayAnimation((int)RichieAnimation.Land, AnimationComplete);
 			m_IsJumping = false;
 			m_IsFalling = false;
 		}
-		else if ((bool)m_GroundSprite && !m_GroundSprite.cachedRenderer.enabled && (x > num || num3 < num2))
+		else if (m_GroundSprite && !m_GroundSprite.cachedRenderer.enabled && (groundLeft > charEdge || groundRight < charLeft))
 		{
 			m_NeedsToCheckGround = 3;
 		}
@@ -360,18 +359,18 @@ public class StatueOfLibertyController : BaseCharacterController
 				if (UnityEngine.Random.Range(0, 10) >= 8)
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(6, null, 0f, 0.1f, 0, null);
+					cachedCharacter.PlayAnimation((int)RichieAnimation.JumpFlip, null, 0f, 0.1f, 0, null);
 				}
 				else
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
+					cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0, null);
 				}
 			}
 			else
 			{
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0, null);
 			}
 			StartCoroutine(coJump(true));
 			enemy.SetState(ApplianceState.Die);
@@ -383,12 +382,12 @@ public class StatueOfLibertyController : BaseCharacterController
 		enemy.pauseTime = 0.75f;
 		if (UnityEngine.Random.Range(0, 10) >= 8)
 		{
-			if ((bool)SoundManager.Current)
+			if (SoundManager.Current)
 			{
 				SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieInjured1"));
 			}
 		}
-		else if ((bool)SoundManager.Current)
+		else if (SoundManager.Current)
 		{
 			SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieInjured2"));
 		}
@@ -404,7 +403,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		m_IsHurt = true;
 		cachedFacialAnimations.SetToHurt();
 		m_IsIdle = false;
-		cachedCharacter.PlayAnimation(9, null, 0f, 0.1f, 0, null);
+		cachedCharacter.PlayAnimation((int)RichieAnimation.GetHurt, null, 0f, 0.1f, 0, null);
 		while (m_CurrYVel > 0f)
 		{
 			while (m_IsPaused)
@@ -419,8 +418,8 @@ public class StatueOfLibertyController : BaseCharacterController
 			{
 				m_CurrYVel -= m_FallVelocity / (1f / Time.deltaTime);
 			}
-			float num = Mathf.Abs(m_MoveSpeed) * direction / 2f;
-			rigidBodyToMove.velocity = new Vector3(0f - num, 0f - m_CurrYVel, rigidBodyToMove.velocity.z);
+			float knockbackSpeed = Mathf.Abs(m_MoveSpeed) * direction / 2f;
+			rigidBodyToMove.velocity = new Vector3(0f - knockbackSpeed, 0f - m_CurrYVel, rigidBodyToMove.velocity.z);
 			yield return 0;
 		}
 		m_LandYPos = 0f - m_AbsoluteGround;
@@ -441,12 +440,12 @@ public class StatueOfLibertyController : BaseCharacterController
 
 	public void AnimationComplete(BaseCharacterQueuedAnimation animation)
 	{
-		if (animation.animation == 8 && !m_IsJumping && !m_IsFalling)
+		if (animation.animation == (int)RichieAnimation.Land && !m_IsJumping && !m_IsFalling)
 		{
 			if (m_IsRunning)
 			{
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(1, null, 0f, 0.1f, -1, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1, null);
 			}
 			else
 			{
@@ -460,7 +459,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (!m_IsJumping && !m_IsFalling && !m_IsIdle)
 		{
 			m_IsIdle = true;
-			cachedCharacter.PlayAnimation(5, null, 0f, 0.1f, -1, null);
+			cachedCharacter.PlayAnimation((int)RichieAnimation.Idle, null, 0f, 0.1f, -1, null);
 		}
 	}
 
@@ -489,7 +488,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (!m_IsJumping && !m_IsFalling && (cachedCharacter.currentAnimation == null || (cachedCharacter.currentAnimation != null && cachedCharacter.currentAnimation.GetType() != typeof(RichieRunAnimation))))
 		{
 			m_IsIdle = false;
-			cachedCharacter.PlayAnimation(1, null, 0f, 0.1f, -1, null);
+			cachedCharacter.PlayAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1, null);
 		}
 		m_IsRunning = true;
 		m_MoveSpeed = ((!m_NextDirIsRight) ? (0f - Mathf.Abs(m_MoveSpeed)) : Mathf.Abs(m_MoveSpeed));
@@ -509,8 +508,8 @@ public class StatueOfLibertyController : BaseCharacterController
 				if (UnityEngine.Random.Range(0, 10) >= 8)
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(6, null, 0f, 0.1f, 0, null);
-					if ((bool)SoundManager.Current)
+					cachedCharacter.PlayAnimation((int)RichieAnimation.JumpFlip, null, 0f, 0.1f, 0, null);
+					if (SoundManager.Current)
 					{
 						SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump2"));
 					}
@@ -518,8 +517,8 @@ public class StatueOfLibertyController : BaseCharacterController
 				else
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
-					if ((bool)SoundManager.Current)
+					cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0, null);
+					if (SoundManager.Current)
 					{
 						SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump1"));
 					}
@@ -528,8 +527,8 @@ public class StatueOfLibertyController : BaseCharacterController
 			else
 			{
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(2, null, 0f, 0.1f, 0, null);
-				if ((bool)SoundManager.Current)
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.1f, 0, null);
+				if (SoundManager.Current)
 				{
 					SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump1"));
 				}
@@ -550,7 +549,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (isBounce)
 		{
 			m_BounceCount++;
-			if ((bool)SoundManager.Current)
+			if (SoundManager.Current)
 			{
 				SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieJump1"));
 			}
@@ -560,7 +559,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		m_GroundTrans = null;
 		m_GroundSize = Vector2.zero;
 		m_LandYPos = 0f - m_AbsoluteGround;
-		m_CurrYVel = ((!isBounce) ? m_JumpVelocity : (m_JumpVelocity * (0.75f - (float)m_BounceCount / 10f)));
+		m_CurrYVel = ((!isBounce) ? m_JumpVelocity : (m_JumpVelocity * (0.75f - m_BounceCount / 10f)));
 		m_CurrYVel = ((!(m_CurrYVel < 0f)) ? m_CurrYVel : 0f);
 		rigidBodyToMove.velocity = new Vector3(rigidBodyToMove.velocity.x, (0f - m_CurrYVel) * ((!invertY) ? 1f : (-1f)), rigidBodyToMove.velocity.z);
 		while (m_CurrYVel > 0f)
@@ -587,7 +586,7 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (m_IsJumping)
 		{
 			m_IsIdle = false;
-			cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
+			cachedCharacter.PlayAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0, null);
 			StartCoroutine(coPerformFall());
 		}
 	}
@@ -663,7 +662,7 @@ public class StatueOfLibertyController : BaseCharacterController
 					}
 					cachedGUI.ShowGameOverMiniGame();
 					base.enabled = false;
-					if ((bool)SoundManager.Current)
+					if (SoundManager.Current)
 					{
 						SoundManager.Current.PlaySound(cachedGUI.cachedSoundBox.GetSoundForKey("RichieDead"));
 					}
@@ -682,12 +681,12 @@ public class StatueOfLibertyController : BaseCharacterController
 				{
 					m_IdleOnLand = false;
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(5, null, 0f, 0.1f, -1));
+					cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Idle, null, 0f, 0.1f, -1));
 				}
 				else
 				{
 					m_IsIdle = false;
-					cachedCharacter.PlayAnimation(8, AnimationComplete);
+					cachedCharacter.PlayAnimation((int)RichieAnimation.Land, AnimationComplete);
 				}
 				m_IsJumping = false;
 				m_IsFalling = false;
@@ -750,9 +749,9 @@ public class StatueOfLibertyController : BaseCharacterController
 		if (m_ButtonJustPressed)
 		{
 			m_TimeSinceLastPress += Time.deltaTime;
-			if (m_TimeSinceLastPress > m_AutoRunTimout)
+			if (m_TimeSinceLastPress > m_AutoRunTimeout)
 			{
-				m_TimeSinceLastPress = m_AutoRunTimout;
+				m_TimeSinceLastPress = m_AutoRunTimeout;
 				m_ButtonJustPressed = false;
 			}
 		}
@@ -767,11 +766,11 @@ public class StatueOfLibertyController : BaseCharacterController
 		}
 		if (m_Ground == null && m_IsFalling)
 		{
-			Vector3 vector = ((!m_RichieFalling) ? rigidBodyToMove.position : cachedRigidbody.position) - m_PreviousPos;
-			float num = vector.sqrMagnitude;
-			if (num >= m_FallVelocity)
+			Vector3 moved = ((!m_RichieFalling) ? rigidBodyToMove.position : cachedRigidbody.position) - m_PreviousPos;
+			float sqrDistance = moved.sqrMagnitude;
+			if (sqrDistance >= m_FallVelocity)
 			{
-				float distance = Mathf.Sqrt(num);
+				float distance = Mathf.Sqrt(sqrDistance);
 				RaycastHit hitInfo;
 				if (Physics.Raycast(new Vector3(cachedTransform.position.x, cachedTransform.position.y, 0f), new Vector3(0f, -1f, 0f), out hitInfo, distance * 2f, m_LayerMask))
 				{
@@ -794,27 +793,27 @@ public class StatueOfLibertyController : BaseCharacterController
 				m_GroundSize = Vector2.zero;
 				m_LandYPos = 0f - m_AbsoluteGround;
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0, null);
 				StartCoroutine(coPerformFall());
 			}
 			else
 			{
-				float num2 = m_GroundTrans.position.x - m_GroundSize.x / 2f;
-				float num3 = m_GroundTrans.position.x + m_GroundSize.x / 2f;
-				float num4 = cachedTransform.position.x + m_CharWidth / 2f;
-				float num5 = cachedTransform.position.x - m_CharWidth / 2f;
-				if ((num2 > num4 && !m_NextDirIsRight) || (num3 < num5 && m_NextDirIsRight))
+				float groundLeft = m_GroundTrans.position.x - m_GroundSize.x / 2f;
+				float groundRight = m_GroundTrans.position.x + m_GroundSize.x / 2f;
+				float charRight = cachedTransform.position.x + m_CharWidth / 2f;
+				float charLeft = cachedTransform.position.x - m_CharWidth / 2f;
+				if ((groundLeft > charRight && !m_NextDirIsRight) || (groundRight < charLeft && m_NextDirIsRight))
 				{
-					bool flag = m_GroundSprite == null || m_GroundSprite.cachedRenderer.enabled;
+					bool groundIsVisible = m_GroundSprite == null || m_GroundSprite.cachedRenderer.enabled;
 					m_Ground = null;
 					m_GroundSprite = null;
 					m_GroundTrans = null;
 					m_GroundSize = Vector2.zero;
 					m_LandYPos = 0f - m_AbsoluteGround;
-					if (flag)
+					if (groundIsVisible)
 					{
 						m_IsIdle = false;
-						cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
+						cachedCharacter.PlayAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0, null);
 						StartCoroutine(coPerformFall());
 					}
 				}
@@ -832,7 +831,7 @@ public class StatueOfLibertyController : BaseCharacterController
 				m_GroundTrans = null;
 				m_GroundSize = Vector2.zero;
 				m_IsIdle = false;
-				cachedCharacter.PlayAnimation(3, null, 0f, 0.1f, 0, null);
+				cachedCharacter.PlayAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, 0, null);
 				StartCoroutine(coPerformFall());
 			}
 			m_NeedsToCheckGround = 0;

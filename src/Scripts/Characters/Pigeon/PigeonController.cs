@@ -246,27 +246,27 @@ public class PigeonController : MonoBehaviour
 		Transform oldParent = orb.cachedTransform.parent;
 		orb.cachedTransform.parent = cachedTransform;
 
-		List<Transform> tmpTransforms = new List<Transform>();
+		List<Transform> candidatePlatforms = new List<Transform>();
 		for (int i = 0; i < platforms.Length; i++)
 		{
 			if (anyTarget)
 			{
-				tmpTransforms.Add(platforms[i]);
+				candidatePlatforms.Add(platforms[i]);
 			}
 			else
 			{
 				if (cachedTransform.localScale.x > 0 && platforms[i].localPosition.x < cachedTransform.position.x)
 				{
-					tmpTransforms.Add(platforms[i]);
+					candidatePlatforms.Add(platforms[i]);
 				}
 				else if (cachedTransform.localScale.x < 0 && platforms[i].localPosition.x > cachedTransform.position.x)
 				{
-					tmpTransforms.Add(platforms[i]);
+					candidatePlatforms.Add(platforms[i]);
 				}
 			}
 		}
-		if (tmpTransforms.Count == 0) { tmpTransforms.AddRange(platforms); } // none ahead: any platform will do
-		Transform targetPlat = tmpTransforms[Random.Range(0, tmpTransforms.Count)]; // Choose a random Platform ahead of the pigeon
+		if (candidatePlatforms.Count == 0) { candidatePlatforms.AddRange(platforms); } // none ahead: any platform will do
+		Transform targetPlat = candidatePlatforms[Random.Range(0, candidatePlatforms.Count)]; // Choose a random Platform ahead of the pigeon
 		Vector3 pointToCarryTo = new Vector3(targetPlat.localPosition.x , targetPlat.localPosition.y + 200, cachedTransform.localPosition.z);										
 		yield return StartCoroutine(coFlyToPoint(pointToCarryTo));
 
@@ -277,9 +277,9 @@ public class PigeonController : MonoBehaviour
 
 		// Add a vector on just to push him slightly off-screen
 		Vector3 endPoint = pointToCarryTo.normalized;
-		bool xLarger = ((float)4000/Mathf.Abs(endPoint.y)) < ((float)4000/Mathf.Abs(endPoint.x));
+		bool xLarger = (4000f/Mathf.Abs(endPoint.y)) < (4000f/Mathf.Abs(endPoint.x));
 
-		float val = xLarger ? ((float)4000/Mathf.Abs(endPoint.y)) : ((float)4000/Mathf.Abs(endPoint.x)) ;
+		float val = xLarger ? (4000f/Mathf.Abs(endPoint.y)) : (4000f/Mathf.Abs(endPoint.x)) ;
 		
 		Vector3 pos = new Vector3((endPoint.x) * val, (endPoint.y) * val, cachedTransform.localPosition.z);
 		yield return StartCoroutine(coFlyToPoint(pos));
@@ -337,7 +337,7 @@ public class PigeonController : MonoBehaviour
 		Vector3 startPos = cachedTransform.localPosition;
 		float xDist = Mathf.Max(cachedTransform.localPosition.x, point.x) - Mathf.Min(cachedTransform.localPosition.x, point.x);
 		float yDist = Mathf.Max(cachedTransform.localPosition.y, point.y) - Mathf.Min(cachedTransform.localPosition.y, point.y);
-		int flapsTaken = Mathf.CeilToInt((float)(yDist / (m_FlapGainY - m_FlapLoseY))) + 1;
+		int flapsTaken = Mathf.CeilToInt(yDist / (m_FlapGainY - m_FlapLoseY)) + 1;
 		float yDuration = flapsTaken * m_FlapDuration;
 		float t = 0;
 		float duration = Mathf.Abs(xDist / m_MoveSpeed);
