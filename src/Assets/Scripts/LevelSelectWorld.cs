@@ -18,7 +18,7 @@ public class LevelSelectWorld : MonoBehaviour
 	private tk2dSprite[] m_Clouds;
 	private WorldZone m_SelectedWorldZone;
     private WorldLocation m_LastLocation;
-	private WorldZone m_TargettedWorldZone;
+	private WorldZone m_TargetedWorldZone;
 	private bool m_IsMovingToZone;
 	private bool m_CancelMove;
 	WorldZone[] m_Zones;
@@ -649,7 +649,7 @@ public class LevelSelectWorld : MonoBehaviour
 		{
 			yield return 0;
 			
-			m_TargettedWorldZone = zone;
+			m_TargetedWorldZone = zone;
 			cachedPlayButton.enabled = !(zone.isLocked);
 			
 			m_IsMovingToZone = true;
@@ -770,7 +770,7 @@ public class LevelSelectWorld : MonoBehaviour
 	void Update()
 	{
 		WorldZone tempRef = m_SelectedWorldZone;
-		m_TargettedWorldZone = tempRef;
+		m_TargetedWorldZone = tempRef;
 		cachedPlayButton.enabled = !(tempRef.isLocked) && !m_LeavingScene;
 		
 		// New drag movement system
@@ -803,7 +803,7 @@ public class LevelSelectWorld : MonoBehaviour
 				if(m_SelectedWorldZone.location != m_LastLocation)
 				{
 					m_LastLocation = m_SelectedWorldZone.location;
-					m_TargettedWorldZone = null;
+					m_TargetedWorldZone = null;
 
                     cachedInfoLock.spriteId = ((m_SelectedWorldZone.isLocked) ? m_LockedPadlockSpriteId : m_UnlockedPadlockSpriteId);
 					
@@ -859,9 +859,9 @@ public class LevelSelectWorld : MonoBehaviour
 				cachedInfoTitle.color = new Color(cachedInfoTitle.color.r, cachedInfoTitle.color.g, cachedInfoTitle.color.b, 0.0f);
 				cachedInfoTitle.Commit();
 			}
-			else if(m_TargettedWorldZone != null)
+			else if(m_TargetedWorldZone != null)
 			{
-				m_SelectedWorldZone = m_TargettedWorldZone;
+				m_SelectedWorldZone = m_TargetedWorldZone;
 			}
 		}
 	}
