@@ -769,9 +769,8 @@ public class LevelSelectWorld : MonoBehaviour
 
 	void Update()
 	{
-		WorldZone tempRef = m_SelectedWorldZone;
-		m_TargetedWorldZone = tempRef;
-		cachedPlayButton.enabled = !(tempRef.isLocked) && !m_LeavingScene;
+		m_TargetedWorldZone = m_SelectedWorldZone;
+		cachedPlayButton.enabled = !(m_SelectedWorldZone.isLocked) && !m_LeavingScene;
 		
 		// New drag movement system
 		// Gets the world position of the mouse click
