@@ -655,7 +655,7 @@ public class LevelSelectZone : MonoBehaviour
             cachedThumbnail.cachedRenderer.enabled = true;
 
             GameObject orbToClone = cachedPopupOrbParent.FindChild("Orb").gameObject;
-            Transform origianlOrbTrans = orbToClone.transform;
+            Transform originalOrbTrans = orbToClone.transform;
 
             int num = Mathf.FloorToInt((zone.collectedOrbs.Length/ 2.0f));
             int max = Mathf.CeilToInt((zone.collectedOrbs.Length / 2.0f));
@@ -665,7 +665,7 @@ public class LevelSelectZone : MonoBehaviour
                 Transform newOrb = ((GameObject)Object.Instantiate(orbToClone)).transform;
                 newOrb.name = "Orb" + (i + num + 1);
                 newOrb.parent = m_PopupOrbParent;
-                newOrb.localPosition = new Vector3(i * 130.0f, origianlOrbTrans.localPosition.y, origianlOrbTrans.localPosition.z);
+                newOrb.localPosition = new Vector3(i * 130.0f, originalOrbTrans.localPosition.y, originalOrbTrans.localPosition.z);
                 tk2dSprite sprite = newOrb.GetComponent<tk2dSprite>();
                 sprite.spriteId = zone.collectedOrbs[(i + num)] ? m_OrbHiSpriteId : m_OrbLoSpriteId;
                 sprite.enabled = true;
