@@ -496,9 +496,9 @@ public class LevelSelectZone : MonoBehaviour
         }
 
         tk2dButton[] zoneBtns = zoneAreasParent.GetComponentsInChildren<tk2dButton>();
-        foreach (tk2dButton zones in zoneBtns) {
-            if (zones.cachedRenderer.enabled) {
-                zones.enabled = true;
+        foreach (tk2dButton zoneBtn in zoneBtns) {
+            if (zoneBtn.cachedRenderer.enabled) {
+                zoneBtn.enabled = true;
             }
         }
     }    
@@ -588,9 +588,9 @@ public class LevelSelectZone : MonoBehaviour
         }
 
         tk2dButton[] zoneBtns = zoneAreasParent.GetComponentsInChildren<tk2dButton>();
-        foreach (tk2dButton zones in zoneBtns) {
-            if (zones.cachedRenderer.enabled) {
-                zones.enabled = false;
+        foreach (tk2dButton zoneBtn in zoneBtns) {
+            if (zoneBtn.cachedRenderer.enabled) {
+                zoneBtn.enabled = false;
             }
         }
 
