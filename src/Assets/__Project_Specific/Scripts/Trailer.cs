@@ -990,8 +990,8 @@ public class Trailer : MonoBehaviour
         BaseCharacterController characterController = page13.FindChild("Richie").GetComponent<BaseCharacterController>();
         tk2dSprite shine = page13.FindChild("Shine").GetComponent<tk2dSprite>();
         tk2dSprite title = page13.FindChild("Title").GetComponent<tk2dSprite>();
-        tk2dSprite flagLeft = page13.FindChild("Flags/FlagRight").GetComponent<tk2dSprite>();
-        tk2dSprite flagRight = page13.FindChild("Flags/FlagLeft").GetComponent<tk2dSprite>();
+        tk2dSprite flagRight = page13.FindChild("Flags/FlagRight").GetComponent<tk2dSprite>();
+        tk2dSprite flagLeft = page13.FindChild("Flags/FlagLeft").GetComponent<tk2dSprite>();
         tk2dSprite charShirt = characterController.cachedCharacter.cachedTransform.FindChild("Body/Shirt").GetComponent<tk2dSprite>();
         tk2dSprite charHat = characterController.cachedCharacter.cachedTransform.FindChild("Body/Head/Hat").GetComponent<tk2dSprite>();
 
@@ -1001,8 +1001,8 @@ public class Trailer : MonoBehaviour
         BG2.cachedRenderer.enabled = false;
         shine.cachedRenderer.enabled = false;
         title.cachedRenderer.enabled = false;
-        flagLeft.cachedRenderer.enabled = false;
         flagRight.cachedRenderer.enabled = false;
+        flagLeft.cachedRenderer.enabled = false;
         characterController.enabled = true;
         characterController.GetComponent<FacialAnimations>().enabled = true;
         ((RichieController)characterController).SetCostume(Costume.None);
@@ -1011,8 +1011,8 @@ public class Trailer : MonoBehaviour
         cachedTransform.FindChild("Page12").GetComponent<tk2dMenuScreen>().Disappear();
 
         Costume[] costumes = new Costume[] { Costume.China, Costume.France, Costume.Germany, Costume.Holland, Costume.UK, Costume.USA };
-        int[] flagIDs = new int[] { flagLeft.GetSpriteIdByName("China-flag-large"), flagLeft.GetSpriteIdByName("French-flag-large"),
-		flagLeft.GetSpriteIdByName("German-flag-large"), flagLeft.GetSpriteIdByName("Dutch-flag-large"), flagLeft.GetSpriteIdByName("British-flag-large"), flagLeft.GetSpriteIdByName("USA-flag-large") };
+        int[] flagIDs = new int[] { flagRight.GetSpriteIdByName("China-flag-large"), flagRight.GetSpriteIdByName("French-flag-large"),
+		flagRight.GetSpriteIdByName("German-flag-large"), flagRight.GetSpriteIdByName("Dutch-flag-large"), flagRight.GetSpriteIdByName("British-flag-large"), flagRight.GetSpriteIdByName("USA-flag-large") };
         int[] titleIDs = new int[] { title.GetSpriteIdByName("China"), title.GetSpriteIdByName("France"), title.GetSpriteIdByName("Germany"), title.GetSpriteIdByName("Netherlands"), title.GetSpriteIdByName("Britain"), title.GetSpriteIdByName("United-States-of-America") };
 
         characterController.cachedCharacter.Appear();
@@ -1026,12 +1026,12 @@ public class Trailer : MonoBehaviour
             bgAnim.enabled = true;
             shine.color = new Color(shine.color.r, shine.color.g, shine.color.b, 0f);
             title.color = new Color(title.color.r, title.color.g, title.color.b, 0f);
-            flagLeft.color = new Color(flagLeft.color.r, flagLeft.color.g, flagLeft.color.b, 0f);
             flagRight.color = new Color(flagRight.color.r, flagRight.color.g, flagRight.color.b, 0f);
+            flagLeft.color = new Color(flagLeft.color.r, flagLeft.color.g, flagLeft.color.b, 0f);
             shine.cachedRenderer.enabled = true;
             title.cachedRenderer.enabled = true;
-            flagLeft.cachedRenderer.enabled = true;
             flagRight.cachedRenderer.enabled = true;
+            flagLeft.cachedRenderer.enabled = true;
 
             StartCoroutine(coFadeWhiteScreen(1f, 0f, 0.25f));
 
@@ -1040,8 +1040,8 @@ public class Trailer : MonoBehaviour
                 ((RichieController)characterController).SetCostume(costumes[i]);
 
                 title.spriteId = titleIDs[i];
-                flagLeft.spriteId = flagIDs[i];
                 flagRight.spriteId = flagIDs[i];
+                flagLeft.spriteId = flagIDs[i];
 
                 float t = 0f;
                 float duration = 0.3f;
@@ -1055,8 +1055,8 @@ public class Trailer : MonoBehaviour
                     float val = tk2dEasing.Ease(0f, 1f, t / duration);
                     shine.color = new Color(shine.color.r, shine.color.g, shine.color.b, val);
                     title.color = new Color(title.color.r, title.color.g, title.color.b, val);
-                    flagLeft.color = new Color(flagLeft.color.r, flagLeft.color.g, flagLeft.color.b, val);
                     flagRight.color = new Color(flagRight.color.r, flagRight.color.g, flagRight.color.b, val);
+                    flagLeft.color = new Color(flagLeft.color.r, flagLeft.color.g, flagLeft.color.b, val);
                     charShirt.color = new Color(charShirt.color.r, charShirt.color.g, charShirt.color.b, val);
                     charHat.color = new Color(charHat.color.r, charHat.color.g, charHat.color.b, val);
                     yield return null;
@@ -1122,8 +1122,8 @@ public class Trailer : MonoBehaviour
                     float val = tk2dEasing.Ease(1f, 0f, t / duration);
                     shine.color = new Color(shine.color.r, shine.color.g, shine.color.b, val);
                     title.color = new Color(title.color.r, title.color.g, title.color.b, val);
-                    flagLeft.color = new Color(flagLeft.color.r, flagLeft.color.g, flagLeft.color.b, val);
                     flagRight.color = new Color(flagRight.color.r, flagRight.color.g, flagRight.color.b, val);
+                    flagLeft.color = new Color(flagLeft.color.r, flagLeft.color.g, flagLeft.color.b, val);
                     charShirt.color = new Color(charShirt.color.r, charShirt.color.g, charShirt.color.b, val);
                     charHat.color = new Color(charHat.color.r, charHat.color.g, charHat.color.b, val);
                     yield return null;
