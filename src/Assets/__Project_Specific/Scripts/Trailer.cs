@@ -813,7 +813,7 @@ public class Trailer : MonoBehaviour
         {
             // Reset
             characterController.cachedCharacter.cachedTransform.localPosition = new Vector3(0f, -75f, characterController.cachedCharacter.cachedTransform.localPosition.z);
-            characterController.cachedCharacter.PlayAnimation(1);
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Run);
             world.localPosition = Vector3.zero;
             moveAndTileBG.cachedTransform.localPosition = Vector3.zero;
             moveAndTileBG.enabled = true;
@@ -836,7 +836,7 @@ public class Trailer : MonoBehaviour
                 yield return null;
             }
 
-            characterController.cachedCharacter.PlayAnimation(6, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(3, null, 0f, 0.1f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.JumpFlip, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Fall, null, 0f, 0.1f, -1));
 
             // Let go of the train
             world.FindChild("Trams").GetComponentsInChildren<MovablePlatform>()[0].cachedCharacter = null;
@@ -855,7 +855,7 @@ public class Trailer : MonoBehaviour
             characterController.cachedCharacter.cachedRigidBody.velocity = Vector3.zero;
 
             world.FindChild("Trams").GetComponentsInChildren<MovablePlatform>()[1].cachedCharacter = characterController.cachedCharacter;
-            characterController.cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(1, null, 0f, 0.1f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1));
             float startX = world.localPosition.x;
             t = 0f;
             duration = 1f;
@@ -1021,7 +1021,7 @@ public class Trailer : MonoBehaviour
 
         while (enabled)
         {
-            characterController.cachedCharacter.PlayAnimation(1);
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Run);
             bgAnim.Reset();
             bgAnim.enabled = true;
             shine.color = new Color(shine.color.r, shine.color.g, shine.color.b, 0f);
@@ -1315,7 +1315,7 @@ public class Trailer : MonoBehaviour
 
         while (enabled)
         {
-            characterController.cachedCharacter.PlayAnimation(1, null, 0f, 0.1f);
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Run, null, 0f, 0.1f);
 
             float t = 0f;
             float duration = 0.4f;
@@ -1329,7 +1329,7 @@ public class Trailer : MonoBehaviour
                 world.localPosition = new Vector3(tk2dEasing.Ease(1500f, 1270f, t / duration), world.localPosition.y, world.localPosition.z);
                 yield return null;
             }
-            characterController.cachedCharacter.PlayAnimation(2, null, 0f, 0.2f, 0, new BaseCharacterQueuedAnimation(3, null, 0f, 0.4f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.2f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Fall, null, 0f, 0.4f, -1));
 
             float fallVel = 500f;
             float currYVel = 1100f;
@@ -1344,7 +1344,7 @@ public class Trailer : MonoBehaviour
             }
             world.rigidbody.velocity = new Vector3(0f, 0f, 0f);
             plat.cachedTransform.FindChild("PlatformCollider").collider.enabled = false;
-            characterController.cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(1, null, 0f, 0.1f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1));
 
             t = 0f;
             duration = 0.5f;
@@ -1358,7 +1358,7 @@ public class Trailer : MonoBehaviour
                 world.localPosition = new Vector3(tk2dEasing.Ease(680f, 390f, t / duration), world.localPosition.y, world.localPosition.z);
                 yield return null;
             }
-            characterController.cachedCharacter.PlayAnimation(2, null, 0f, 0.2f, 0, new BaseCharacterQueuedAnimation(3, null, 0f, 0.2f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.2f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Fall, null, 0f, 0.2f, -1));
 
             fallVel = 500f;
             currYVel = 1100f;
@@ -1375,7 +1375,7 @@ public class Trailer : MonoBehaviour
             plat.cachedTransform.FindChild("PlatformCollider").collider.enabled = false;
 
             StartCoroutine(coFadeWhiteScreen(0f, 1f, 0.25f));
-            characterController.cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(1, null, 0f, 0.1f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1));
 
             float lastX = world.localPosition.x;
             t = 0f;
@@ -1468,7 +1468,7 @@ public class Trailer : MonoBehaviour
 
         while (enabled)
         {
-            characterController.cachedCharacter.PlayAnimation(1, null, 0f, 0.1f);
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Run, null, 0f, 0.1f);
             float t = 0f;
             float duration = 2f;
             while (t < duration)
@@ -1535,7 +1535,7 @@ public class Trailer : MonoBehaviour
         while (enabled)
         {
             yield return new WaitForSeconds(1f);
-            characterController.cachedCharacter.PlayAnimation(7, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(5, null, 0f, 0.4f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.TipHat, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Idle, null, 0f, 0.4f, -1));
 
             yield return new WaitForSeconds(3f);
 
@@ -1611,7 +1611,7 @@ public class Trailer : MonoBehaviour
             orb2.cachedSprite.cachedTransform.localPosition = new Vector3(1580f, -150f, orb1.cachedSprite.cachedTransform.localPosition.z);
             orb3.cachedSprite.cachedTransform.localPosition = new Vector3(1880f, 30f, orb1.cachedSprite.cachedTransform.localPosition.z);
             rightButton.Toggle();
-            characterController.cachedCharacter.PlayAnimation(1, null, 0f, 0.1f);
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Run, null, 0f, 0.1f);
 
             float t = 0f;
             float duration = 0.1f;
@@ -1629,7 +1629,7 @@ public class Trailer : MonoBehaviour
             float fallVel = 500f;
             float currYVel = 1300f;
             StartCoroutine(jumpButton.coFakePress());
-            characterController.cachedCharacter.PlayAnimation(2, null, 0f, 0.2f, 0, new BaseCharacterQueuedAnimation(3, null, 0f, 0.4f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.2f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Fall, null, 0f, 0.4f, -1));
             world.cachedTransform.localPosition = new Vector3(world.cachedTransform.localPosition.x, 874f, world.cachedTransform.localPosition.z);
 
             while (world.cachedTransform.localPosition.y < 875f)
@@ -1642,7 +1642,7 @@ public class Trailer : MonoBehaviour
 
             world.rigidbody.velocity = new Vector3(0f, 0f, 0f);
             world.cachedTransform.localPosition = new Vector3(world.cachedTransform.localPosition.x, 875f, world.cachedTransform.localPosition.z);
-            characterController.cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(1, null, 0f, 0.1f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1));
 
             t = 0f;
             duration = 0.9f;
@@ -1659,7 +1659,7 @@ public class Trailer : MonoBehaviour
 
             currYVel = 1300f;
             StartCoroutine(jumpButton.coFakePress());
-            characterController.cachedCharacter.PlayAnimation(2, null, 0f, 0.2f, 0, new BaseCharacterQueuedAnimation(3, null, 0f, 0.4f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Jump, null, 0f, 0.2f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Fall, null, 0f, 0.4f, -1));
             world.cachedTransform.localPosition = new Vector3(world.cachedTransform.localPosition.x, 874f, world.cachedTransform.localPosition.z);
 
             while (world.cachedTransform.localPosition.y < 875f)
@@ -1673,7 +1673,7 @@ public class Trailer : MonoBehaviour
             world.rigidbody.velocity = new Vector3(0f, 0f, 0f);
             world.cachedTransform.localPosition = new Vector3(world.cachedTransform.localPosition.x, 875f, world.cachedTransform.localPosition.z);
             rightButton.UnToggle();
-            characterController.cachedCharacter.PlayAnimation(8, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation(1, null, 0f, 0.1f, -1));
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Land, null, 0f, 0.1f, 0, new BaseCharacterQueuedAnimation((int)RichieAnimation.Run, null, 0f, 0.1f, -1));
 
             StartCoroutine(coFadeWhiteScreen(0f, 1f, 0.25f));
 
@@ -1957,7 +1957,7 @@ public class Trailer : MonoBehaviour
         {
             characterController.cachedCharacter.cachedTransform.localPosition = new Vector3(-1300f, characterController.cachedCharacter.cachedTransform.localPosition.y, characterController.cachedCharacter.cachedTransform.localPosition.z);
             characterController.cachedCharacter.Appear();
-            characterController.cachedCharacter.PlayAnimation(1);
+            characterController.cachedCharacter.PlayAnimation((int)RichieAnimation.Run);
 
             float t = 0f;
             float duration = 5f;
