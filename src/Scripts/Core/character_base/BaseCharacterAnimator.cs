@@ -32,7 +32,6 @@ public class BaseCharacterAnimator
       if( nextAnim != null )
       {
          m_Character.StartCoroutine( coQueueAnimation( nextAnim, false, nextAnim.startDelay ) );
-         nextAnim = nextAnim.nextAnim;
       }
 
       if( secondsDelay > 0 )
