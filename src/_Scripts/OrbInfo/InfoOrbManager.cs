@@ -84,11 +84,8 @@ public class InfoOrbManager : MonoBehaviour {
 			if (numOrbs == 1) {
 				// one orb
 				newOrb.cachedTransform.localPosition = m_DefaultOrb.cachedTransform.localPosition;
-			}else if (numOrbs <= 5) {
-				// in one row, scaled down as necessary
-				newOrb.cachedTransform.localScale = new Vector3(orbScale, orbScale, orbScale);
-				newOrb.cachedTransform.localPosition = new Vector3(i*orbWidth+orbWidth/2 + (i)*(m_OrbPadding*orbScale) - initialX, m_DefaultOrb.cachedTransform.localPosition.y, m_DefaultOrb.cachedTransform.localPosition.z);
 			}else if (numOrbs <= 8) {
+				// in one row, scaled down as necessary
 				newOrb.cachedTransform.localScale = new Vector3(orbScale, orbScale, orbScale);
 				newOrb.cachedTransform.localPosition = new Vector3(i*orbWidth + orbWidth/2 + (i)*(m_OrbPadding*orbScale) - initialX, m_DefaultOrb.cachedTransform.localPosition.y, m_DefaultOrb.cachedTransform.localPosition.z);
 			}else if (numOrbs <= 20) {
