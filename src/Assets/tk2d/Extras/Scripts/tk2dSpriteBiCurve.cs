@@ -249,10 +249,12 @@ public class tk2dSpriteBiCurve : MonoBehaviour
             return;
         Transform[] childTransforms = cachedTransform.GetComponentsInChildren<Transform>();
         for (int i = childTransforms.Length - 1; i >= 0; i--) {
-            if (childTransforms[i] != cachedTransform && Application.isPlaying)
-                GameObject.Destroy(childTransforms[i].gameObject);
-            else if (childTransforms[i] != cachedTransform)
-                GameObject.DestroyImmediate(childTransforms[i].gameObject);
+            if (childTransforms[i] != cachedTransform) {
+                if (Application.isPlaying)
+                    GameObject.Destroy(childTransforms[i].gameObject);
+                else
+                    GameObject.DestroyImmediate(childTransforms[i].gameObject);
+            }
         }
         bars.Clear();
         currentOffset = 0;
