@@ -37,7 +37,7 @@ public class LevelTests
 		return BaseTileMap.currentMap;
 	}
 
-	static void StartLevel(Level level)
+	internal static void StartLevel(Level level)
 	{
 		EngineHost.LoadScene("GameScene");
 		LevelLoader loader = GameObject.Find("GameScene/LevelLoader").GetComponent<LevelLoader>();
@@ -114,7 +114,7 @@ public class LevelTests
 
 	// Runs with one finger on BUTTON for up to FRAMES frames, answering popups, until UNTIL holds; STOMP: a second finger taps
 	// Jump when an appliance comes near in front of him on the ground, or the ground ahead ends.
-	static void Run(string button, int frames, bool stomp, Func<bool> until)
+	internal static void Run(string button, int frames, bool stomp, Func<bool> until)
 	{
 		Vector3 run = EngineHost.ScreenPointOf(GameObject.Find(button));
 		Vector3 jump = EngineHost.ScreenPointOf(GameObject.Find(Jump));
@@ -153,7 +153,7 @@ public class LevelTests
 
 	// An appliance placed at world x as BaseTileMap.SpawnOnGround places the map's walkers and hoppers (Resources "Prefabs/<Type>");
 	// ONTO: a platform it is dropped onto instead, as SpawnOnPlatform drops one, to walk to and fro on it.
-	static BaseAppliance SpawnOnGround(Appliance type, float worldX, Transform onto = null)
+	internal static BaseAppliance SpawnOnGround(Appliance type, float worldX, Transform onto = null)
 	{
 		BaseTileMap map = BaseTileMap.currentMap;
 		BaseAppliance prefab = (Resources.Load("Prefabs/" + type, typeof(GameObject)) as GameObject).GetComponent<BaseAppliance>();

@@ -116,32 +116,15 @@ public class MiniGameTests
 		get { return GameObject.Find("GameScene/GUI").GetComponent<CustomGUI>(); }
 	}
 
-	// The UK level as the loading screen starts it, run right (closing the facts its green orbs bring) until its portal asks.
-	void RunUKToItsPortal()
+	// LEVEL as the loading screen starts it, run right (closing the facts its green orbs bring, jumping its gap) until its portal asks.
+	void RunToItsPortal(Level level)
 	{
 		Begin();
 		SavedGameManager.Inst.ResetData();
 		PlayerPrefs.SetInt("ShownFirstInstructions", 1);
-		EngineHost.LoadScene("GameScene");
-		LevelLoader levelLoader = GameObject.Find("GameScene/LevelLoader").GetComponent<LevelLoader>();
-		levelLoader.levelToLoad = Level.UK;
-		levelLoader.enabled = true;
-		EngineHost.Frames(3);
+		LevelTests.StartLevel(level);
 		LevelTests.WithoutAppliances(BaseTileMap.currentMap);	// none stands in his way
-		Vector3 right = EngineHost.ScreenPointOf(GameObject.Find(LevelGUI + "RightLeftTrans/RightButton"));
-		for (int i = 0; i < 1200 && !LevelGui.cachedPortalMenu[5].cachedButton.enabled; i++)
-		{
-			if (LevelGui.cachedInfoOrbPopUp.enabled)
-			{
-				EngineHost.SetTouches();
-				EngineHost.Frames(20);
-				Assert.True(Player.Tap(LevelGUI + "OrbPopup/CloseButton"));
-				EngineHost.Frames(20);
-			}
-			EngineHost.SetTouches(right);
-			EngineHost.Frame();
-		}
-		EngineHost.SetTouches();
+		LevelTests.Run(LevelGUI + "RightLeftTrans/RightButton", 1200, true, () => LevelGui.cachedPortalMenu[5].cachedButton.enabled);
 		EngineHost.Frames(10);
 		Assert.True(LevelGui.cachedPortalMenu[5].cachedButton.enabled);
 	}
@@ -178,7 +161,7 @@ public class MiniGameTests
 	[Fact]
 	public void G1_YesAtTheUKPortalPlaysTheUndergroundRunAndContinueResumesTheLevelThereWithTheRunsScore()
 	{
-		RunUKToItsPortal();
+		RunToItsPortal(Level.UK);
 		int score;
 		float battery;
 		bool[] orbs;
@@ -223,9 +206,9 @@ public class MiniGameTests
 	}
 
 	[Fact]
-	public void G1_QuitAfterAGameOverResumesTheLevelWithTheScoreAndOrbsItHadAtThePortal()
+	public void G1_QuitAfterAGameOverResumesTheLevelWithTheScoreAndOrbsItHadAtThePortal_AndAfterATouchRichieLandsThere()
 	{
-		RunUKToItsPortal();
+		RunToItsPortal(Level.Germany);
 		int score;
 		float battery;
 		bool[] orbs;
@@ -243,6 +226,21 @@ public class MiniGameTests
 		Assert.Equal(charge, LevelGui.batteryPercentage);
 		Assert.Equal(orbs, LevelGui.cachedInfoOrbManager.orbCollected);
 		Assert.Equal(cells.x, BaseTileMap.currentMap.cachedCells.localPosition.x, 1);
+
+		// Germany's map is built there with a gap column first (BaseTileMap.minY); an oven hops at him and throws him back onto the ground
+		RichieController richie = GameObject.Find("GameScene/Richie").GetComponent<RichieController>();
+		LevelTests.SpawnOnGround(Appliance.Oven, richie.transform.position.x + 300f);
+		for (int i = 0; i < 120 && richie.currentAnimation != 9; i++)
+			EngineHost.Frame();
+		Assert.True(richie.isFalling);
+		for (int i = 0; i < 150 && richie.isFalling; i++)
+			EngineHost.Frame();
+		Assert.False(richie.isFalling);
+		Assert.Equal(cells.y, BaseTileMap.currentMap.cachedCells.localPosition.y, 1);
+		EngineHost.Frames(60);
+		float x = BaseTileMap.currentMap.cachedCells.localPosition.x;
+		Assert.True(Player.Hold(LevelGUI + "RightLeftTrans/RightButton", 30));
+		Assert.True(BaseTileMap.currentMap.cachedCells.localPosition.x < x - 100f);
 		NoExceptions();
 	}
 

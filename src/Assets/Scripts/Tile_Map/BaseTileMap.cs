@@ -1262,7 +1262,9 @@ public abstract class BaseTileMap : MonoBehaviour
 			{
 				if (cachedCells != null)
 				{
-					tk2dSprite[] tmpTiles = m_Columns[0].rows[m_Columns[0].rows.Length - 1].cachedTiles;
+					// the first column with ground: a map built at a portal can start in a gap
+					BaseTileMapColumn groundColumn = m_Columns.Find(column => System.Array.Exists(column.rows[column.rows.Length - 1].cachedTiles, tile => tile.cachedRenderer.enabled)) ?? m_Columns[0];
+					tk2dSprite[] tmpTiles = groundColumn.rows[groundColumn.rows.Length - 1].cachedTiles;
 					for (int i = 0; i < tmpTiles.Length; ++i)
 					{
 						if (tmpTiles[i].cachedRenderer.enabled)
